@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Com.LuisPedroFonseca.ProCamera2D;
-using Rewired;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

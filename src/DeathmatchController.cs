@@ -223,8 +223,8 @@ public class DeathmatchController : GameModBase
     {
         yield return new WaitForSeconds(restartDelay);
 
-        // The fragged color is the loser, so the other side scores: a BIOPE frag adds to blue.
-        if (fraggedColor == PlayerColorEnum.BIOPE) { blueScore++; }
+        // The fragged color is the loser, so the other side scores: a JIM frag adds to blue.
+        if (fraggedColor == PlayerColorEnum.JIM) { blueScore++; }
         else if (fraggedColor == PlayerColorEnum.JOE) { redScore++; }
         // Equality works because each frag adds exactly one point, so a score reaches the limit
         // before it could pass it.

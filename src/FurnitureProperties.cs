@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Playables;
 
 [RequireComponent(typeof(Rigidbody2D), typeof(Collider2D), typeof(SpriteRenderer))]
 public class FurnitureProperties : MonoBehaviour

@@ -17,7 +17,7 @@ public class LevelProgressionContainer : ScriptableObject
 	/// </summary>
 	public void CopyFromTemplate(LevelProgressionContainer Template)
 	{
-		LevelSelectionButtonHandler.highlightType = HighlightButtonType.StoryLevel;
+		LevelSelectionButtonHandler.highlightType = LevelSelectionButtonHandler.HighlightButtonType.StoryLevel;
 
 		world = Template.world;
 		level = Template.level;

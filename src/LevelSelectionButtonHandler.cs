@@ -12,6 +12,8 @@ public class LevelSelectionButtonHandler : SelectionScreenButtonBase {
     public int levelId;
     public bool onlyWalkthrough;
 
+    public enum HighlightButtonType { ContinueLevel, StoryLevel, NonStoryLevel }
+
     public static HighlightButtonType highlightType;
 
     public static int highlightedWorldId { get; private set; }

@@ -24,7 +24,7 @@ public class UITopPanelTimeTrialCounter : UITopTextChallengesBase
         outOfTimeString = TextLanguageSelector.getTextFromLanguageFile(outOfTimeTextId, string.Empty);
         timeTrialController = GameObject.FindGameObjectWithTag("GameController").GetComponent<TimeTrialObjectiveController>();
         // A saved best of 0 means no best exists, so the objective time is used.
-        if (timeTrialController.getBestLevelTimeFromSave() == 0f || !SaveControllerSingleton.Instance.isObjectiveCompleted(ObjectiveID.TIME_TRIAL))
+        if (timeTrialController.getBestLevelTimeFromSave() == 0f || !SaveControllerSingleton.Instance.isObjectiveCompleted((int)ObjectivesCount.TIME_TRIAL))
         {
             timeToUncount = timeTrialController.timeObjective;
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using MagneticScrollUNITY.Examples;
 
 /// <summary>
 /// Slides a strip of world screens sideways, one reference-resolution width per step, and keeps

@@ -1,0 +1,5 @@
+public enum FurnitureType
+{
+    Chair,
+    Table
+}

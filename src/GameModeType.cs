@@ -1,0 +1,7 @@
+public enum GameModeType
+{
+    Singleplayer,
+    Coop,
+    Minigame,
+    Laboratory
+}

@@ -1,0 +1,6 @@
+public enum LevelObjectiveType
+{
+    Classic,
+    Collect,
+    TimeTrial
+}

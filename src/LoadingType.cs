@@ -1,0 +1,10 @@
+public enum LoadingType
+{
+    NextLevel,
+    ActualLevel,
+    LevelSelectionScreen,
+    MinigamesSelectionScreen,
+    CustomLevelById,
+    CustomLevelBySceneName,
+    MainMenu
+}

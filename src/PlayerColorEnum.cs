@@ -1,0 +1,6 @@
+public enum PlayerColorEnum
+{
+    JIM,
+    JOE,
+    NONE
+}

@@ -1,0 +1,8 @@
+public enum SCREENEDGE
+{
+    NONE,
+    LEFT,
+    RIGHT,
+    BOTTOM,
+    TOP
+}

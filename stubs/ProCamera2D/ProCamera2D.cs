@@ -1,0 +1,59 @@
+// Stand-in for ProCamera2D (Com.LuisPedroFonseca.ProCamera2D), a camera asset: ProCamera2D keeps its
+// camera targets; ProCamera2DTransitionsFX raises the Started event at once and the Ended event
+// after DurationEnter/DurationExit. Instance is the scene's component.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+    public enum UpdateType { LateUpdate, FixedUpdate, ManualUpdate }
+
+    public class CameraTarget
+    {
+        public Transform TargetTransform;
+        public float TargetInfluenceH = 1f, TargetInfluenceV = 1f;
+        public Vector2 TargetOffset;
+    }
+
+    public class ProCamera2D : MonoBehaviour
+    {
+        public static ProCamera2D Instance { get { return FindObjectOfType<ProCamera2D>(); } }
+        public List<CameraTarget> CameraTargets = new List<CameraTarget>();
+        public UpdateType UpdateType;
+
+        public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f, Vector2 targetOffset = default(Vector2))
+        {
+            CameraTarget t = new CameraTarget { TargetTransform = targetTransform, TargetInfluenceH = targetInfluenceH, TargetInfluenceV = targetInfluenceV, TargetOffset = targetOffset };
+            CameraTargets.Add(t);
+            return t;
+        }
+        public void RemoveCameraTarget(Transform targetTransform, float duration = 0f)
+        {
+            CameraTargets.RemoveAll(t => t.TargetTransform == targetTransform);
+        }
+        public void RemoveAllCameraTargets(float duration = 0f) { CameraTargets.Clear(); }
+    }
+
+    public class ProCamera2DZoomToFitTargets : MonoBehaviour { }
+    public class ProCamera2DNumericBoundaries : MonoBehaviour { }
+
+    public class ProCamera2DTransitionsFX : MonoBehaviour
+    {
+        public static ProCamera2DTransitionsFX Instance { get { return FindObjectOfType<ProCamera2DTransitionsFX>(); } }
+        public float DurationEnter = 0.5f;
+        public float DurationExit = 0.5f;
+        public Action OnTransitionEnterStarted, OnTransitionEnterEnded, OnTransitionExitStarted, OnTransitionExitEnded;
+
+        public void TransitionEnter() { StartCoroutine(Run(OnTransitionEnterStarted, OnTransitionEnterEnded, DurationEnter)); }
+        public void TransitionExit() { StartCoroutine(Run(OnTransitionExitStarted, OnTransitionExitEnded, DurationExit)); }
+
+        IEnumerator Run(Action started, Action ended, float duration)
+        {
+            if (started != null) started();
+            yield return new WaitForSecondsRealtime(duration);
+            if (ended != null) ended();
+        }
+    }
+}

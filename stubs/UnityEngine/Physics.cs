@@ -1,0 +1,271 @@
+// Stand-in for Unity's 2D physics: bodies keep their values and the frame's physics step moves
+// Dynamic ones by velocity (drag damps); no collision detection and no gravity, the host sends
+// the trigger and collision messages. Raycasts hit enabled colliders whose box the ray crosses.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum ForceMode2D { Force, Impulse }
+    [Flags]
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public float mass = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public float gravityScale = 1f;
+        public bool simulated = true;
+        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
+        public RigidbodyType2D bodyType;
+        public RigidbodyConstraints2D constraints;
+        public Vector2 centerOfMass;
+        public bool freezeRotation
+        {
+            get { return (constraints & RigidbodyConstraints2D.FreezeRotation) != 0; }
+            set { constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation; }
+        }
+        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
+        public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0f, 0f, value); } }
+
+        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
+        public void AddForce(Vector2 force, ForceMode2D mode)
+        {
+            if (bodyType != RigidbodyType2D.Dynamic || mass <= 0f) return;
+            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
+        }
+        public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
+        public void AddTorque(float torque, ForceMode2D mode)
+        {
+            if (bodyType != RigidbodyType2D.Dynamic || mass <= 0f) return;
+            angularVelocity += (mode == ForceMode2D.Impulse ? torque / mass : torque / mass * Time.deltaTime) * Mathf.Rad2Deg;
+        }
+        public void MovePosition(Vector2 p) { position = p; }
+        public void MoveRotation(float angle) { rotation = angle; }
+        public bool IsTouching(Collider2D other) { return false; }
+
+        internal void Simulate(float dt)
+        {
+            if (bodyType != RigidbodyType2D.Dynamic || !simulated) return;
+            velocity *= 1f / (1f + dt * drag);
+            angularVelocity *= 1f / (1f + dt * angularDrag);
+            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0f;
+            if (freezeRotation) angularVelocity = 0f;
+            transform.position += (Vector3)(velocity * dt);
+            if (angularVelocity != 0f) transform.Rotate(0f, 0f, angularVelocity * dt);
+        }
+    }
+
+    public class PhysicsMaterial2D : Object
+    {
+        public float friction = 0.4f;
+        public float bounciness;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public PhysicsMaterial2D sharedMaterial;
+        public float density = 1f;
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+        /// <summary>World box of the collider (the host sets sizes; a collider without one is a unit box).</summary>
+        public virtual Bounds bounds
+        {
+            get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(s.x), Math.Abs(s.y), 0f)); }
+        }
+        public bool IsTouching(Collider2D other) { return enabled && other.enabled && bounds.Intersects(other.bounds); }
+        /// <summary>Touching an enabled collider on a layer of the filter's mask.</summary>
+        public bool IsTouching(ContactFilter2D filter)
+        {
+            foreach (Collider2D c in FindObjectsOfType<Collider2D>())
+                if (c != this && (filter.useTriggers || !c.isTrigger) && (filter.layerMask & (1 << c.gameObject.layer)) != 0 && IsTouching(c)) return true;
+            return false;
+        }
+        public ColliderDistance2D Distance(Collider2D other)
+        {
+            Bounds a = bounds, b = other.bounds;
+            float dx = Math.Max(a.min.x - b.max.x, b.min.x - a.max.x), dy = Math.Max(a.min.y - b.max.y, b.min.y - a.max.y);
+            return new ColliderDistance2D { distance = Math.Max(dx, dy), isValid = true };
+        }
+        public int OverlapCollider(ContactFilter2D filter, Collider2D[] results)
+        {
+            int n = 0;
+            foreach (Collider2D c in FindObjectsOfType<Collider2D>())
+                if (c != this && c.enabled && c.bounds.Intersects(bounds) && n < results.Length) results[n++] = c;
+            return n;
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public float edgeRadius;
+        public bool autoTiling;
+        public override Bounds bounds
+        {
+            get { Vector3 s = Vector3.Scale(transform.lossyScale, size); return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(s.x), Math.Abs(s.y), 0f)); }
+        }
+    }
+
+    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        public Vector2[] points = new Vector2[0];
+        public int pathCount = 1;
+        public Vector2[] GetPath(int index) { return points; }
+        public void SetPath(int index, Vector2[] path) { points = path; }
+    }
+
+    public class CompositeCollider2D : Collider2D
+    {
+        public enum GeometryType { Outlines, Polygons }
+        public GeometryType geometryType;
+        public void GenerateGeometry() { }
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider;
+        public Collider2D otherCollider;
+        public Vector2 relativeVelocity;
+        public ContactPoint2D[] contacts = new ContactPoint2D[0];
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+    }
+
+    public struct ColliderDistance2D
+    {
+        public float distance;
+        public bool isValid;
+        public bool isOverlapped { get { return distance < 0f; } }
+    }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point, normal;
+    }
+
+    public struct ContactFilter2D
+    {
+        public bool useTriggers;
+        public LayerMask layerMask;
+        public void NoFilter() { }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public Vector2 point;
+        public float distance;
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
+        /// <summary>The nearest enabled collider whose box the ray crosses (slab test).</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            RaycastHit2D best = new RaycastHit2D();
+            float bestT = float.PositiveInfinity;
+            Vector2 d = direction.normalized;
+            foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled))
+            {
+                Bounds b = c.bounds;
+                float tMin = 0f, tMax = distance;
+                if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)) continue;
+                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c, distance = tMin, point = origin + d * tMin }; }
+            }
+            return best;
+        }
+        internal static bool Slab(float o, float d, float min, float max, ref float tMin, ref float tMax)
+        {
+            if (Math.Abs(d) < 1e-8f) return o >= min && o <= max;
+            float t1 = (min - o) / d, t2 = (max - o) / d;
+            tMin = Math.Max(tMin, Math.Min(t1, t2));
+            tMax = Math.Min(tMax, Math.Max(t1, t2));
+            return tMin <= tMax;
+        }
+    }
+
+    public struct LayerMask
+    {
+        static readonly List<string> layers = new List<string> { "Default" };
+        int mask;
+        public int value { get { return mask; } set { mask = value; } }
+        public static implicit operator int(LayerMask m) { return m.mask; }
+        public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
+        /// <summary>Each name gets its own layer number the first time it is asked for.</summary>
+        public static int NameToLayer(string layerName)
+        {
+            if (!layers.Contains(layerName)) layers.Add(layerName);
+            return layers.IndexOf(layerName);
+        }
+    }
+
+    public class Joint2D : Behaviour
+    {
+        public Rigidbody2D connectedBody;
+        public bool enableCollision;
+        public float breakForce = float.PositiveInfinity;
+    }
+    public class AnchoredJoint2D : Joint2D
+    {
+        public Vector2 anchor, connectedAnchor;
+        public bool autoConfigureConnectedAnchor = true;
+    }
+    public struct JointAngleLimits2D { public float min, max; }
+    public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
+    public class HingeJoint2D : AnchoredJoint2D
+    {
+        public bool useLimits, useMotor;
+        public JointAngleLimits2D limits;
+        public JointMotor2D motor;
+    }
+
+    /// <summary>A 3D collider: a box of the object's scale around its position.</summary>
+    public class Collider : Behaviour
+    {
+        public Bounds bounds { get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); } }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public float distance;
+        public Vector3 point;
+    }
+
+    public static class Physics
+    {
+        /// <summary>The nearest enabled 3D collider whose box the ray crosses.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            Vector3 d = direction.normalized;
+            float best = float.PositiveInfinity;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                if (!c.enabled) continue;
+                Bounds b = c.bounds;
+                float tMin = 0f, tMax = maxDistance;
+                if (!Physics2D.Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Physics2D.Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)
+                    || !Physics2D.Slab(origin.z, d.z, b.min.z, b.max.z, ref tMin, ref tMax)) continue;
+                if (tMin < best) { best = tMin; hitInfo = new RaycastHit { collider = c, distance = tMin, point = origin + d * tMin }; }
+            }
+            return hitInfo.collider != null;
+        }
+    }
+}

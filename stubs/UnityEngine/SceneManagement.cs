@@ -1,0 +1,47 @@
+// Stand-in for Unity's SceneManager (UnityEngine.SceneManagement): loads take effect at the end of
+// the frame (EngineLoop.Step), building what the host registered for the scene's name.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        public bool isDone { get; internal set; }
+        public bool allowSceneActivation = true;
+        public float progress { get { return isDone ? 1f : 0.9f; } }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        readonly string sceneName;
+        internal Scene(string name) { sceneName = name; }
+        public string name { get { return sceneName; } }
+        public bool isLoaded { get { return sceneName == EngineLoop.activeScene; } }
+        public GameObject[] GetRootGameObjects()
+        {
+            string n = sceneName;
+            return EngineLoop.LiveObjects().Where(g => g.transform.parent == null && g.scene.name == n).ToArray();
+        }
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene() { return new Scene(EngineLoop.activeScene); }
+        public static void LoadScene(string sceneName) { EngineLoop.pendingScene = sceneName; }
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            EngineLoop.pendingScene = sceneName;
+            return EngineLoop.pendingOperation = new AsyncOperation();
+        }
+
+        internal static void RaiseLoaded(Scene scene) { if (sceneLoaded != null) sceneLoaded(scene, LoadSceneMode.Single); }
+        internal static void ResetEvents() { sceneLoaded = null; }
+    }
+}

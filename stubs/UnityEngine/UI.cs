@@ -1,0 +1,201 @@
+// Stand-in for Unity's UI (UnityEngine.UI): graphics keep their values (Text.preferredWidth grows
+// with the text and font size), selectables navigate to the nearest selectable in the moved
+// direction, Button.onClick and Slider.onValueChanged are working UnityEvents.
+using System;
+using System.Linq;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+        public RenderMode renderMode;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+    }
+    public static class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
+        {
+            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
+        }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public Material material;
+        public bool raycastTarget = true;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public Vector2 referenceResolution = new Vector2(1920f, 1080f);
+    }
+
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+        public Font font;
+        public int fontSize = 14;
+        public FontStyle fontStyle;
+        public TextAnchor alignment;
+        /// <summary>Width of the text on one line: half the font size a character.</summary>
+        public float preferredWidth
+        {
+            get { return (text ?? "").Split('\n').Max(l => l.Length) * fontSize * 0.5f; }
+        }
+        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize * 1.15f; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public Type type;
+        public float fillAmount = 1f;
+        public void SetNativeSize()
+        {
+            if (sprite != null && transform is RectTransform rt) rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
+        }
+    }
+
+    public class Selectable : UIBehaviour, IMoveHandler, ISelectHandler, IDeselectHandler
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+
+        public bool IsInteractable()
+        {
+            return interactable && Parents().Select(t => t.GetComponent<CanvasGroup>()).All(g => g == null || g.interactable);
+        }
+        System.Collections.Generic.IEnumerable<Transform> Parents()
+        {
+            for (Transform t = transform; t != null; t = t.parent) yield return t;
+        }
+
+        public virtual void Select()
+        {
+            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        /// <summary>The nearest active, interactable selectable in that direction.</summary>
+        public Selectable FindSelectable(Vector3 dir)
+        {
+            Vector3 here = transform.position;
+            Selectable best = null;
+            float bestScore = float.NegativeInfinity;
+            foreach (Selectable s in FindObjectsOfType<Selectable>())
+            {
+                if (s == this || !s.IsInteractable() || !s.isActiveAndEnabled) continue;
+                Vector3 v = s.transform.position - here;
+                float dot = Vector3.Dot(dir.normalized, v);
+                if (dot <= 0f) continue;
+                float score = dot / v.sqrMagnitude;
+                if (score > bestScore) { bestScore = score; best = s; }
+            }
+            return best;
+        }
+
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            Vector3 dir = eventData.moveDir == MoveDirection.Left ? Vector3.left : eventData.moveDir == MoveDirection.Right ? Vector3.right
+                : eventData.moveDir == MoveDirection.Up ? Vector3.up : eventData.moveDir == MoveDirection.Down ? Vector3.down : Vector3.zero;
+            if (dir == Vector3.zero) return;
+            Selectable next = FindSelectable(dir);
+            if (next != null) next.Select();
+        }
+        public virtual void OnSelect(BaseEventData eventData) { }
+        public virtual void OnDeselect(BaseEventData eventData) { }
+    }
+
+    public class Button : Selectable, ISubmitHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (isActiveAndEnabled && IsInteractable()) onClick.Invoke();
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue = 0f;
+        public float maxValue = 1f;
+        public bool wholeNumbers;
+        float current;
+
+        public float value
+        {
+            get { return current; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers) v = Mathf.RoundToInt(v);
+                if (v == current) return;
+                current = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+
+        /// <summary>Left and right change the value by a tenth of the range (one in whole numbers).</summary>
+        public override void OnMove(AxisEventData eventData)
+        {
+            float step = wholeNumbers ? 1f : (maxValue - minValue) * 0.1f;
+            if (eventData.moveDir == MoveDirection.Left && IsInteractable()) value -= step;
+            else if (eventData.moveDir == MoveDirection.Right && IsInteractable()) value += step;
+            else base.OnMove(eventData);
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public class UnityEvent
+    {
+        event UnityAction listeners;
+        public void AddListener(UnityAction call) { listeners += call; }
+        public void RemoveListener(UnityAction call) { listeners -= call; }
+        public void RemoveAllListeners() { listeners = null; }
+        public void Invoke() { if (listeners != null) listeners(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        event UnityAction<T0> listeners;
+        public void AddListener(UnityAction<T0> call) { listeners += call; }
+        public void RemoveListener(UnityAction<T0> call) { listeners -= call; }
+        public void RemoveAllListeners() { listeners = null; }
+        public void Invoke(T0 arg0) { if (listeners != null) listeners(arg0); }
+    }
+}
