@@ -52,7 +52,11 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) go.destroyed = true;
+            foreach (GameObject go in objects.ToList())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); coroutines.Clear(); pendingDestroys.Clear(); invokes.Clear();
             sceneBuilders.Clear(); Errors.Clear();
             building = null; activeScene = ""; pendingScene = null; pendingOperation = null;
@@ -362,7 +366,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField), false);
+                    bool serialized = f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(SerializeField), false);
                     if (f.IsInitOnly || !(standIn || serialized)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }

@@ -87,7 +87,11 @@ namespace UnityEngine
         /// <summary>Set by the host; a temporary folder by default.</summary>
         public static string persistentDataPath
         {
-            get { return dataPath ?? (dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data")); }
+            get
+            {
+                if (dataPath == null) persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-data");
+                return dataPath;
+            }
             set { dataPath = value; System.IO.Directory.CreateDirectory(value); }
         }
         /// <summary>Not Unity's: true once the game asked to quit.</summary>

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// What each scene the example visits holds: its objects and their inspector values, and the
+/// shared assets (the level list, the progression, the save system). Tests use these builders too.
+/// </summary>
+public static class Scenes
+{
+    public static ScenesDataContainer ScenesData;
+    public static LevelProgressionContainer Progression;
+    public static SaveSystem Save;
+    public static PlayerControlsScriptableObject[] PlayerControls;
+    public static AudioMixerGroup SoundGroup;
+    public static TextAsset English;
+
+    /// <summary>Makes the shared assets and registers every scene's builder.</summary>
+    public static void RegisterAll()
+    {
+        ScenesData = ScriptableObject.CreateInstance<ScenesDataContainer>();
+        ScenesData.levels = new List<LevelData>
+        {
+            new LevelData { worldId = 0, levelId = 1, spSceneName = "W0L1", mpSceneName = "W0L1MP" },
+            new LevelData { worldId = 0, levelId = 2, spSceneName = "W0L2", mpSceneName = "W0L2MP" },
+            new LevelData { worldId = 1, levelId = 1, spSceneName = "W1L1", mpSceneName = "W1L1MP" },
+        };
+        Progression = ScriptableObject.CreateInstance<LevelProgressionContainer>();
+        Progression.scenesDataContainer = ScenesData;
+        Save = ScriptableObject.CreateInstance<SaveSystem>();
+        PlayerControls = new[] { ScriptableObject.CreateInstance<PlayerControlsScriptableObject>(), ScriptableObject.CreateInstance<PlayerControlsScriptableObject>() };
+        SoundGroup = new AudioMixerGroup { audioMixer = new AudioMixer() };
+        English = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "english.txt")));
+
+        EngineLoop.RegisterScene("splash", Splash);
+        EngineLoop.RegisterScene("3LoadingScene", Loading);
+        EngineLoop.RegisterScene("0Main_menu", MainMenu);
+        foreach (LevelData level in ScenesData.levels) EngineLoop.RegisterScene(level.spSceneName, Level);
+    }
+
+    public static GameObject Make(string name, string tag = null, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (tag != null) go.tag = tag;
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    public static void Splash()
+    {
+        Camera();
+        SaveController();
+        SplashScreenController splash = Make("SplashScreen").AddComponent<SplashScreenController>();
+        splash.splash = new[] { Make("Logo1").AddComponent<Image>(), Make("Logo2").AddComponent<Image>() };
+    }
+
+    public static void Loading()
+    {
+        Camera();
+        GameObject controller = Make("LoadingController");
+        LoadingSceneController loading = controller.AddComponent<LoadingSceneController>();
+        loading.levelProgression = Progression;
+        loading.loadingTextAppearTimer = 0.5f;
+        loading.loadingText = Make("LoadingText").AddComponent<Text>();
+        controller.AddComponent<SteamAchievements>();
+    }
+
+    public static void MainMenu()
+    {
+        Camera();
+        SaveController();
+        EventSystem events = InputSystem();
+        GameObject menu = Make("MainMenu");
+        MainMenuSceneLoader loader = menu.AddComponent<MainMenuSceneLoader>();
+        loader.levelProgressionContainer = Progression;
+        loader.firstWorldId = 0;
+        loader.firstLevelId = 1;
+        menu.AddComponent<InputController>();
+        Button story = Make("StoryButton").AddComponent<Button>();
+        story.onClick.AddListener(loader.runStoryLine);
+        events.firstSelectedGameObject = story.gameObject;
+    }
+
+    /// <summary>A level as the game holds it: controllers, the room with its furniture, a player and the exit.</summary>
+    public static void Level()
+    {
+        Camera();
+        SaveController();
+        InputSystem();
+
+        GameObject game = Make("GameController", "GameController");
+        game.AddComponent<InputController>();
+        game.AddComponent<ObjectivePicker>();
+        game.AddComponent<WalkthroughObjectiveController>().levelProgress = Progression;
+        game.AddComponent<CollectObjectsObjectiveController>().levelProgress = Progression;
+        game.AddComponent<TimeTrialObjectiveController>().levelProgress = Progression;
+        LevelDamageLimitController limit = game.AddComponent<LevelDamageLimitController>();
+        limit.DamageObjective = 20;
+        limit.RestartDelay = 2f;
+        GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
+        sound.createSoundPoolObject = true;
+        sound.startAmountOfAudioSources = 2;
+        sound.soundGroup = SoundGroup;
+        game.AddComponent<SteamAchievements>();
+        game.AddComponent<CanvasLanguageController>().engText = English;
+        GameObject levelName = Make("LevelName");
+        levelName.AddComponent<Text>();
+        levelName.AddComponent<TextLanguageSelector>().textId = 2;
+
+        GameObject room = Make("Room", "Room");
+        room.AddComponent<Rigidbody2D>();
+        room.AddComponent<BoxCollider2D>().size = new Vector2(4f, 3f);
+        room.AddComponent<SpriteRenderer>();
+        RoomDamageHandler damage = room.AddComponent<RoomDamageHandler>();
+        damage.DamageDelayOnStart = 0.5f;
+        damage.objectsToDisable = new List<GameObject>();
+        damage.wallChunks = new List<RoomDamageHandler.WallChunksChanger>();
+        damage.roomChunksToEnable = Make("RoomChunks", null, room.transform);
+        damage.defaultWallChunks = EngineLoop.Prefab(Make("WallChunks"));
+        GameObject space = Make("RoomSpace", null, room.transform);
+        space.AddComponent<BoxCollider2D>().isTrigger = true;
+        space.AddComponent<RoomSpaceCheck>();
+        Furniture("Chair", room.transform, new Vector3(-1f, 0f, 0f));
+        Furniture("Table", room.transform, new Vector3(1f, 0f, 0f));
+        foreach (float x in new[] { -1.5f, 1.5f })
+            Make("ExitTrigger", "ExitTrigger", room.transform).AddComponent<OnRoomTriggerHandler>().transform.localPosition = new Vector3(x, 0f, 0f);
+
+        GameObject player = Make("Jim", "Player");
+        player.transform.position = new Vector3(-3f, 0f, 0f);
+        player.AddComponent<Rigidbody2D>().drag = 2f;
+        player.AddComponent<BoxCollider2D>();
+        PlayerMovement movement = player.AddComponent<PlayerMovement>();
+        movement.MovementSpeed = 20f;
+        movement.Player = PlayerControls[0];
+        player.AddComponent<PlayerIdentification>().playerType = PlayerColorEnum.JIM;
+
+        GameObject exit = Make("Exit", "Exit");
+        exit.transform.position = new Vector3(10f, 0f, 0f);
+        exit.transform.localScale = new Vector3(5f, 5f, 1f);
+        exit.AddComponent<BoxCollider2D>().isTrigger = true;
+        exit.AddComponent<ExitTriggerDetector>();
+
+        GameObject ingameMenu = Make("IngameMenu", "IngameMenu");
+        IngameMenuController menu = ingameMenu.AddComponent<IngameMenuController>();
+        menu.MenuCanvas = Make("MenuCanvas", null, ingameMenu.transform);
+        menu.mainPanel = Make("MainPanel", null, menu.MenuCanvas.transform);
+        menu.soundPanel = Make("SoundPanel", null, menu.MenuCanvas.transform);
+    }
+
+    static void Furniture(string name, Transform room, Vector3 position)
+    {
+        GameObject furniture = Make(name, "Furniture", room);
+        furniture.transform.localPosition = position;
+        furniture.AddComponent<Rigidbody2D>();
+        furniture.AddComponent<BoxCollider2D>();
+        furniture.AddComponent<SpriteRenderer>();
+        FurnitureSharedHealthAsset health = ScriptableObject.CreateInstance<FurnitureSharedHealthAsset>();
+        health.furnitureType = name == "Chair" ? FurnitureType.Chair : FurnitureType.Table;
+        health.startHealth = 100;
+        health.maxDmgTreshold = 0.3f;
+        FurnitureProperties properties = furniture.AddComponent<FurnitureProperties>();
+        properties.spFurnituresProperties = health;
+        properties.mpFurnituresProperties = health;
+    }
+
+    public static void Camera()
+    {
+        GameObject cam = Make("Main Camera", "MainCamera");
+        cam.transform.position = new Vector3(0f, 0f, -10f);
+        cam.AddComponent<UnityEngine.Camera>();
+        cam.AddComponent<ProCamera2DTransitionsFX>();
+    }
+
+    /// <summary>The save controller: kept across scenes, so the copy in a later scene removes itself.</summary>
+    public static void SaveController()
+    {
+        SaveControllerSingleton save = Make("SaveController", "SaveController").AddComponent<SaveControllerSingleton>();
+        save.saveSystem = Save;
+        save.levelProgressionContainer = Progression;
+    }
+
+    public static EventSystem InputSystem()
+    {
+        GameObject input = Make("EventSystem", "InputController");
+        EventSystem events = input.AddComponent<EventSystem>();
+        input.AddComponent<NXInputModule>().Players = PlayerControls;
+        return events;
+    }
+}
