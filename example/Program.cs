@@ -5,7 +5,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The start: does the engine's part. It registers the scenes, loads the first one and steps
-/// frames, pressing keys and sending the physics messages a player's play would cause.
+/// frames, pressing keys and sending the physics messages a player's play would cause. The save
+/// file stays between runs, so a later run continues from level selection.
 /// </summary>
 public static class Program
 {
@@ -13,12 +14,39 @@ public static class Program
     {
         Console.WriteLine("save file: " + SaveControllerSingleton.SaveFilePath);
         Scenes.RegisterAll();
+        StartNewGameAfterTheStory();
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
         EngineLoop.LoadScene("splash");
 
         RunUntilScene("0Main_menu", 30f);
         Press(KeyCode.Return);
-        RunUntilScene(Scenes.ScenesData.levels[0].spSceneName, 10f);
+        RunUntil(() => IsLevel() || SceneManager.GetActiveScene().name == "1LevelsSelection", 10f);
+        if (!IsLevel())
+        {
+            EngineLoop.Step();
+            Press(KeyCode.Return);
+            RunUntil(IsLevel, 10f);
+        }
+        PlayLevel();
+        foreach (Exception e in EngineLoop.Errors) Console.WriteLine("error: " + e.Message);
+    }
+
+    /// <summary>Once the last level is completed, the next run starts a new game.</summary>
+    static void StartNewGameAfterTheStory()
+    {
+        SaveSystem save = ScriptableObject.CreateInstance<SaveSystem>();
+        save.loadData(false);
+        int lastWorld = Scenes.ScenesData.getLastWorldId();
+        if (!save.checkSavedData(lastWorld, Scenes.ScenesData.getLastLevelIdInWorld(lastWorld), 1)) return;
+        Console.WriteLine("the story was finished: new game");
+        save.deleteSaveFile();
+    }
+
+    static bool IsLevel() { return Scenes.ScenesData.getActualWorldId(SceneManager.GetActiveScene().name) >= 0; }
+
+    static void PlayLevel()
+    {
+        string level = SceneManager.GetActiveScene().name;
         EngineLoop.Step();
         Console.WriteLine("level text: " + GameObject.Find("LevelName").GetComponent<UnityEngine.UI.Text>().text);
 
@@ -41,12 +69,15 @@ public static class Program
         EngineLoop.Run(0.2f);
         Console.WriteLine("in exit zone: " + MechanicsHelper.getObjectiveScript().IsInExitZone);
         Press(KeyCode.Return);
-        RunUntilScene(Scenes.ScenesData.levels[1].spSceneName, 10f);
+        RunUntil(() => SceneManager.GetActiveScene().name != level && SceneManager.GetActiveScene().name != "3LoadingScene", 10f);
 
+        int world = Scenes.ScenesData.getActualWorldId(level), id = Scenes.ScenesData.getActualLevelId(level);
+        int nextWorld = Scenes.ScenesData.getNextWorldId(world, id), nextLevel = Scenes.ScenesData.getNextLevelId(world, id);
         SaveSystem readBack = ScriptableObject.CreateInstance<SaveSystem>();
         readBack.loadData(false);
-        Console.WriteLine("saved: W0L1 completed " + readBack.checkSavedData(0, 1, 1) + ", W0L2 unlocked " + readBack.checkSavedData(0, 2, 0) + ", points " + readBack.getPoints());
-        foreach (Exception e in EngineLoop.Errors) Console.WriteLine("error: " + e.Message);
+        string next = Scenes.ScenesData.getSceneName(nextWorld, nextLevel);
+        Console.WriteLine("saved: " + level + " completed " + readBack.checkSavedData(world, id, 1)
+            + (next == "-1" ? "" : ", " + next + " unlocked " + readBack.checkSavedData(nextWorld, nextLevel, 0)) + ", points " + readBack.getPoints());
     }
 
     /// <summary>Presses a key for one frame.</summary>
@@ -60,12 +91,17 @@ public static class Program
     /// <summary>Steps frames until the scene is loaded; false if it isn't within the time.</summary>
     public static bool RunUntilScene(string name, float seconds)
     {
+        return RunUntil(() => SceneManager.GetActiveScene().name == name, seconds);
+    }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
         for (float t = 0f; t < seconds; t += 1f / 60f)
         {
-            if (SceneManager.GetActiveScene().name == name) return true;
+            if (done()) return true;
             EngineLoop.Step();
         }
-        Console.WriteLine("did not reach " + name);
-        return SceneManager.GetActiveScene().name == name;
+        Console.WriteLine("not reached in " + seconds + " s");
+        return done();
     }
 }

@@ -40,6 +40,7 @@ public static class Scenes
         EngineLoop.RegisterScene("splash", Splash);
         EngineLoop.RegisterScene("3LoadingScene", Loading);
         EngineLoop.RegisterScene("0Main_menu", MainMenu);
+        EngineLoop.RegisterScene("1LevelsSelection", LevelSelection);
         foreach (LevelData level in ScenesData.levels) EngineLoop.RegisterScene(level.spSceneName, Level);
     }
 
@@ -84,6 +85,41 @@ public static class Scenes
         Button story = Make("StoryButton").AddComponent<Button>();
         story.onClick.AddListener(loader.runStoryLine);
         events.firstSelectedGameObject = story.gameObject;
+    }
+
+    /// <summary>The level selection screen: a strip of worlds, each with a button per level.</summary>
+    public static void LevelSelection()
+    {
+        Camera();
+        SaveController();
+        InputSystem();
+        Make("GameController", "GameController").AddComponent<InputController>();
+        GameObject canvas = new GameObject("LevelSelectionCanvas", typeof(RectTransform));
+        canvas.AddComponent<CanvasScaler>();
+        canvas.AddComponent<UISoundsContainer>();
+        LevelSelectionButtonPreferences preferences = canvas.AddComponent<LevelSelectionButtonPreferences>();
+        preferences.enabledButtonImg = new Sprite { name = "enabled" };
+        preferences.disabledButtonImg = new Sprite { name = "disabled" };
+        GameObject worlds = new GameObject("Worlds", typeof(RectTransform));
+        worlds.transform.SetParent(canvas.transform, false);
+        worlds.AddComponent<WorldsChangingBehaviour>().changingSpeed = 3840f;
+        for (int world = 0; world <= ScenesData.getLastWorldId(); world++)
+        {
+            GameObject strip = new GameObject("World" + world, typeof(RectTransform));
+            strip.transform.SetParent(worlds.transform, false);
+            strip.transform.localPosition = new Vector3(1920f * world, 0f, 0f);
+            for (int level = 1; level <= ScenesData.getLastLevelIdInWorld(world); level++)
+            {
+                GameObject button = new GameObject("Level" + level, typeof(RectTransform));
+                button.transform.SetParent(strip.transform, false);
+                button.transform.localPosition = new Vector3(200f * level, 0f, 0f);
+                button.AddComponent<Image>();
+                Button levelButton = button.AddComponent<Button>();
+                LevelSelectionButtonHandler handler = button.AddComponent<LevelSelectionButtonHandler>();
+                handler.levelId = level;
+                levelButton.onClick.AddListener(handler.loadLevel);
+            }
+        }
     }
 
     /// <summary>A level as the game holds it: controllers, the room with its furniture, a player and the exit.</summary>

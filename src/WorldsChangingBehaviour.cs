@@ -273,7 +273,7 @@ public class WorldsChangingBehaviour : MonoBehaviour
 
         // A kept level id of 0 gives -1 here, so selection falls back to the latest level reached
         // in the current world.
-        if (selectedId < 0) selectedId = SaveControllerSingleton.Instance.getLatestLevelInWorld(actualScreenIndex);
+        if (selectedId < 0) selectedId = SaveControllerSingleton.Instance.getLatestLevelInWorld(actualScreenIndex) - 1;
 
         foreach (Transform child in rectChilds) //disablingUnusedWorlds
         {
