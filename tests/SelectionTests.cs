@@ -1,0 +1,197 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class SelectionTests : EngineTest
+{
+    static GameObject Selected() { return EventSystem.current.currentSelectedGameObject; }
+
+    static void OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType highlight, params int[] unlocked)
+    {
+        Scenes.RegisterAll();
+        for (int i = 0; i < unlocked.Length; i += 2) Scenes.Save.saveLevelProgress(unlocked[i], unlocked[i + 1], 0);
+        LevelSelectionButtonHandler.highlightType = highlight;
+        LevelSelectionSpMpChangeHandler.type = GameModeType.Singleplayer;
+        EngineLoop.LoadScene("1LevelsSelection");
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void LevelSelectionOpensOnTheLatestLevelAndConfirmLoadsItWithItsObjective()
+    {
+        Scenes.Save = null;
+        OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel, 0, 1, 0, 2);
+        Scenes.Save.saveLevelProgress(0, 2, 1);
+
+        Assert.Equal("Level2", Selected().name);
+        Assert.Equal("World0", Selected().transform.parent.name);
+
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("W0L2", 2f));
+        Assert.Equal(LevelObjectiveType.Collect, SaveControllerSingleton.Instance.actualLevelObjectveType);
+    }
+
+    [Fact]
+    public void LockedLevelCannotBeStarted()
+    {
+        OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel, 0, 1);
+        GameObject locked = GameObject.Find("Level2");
+        Assert.False(locked.GetComponent<Button>().interactable);
+
+        EventSystem.current.SetSelectedGameObject(locked);
+        Program.Press(KeyCode.Return);
+        EngineLoop.Run(1f);
+
+        Assert.Equal("1LevelsSelection", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void PagingStopsAtTheEndsOfTheReachedWorlds()
+    {
+        OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel, 0, 1, 0, 2, 1, 1);
+        Assert.Equal("World1", Selected().transform.parent.name);
+
+        Program.Press(KeyCode.PageDown);
+        EngineLoop.Run(1f);
+        Assert.Equal("World1", Selected().transform.parent.name);
+
+        Program.Press(KeyCode.PageUp);
+        EngineLoop.Run(1f);
+        Assert.Equal("Level1", Selected().name);
+        Assert.Equal("World0", Selected().transform.parent.name);
+
+        Program.Press(KeyCode.PageUp);
+        EngineLoop.Run(1f);
+        Assert.Equal("World0", Selected().transform.parent.name);
+    }
+
+    [Fact]
+    public void WithoutAKeptLevelTheLatestLevelReachedIsSelected()
+    {
+        typeof(LevelSelectionButtonHandler).GetProperty("WorldIdKeeper").SetValue(null, 0);
+        typeof(LevelSelectionButtonHandler).GetProperty("LevelIdKeeper").SetValue(null, 0);
+        OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.StoryLevel, 0, 1, 0, 2);
+
+        Assert.Equal("Level2", Selected().name);
+    }
+
+    [Fact]
+    public void SwitchingToCoopReloadsTheScreenAndCoopPlaysClassic()
+    {
+        OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel, 0, 1);
+        Scenes.Save.saveLevelProgress(0, 1, 1);
+        EngineLoop.Build(() => Scenes.Make("ModeSwitch").AddComponent<LevelSelectionSpMpChangeHandler>());
+        EngineLoop.Step();
+
+        Program.Press(KeyCode.X);
+        Assert.Equal(GameModeType.Coop, LevelSelectionSpMpChangeHandler.type);
+        Assert.True(Program.RunUntilScene("1LevelsSelection", 1f));
+        EngineLoop.Step();
+        Program.Press(KeyCode.Return);
+
+        Assert.True(Program.RunUntilScene("W0L1MP", 2f));
+        Assert.Equal(LevelObjectiveType.Classic, SaveControllerSingleton.Instance.actualLevelObjectveType);
+        LevelSelectionSpMpChangeHandler.type = GameModeType.Singleplayer;
+    }
+
+    static GameObject UI(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static Text BuildMinigamesSelection(int points, int worldsOpened)
+    {
+        Scenes.RegisterAll();
+        for (int w = 0; w < worldsOpened; w++) Scenes.Save.saveLevelProgress(w, 1, 0);
+        for (int i = 0; i < points; i++) Scenes.Save.saveLevelProgress(0, 1, 10 + i);
+        MinigamesLevelSelectionHandler.highlightedWorldId = 0;
+        MinigamesLevelSelectionHandler.highlightedLevelId = 0;
+        Text description = null;
+        EngineLoop.Build(() =>
+        {
+            Scenes.Camera();
+            Scenes.SaveController();
+            Scenes.InputSystem();
+            GameObject game = Scenes.Make("GameController", "GameController");
+            game.AddComponent<InputController>();
+            game.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Lab one\n2;Lab two\n3;Locked, points needed:\n4;Deathmatch\n");
+            GameObject canvas = new GameObject("MinigamesCanvas", typeof(RectTransform));
+            canvas.AddComponent<CanvasScaler>();
+            canvas.AddComponent<UISoundsContainer>();
+            canvas.AddComponent<LevelSelectionButtonPreferences>();
+            LaboratoryUnlockPointsContainer unlocks = ScriptableObject.CreateInstance<LaboratoryUnlockPointsContainer>();
+            unlocks.laboratoryPoints = new System.Collections.Generic.List<LaboratoryUnlockPointsContainer.LaboratoryPointsData>
+            {
+                new LaboratoryUnlockPointsContainer.LaboratoryPointsData { levelName = "LAB1", pointsRequied = 0 },
+                new LaboratoryUnlockPointsContainer.LaboratoryPointsData { levelName = "LAB2", pointsRequied = 3 },
+            };
+            canvas.AddComponent<MinigamesSelectionLaboratoryPointsController>().laboratoryPointsContainer = unlocks;
+            GameObject worlds = UI("Worlds", canvas.transform);
+            worlds.AddComponent<MinigamesLevelSelectionHandler>().changingSpeed = 3840f;
+            GameObject lab = UI("Lab", worlds.transform);
+            for (int i = 1; i <= 2; i++)
+            {
+                GameObject b = UI("LAB" + i, lab.transform);
+                b.transform.localPosition = new Vector3(200f * i, 0f, 0f);
+                b.AddComponent<Image>();
+                Button button = b.AddComponent<Button>();
+                MinigamesSelectionLaboratoryButtonHandler handler = b.AddComponent<MinigamesSelectionLaboratoryButtonHandler>();
+                handler.minigameSceneName = "W9LAB" + i;
+                button.onClick.AddListener(handler.loadMinigame);
+            }
+            MinigamesSelectionLevelDescriptionText text = UI("Description", lab.transform).AddComponent<MinigamesSelectionLevelDescriptionText>();
+            description = text.gameObject.AddComponent<Text>();
+            text.gameMode = GameModeType.Laboratory;
+            text.appendPointsOnLockedText = true;
+            text.L1TextId = 1; text.L2TextId = 2; text.lockedTextId = 3;
+            GameObject competitive = UI("Competitive", worlds.transform);
+            competitive.transform.localPosition = new Vector3(1920f, 0f, 0f);
+            GameObject dm = UI("Deathmatch", competitive.transform);
+            dm.AddComponent<Image>();
+            Button dmButton = dm.AddComponent<Button>();
+            MinigamesSelectionCompetetivesButtonHandler dmHandler = dm.AddComponent<MinigamesSelectionCompetetivesButtonHandler>();
+            dmHandler.worldIdUnlocker = 1;
+            dmHandler.sceneName = "DM1";
+            dmButton.onClick.AddListener(dmHandler.loadCompetitive);
+        });
+        EngineLoop.Step();
+        return description;
+    }
+
+    [Fact]
+    public void MinigamesSelectionDescribesTheHighlightedLabAndLoadsIt()
+    {
+        Text description = BuildMinigamesSelection(3, 1);
+        Assert.Equal("LAB1", Selected().name);
+
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", 0f);
+        EngineLoop.Step();
+        Assert.Equal("LAB2", Selected().name);
+        Assert.Equal("Lab two", description.text);
+
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("W9LAB2", 2f));
+    }
+
+    [Fact]
+    public void LockedMinigamesDoNotStart()
+    {
+        Text description = BuildMinigamesSelection(2, 1);
+        EventSystem.current.SetSelectedGameObject(GameObject.Find("LAB2"));
+        Assert.Equal("Locked, points needed: 3.", description.text);
+        Program.Press(KeyCode.Return);
+
+        Program.Press(KeyCode.PageDown);
+        EngineLoop.Run(1f);
+        Assert.Equal("Deathmatch", Selected().name);
+        Program.Press(KeyCode.Return);
+        EngineLoop.Run(1f);
+
+        Assert.Equal("", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+}
