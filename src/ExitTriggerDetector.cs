@@ -22,7 +22,7 @@ public class ExitTriggerDetector : MonoBehaviour {
         // dropped before Update iterates them.
         onRoomExitTriggers.RemoveAll(e => e == null);
         ReachedExit = false;
-        collectObjective = MechanicsHelper.getObjectiveScript();
+        collectObjective = MechanicsHelper.getObjectiveScript() as CollectObjectsObjectiveController;
     }
 
 	private void Update () {
@@ -42,7 +42,7 @@ public class ExitTriggerDetector : MonoBehaviour {
 
         if (collectObjective == null)
         {
-            collectObjective = MechanicsHelper.getObjectiveScript();
+            collectObjective = MechanicsHelper.getObjectiveScript() as CollectObjectsObjectiveController;
         }
 
         if(ReachedExit)

@@ -1,0 +1,195 @@
+using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>A level: input, players and camera (J7), furniture damage and the room's destruction (J8).</summary>
+public class LevelTests : EngineTest
+{
+    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
+    static FurnitureProperties Chair() { return GameObject.Find("Chair").GetComponent<FurnitureProperties>(); }
+
+    static void Hit(FurnitureProperties furniture, float speed)
+    {
+        furniture.SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>(), relativeVelocity = new Vector2(speed, 0f) });
+    }
+
+    /// <summary>Loads a level; extra objects are made with the scene, before their Awake.</summary>
+    static void LoadLevel(System.Action extra = null)
+    {
+        Scenes.RegisterAll();
+        NXInputModule.method = InputMethod.GAMEPAD;
+        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); if (extra != null) extra(); });
+        EngineLoop.LoadScene("W0L1");
+        EngineLoop.Run(0.6f);
+    }
+
+    static GameObject Joe()
+    {
+        GameObject joe = Scenes.Make("Joe", "Player");
+        joe.AddComponent<Rigidbody2D>().drag = 2f;
+        PlayerMovement movement = joe.AddComponent<PlayerMovement>();
+        movement.MovementSpeed = 20f;
+        movement.Player = Scenes.PlayerControls[1];
+        joe.AddComponent<PlayerIdentification>().playerType = PlayerColorEnum.JOE;
+        return joe;
+    }
+
+    [Fact]
+    public void HeldAxesPushEachPlayersBody()
+    {
+        LoadLevel(() => Joe());
+        Rigidbody2D jim = GameObject.Find("Jim").GetComponent<Rigidbody2D>();
+        Rigidbody2D joe = GameObject.Find("Joe").GetComponent<Rigidbody2D>();
+
+        Input.SetAxis("HorizontalKeyboard", 1f);
+        Input.SetAxis("Vertical2", -1f);
+        EngineLoop.Run(0.3f);
+
+        Assert.Equal(InputMethod.KEYBOARD, NXInputModule.method);
+        Assert.True(jim.velocity.x > 1f);
+        Assert.True(joe.velocity.y < -1f);
+        Assert.True(jim.transform.position.x > -3f);
+    }
+
+    [Fact]
+    public void CoopSettingsApplyToJimAndJoe()
+    {
+        PlayerSettingsScriptable jimSettings = ScriptableObject.CreateInstance<PlayerSettingsScriptable>();
+        jimSettings.movementSpeed = 30f;
+        jimSettings.linearDrag = 4f;
+        PlayerSettingsScriptable joeSettings = ScriptableObject.CreateInstance<PlayerSettingsScriptable>();
+        joeSettings.usePrefabMovementSpeed = true;
+        joeSettings.linearDrag = 6f;
+        LoadLevel(() =>
+        {
+            Joe();
+            PlayerSettingsController settings = GameObject.Find("GameController").AddComponent<PlayerSettingsController>();
+            settings.multiplayerJim = jimSettings;
+            settings.multiplayerJoe = joeSettings;
+        });
+
+        Assert.Equal(30f, GameObject.Find("Jim").GetComponent<PlayerMovement>().MovementSpeed);
+        Assert.Equal(4f, GameObject.Find("Jim").GetComponent<Rigidbody2D>().drag);
+        Assert.Equal(20f, GameObject.Find("Joe").GetComponent<PlayerMovement>().MovementSpeed);
+        Assert.Equal(6f, GameObject.Find("Joe").GetComponent<Rigidbody2D>().drag);
+    }
+
+    [Fact]
+    public void CameraFollowsTheRoomAndJimUntilTheRoomBreaks()
+    {
+        LoadLevel(() =>
+        {
+            GameObject cam = GameObject.Find("Main Camera");
+            cam.AddComponent<ProCamera2D>();
+            cam.AddComponent<ProCamera2DZoomToFitTargets>();
+            cam.AddComponent<CameraPlayersDetection>();
+        });
+        ProCamera2D camera = ProCamera2D.Instance;
+        Assert.Equal(2, camera.CameraTargets.Count);
+        Assert.Equal(Room().transform, camera.CameraTargets[0].TargetTransform);
+
+        Room().GetComponent<RoomDamageHandler>().instantDestroy();
+        EngineLoop.Step();
+
+        Assert.Empty(camera.CameraTargets);
+    }
+
+    [Fact]
+    public void PlayersAreKeptInsideTheCamera()
+    {
+        LoadLevel(() => GameObject.Find("Jim").AddComponent<GameObjectCameraClamp>());
+        GameObject jim = GameObject.Find("Jim");
+
+        jim.transform.position = new Vector3(40f, -20f, 0f);
+        EngineLoop.Step();
+
+        Vector3 edge = Camera.main.ViewportToWorldPoint(new Vector3(1f, 0f, 0f));
+        Assert.Equal(edge.x - 0.5f, jim.transform.position.x, 3);
+        Assert.Equal(edge.y + 0.5f, jim.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void HitsPastTheDamageLimitBreakTheRoomAndRestartTheLevel()
+    {
+        LoadLevel();
+        int loads = 0;
+        SceneManager.sceneLoaded += (scene, mode) => loads++;
+        FurnitureProperties table = GameObject.Find("Table").GetComponent<FurnitureProperties>();
+        for (int i = 0; i < 3; i++) { Hit(Chair(), 50f); Hit(table, 50f); EngineLoop.Step(); }
+
+        Assert.True(Room().GetComponent<RoomDamageHandler>().GetActualRoomIntegrity() <= 20);
+        Assert.True(GameObject.Find("GameController").GetComponent<LevelDamageLimitController>().roomDestroyed);
+        Assert.False(Room().GetComponent<Collider2D>().enabled);
+        EngineLoop.Run(1.5f);
+        Assert.Equal(0, loads);
+        EngineLoop.Run(0.6f);
+        Assert.Equal(1, loads);
+        Assert.Equal(100, Chair().ActualHp);
+    }
+
+    [Fact]
+    public void SmallImpactsAreIgnoredAndOneHitIsCapped()
+    {
+        LoadLevel();
+        Hit(Chair(), 0.5f);
+        Assert.Equal(100f, Chair().ActualHp);
+        Hit(Chair(), 12f);
+        Assert.Equal(88f, Chair().ActualHp);
+        Hit(Chair(), 90f);
+        Assert.Equal(58f, Chair().ActualHp);
+    }
+
+    [Fact]
+    public void NoDamageInTheExitAndHealRestoresTheFurniture()
+    {
+        LoadLevel();
+        Hit(Chair(), 12f);
+        GameObject heal = Scenes.Make("Heal");
+        heal.AddComponent<PowerupHealFurniture>().SendMessage("OnTriggerEnter2D", Room().GetComponent<Collider2D>());
+        Assert.Equal(100f, Chair().ActualHp);
+
+        Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
+        foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
+        EngineLoop.Run(3.5f);
+        Hit(Chair(), 12f);
+
+        Assert.Equal(100f, Chair().ActualHp);
+    }
+
+    [Fact]
+    public void HazardKillsTheRoomAtOnce()
+    {
+        LoadLevel(() =>
+        {
+            InstantKillRoomOnCollision spikes = Scenes.Make("Spikes").AddComponent<InstantKillRoomOnCollision>();
+            spikes.tagsWhichKillsRoom = new System.Collections.Generic.List<string>();
+            spikes.scriptsToDisable = new System.Collections.Generic.List<MonoBehaviour>();
+        });
+        GameObject.Find("Spikes").SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>() });
+        EngineLoop.Step();
+
+        Assert.Equal(0, Room().GetComponent<RoomDamageHandler>().GetActualRoomIntegrity());
+        Assert.True(GameObject.Find("GameController").GetComponent<LevelDamageLimitController>().roomDestroyed);
+    }
+
+    [Fact]
+    public void CoopCountsFurnitureInsideTheRoom()
+    {
+        LoadLevel(() => Joe());
+        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
+        space.SendMessage("OnTriggerStay2D", Chair().GetComponent<Collider2D>());
+        EngineLoop.Step();
+        Assert.False(space.FurnitureInsideRoom);
+
+        space.SendMessage("OnTriggerStay2D", GameObject.Find("Table").GetComponent<Collider2D>());
+        EngineLoop.Step();
+        Assert.True(space.FurnitureInsideRoom);
+
+        space.SendMessage("OnTriggerExit2D", Chair().GetComponent<Collider2D>());
+        EngineLoop.Step();
+        Assert.False(space.FurnitureInsideRoom);
+        Assert.True(space.FurnitureLostAtLeastOnce);
+        Assert.Equal(50, space.getFurnitureCountInsideInPercents());
+    }
+}
