@@ -61,13 +61,16 @@ public static class Program
         GameObject room = GameObject.FindGameObjectWithTag("Room");
         chair.SendMessage("OnCollisionEnter2D", new Collision2D { collider = room.GetComponent<Collider2D>(), relativeVelocity = new Vector2(12f, 0f) });
         EngineLoop.Step();
-        Console.WriteLine("chair hp: " + chair.GetComponent<FurnitureProperties>().ActualHp + ", room integrity: " + room.GetComponent<RoomDamageHandler>().GetActualRoomIntegrity() + "%");
+        EngineLoop.Run(0.5f);
+        Console.WriteLine("chair hp: " + chair.GetComponent<FurnitureProperties>().ActualHp + ", room integrity: " + room.GetComponent<RoomDamageHandler>().GetActualRoomIntegrity()
+            + "%, damage slider: " + GameObject.Find("DamageText").GetComponent<UnityEngine.UI.Text>().text);
 
         // The room reaches the exit, then Confirm.
         Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
         foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
         EngineLoop.Run(0.2f);
         Console.WriteLine("in exit zone: " + MechanicsHelper.getObjectiveScript().IsInExitZone);
+        Console.WriteLine("results: " + GameObject.Find("IntegrityText").GetComponent<UnityEngine.UI.Text>().text + ", " + GameObject.Find("PointsText").GetComponent<UnityEngine.UI.Text>().text);
         Press(KeyCode.Return);
         RunUntil(() => SceneManager.GetActiveScene().name != level && SceneManager.GetActiveScene().name != "3LoadingScene", 10f);
 

@@ -181,11 +181,63 @@ public static class Scenes
         exit.AddComponent<BoxCollider2D>().isTrigger = true;
         exit.AddComponent<ExitTriggerDetector>();
 
+        GameObject hud = new GameObject("IngameUICanvas", typeof(RectTransform));
+        GameObject line = new GameObject("DamageLine", typeof(RectTransform));
+        line.transform.SetParent(hud.transform, false);
+        ((RectTransform)line.transform).sizeDelta = new Vector2(400f, 20f);
+        GameObject slider = new GameObject("DamageSlider", typeof(RectTransform));
+        slider.transform.SetParent(line.transform, false);
+        slider.AddComponent<Image>();
+        Make("DamageText", null, slider.transform).AddComponent<Text>();
+        UITopPanelDmgSlider damageSlider = slider.AddComponent<UITopPanelDmgSlider>();
+        damageSlider.dmgLine = (RectTransform)line.transform;
+        Results(hud.transform);
+
         GameObject ingameMenu = Make("IngameMenu", "IngameMenu");
         IngameMenuController menu = ingameMenu.AddComponent<IngameMenuController>();
         menu.MenuCanvas = Make("MenuCanvas", null, ingameMenu.transform);
         menu.mainPanel = Make("MainPanel", null, menu.MenuCanvas.transform);
         menu.soundPanel = Make("SoundPanel", null, menu.MenuCanvas.transform);
+    }
+
+    /// <summary>The end-of-level panels; the walkthrough one fills integrity and points texts.</summary>
+    static void Results(Transform canvas)
+    {
+        GameObject results = Make("Results", null, canvas);
+        UIEndGameResultsPicker picker = results.AddComponent<UIEndGameResultsPicker>();
+        picker.laboratoryPointsData = ScriptableObject.CreateInstance<LaboratoryUnlockPointsContainer>();
+        picker.laboratoryPointsData.laboratoryPoints = new List<LaboratoryUnlockPointsContainer.LaboratoryPointsData>
+        {
+            new LaboratoryUnlockPointsContainer.LaboratoryPointsData { levelName = "LAB1", pointsRequied = 3 },
+        };
+        picker.collectResults = Make("CollectResults", null, results.transform);
+        picker.timeTrialResults = Make("TimeTrialResults", null, results.transform);
+        picker.walkthroughResults = Make("WalkthroughResults", null, results.transform);
+        UIResultsWalkthrough walkthrough = picker.walkthroughResults.AddComponent<UIResultsWalkthrough>();
+        Transform panel = picker.walkthroughResults.transform;
+        walkthrough.finishedHeader = (RectTransform)new GameObject("Header", typeof(RectTransform)).transform;
+        walkthrough.pointsObtainText = PanelText("PointsText", panel);
+        walkthrough.roomIntegrityText = PanelText("IntegrityText", panel);
+        walkthrough.unlockDmText = PanelText("UnlockDmText", panel);
+        walkthrough.unlockCollectModeText = PanelText("UnlockCollectText", PanelText("UnlockCollect", panel).transform);
+        walkthrough.pointsIndicator = Make("PointsIndicator", null, panel);
+        walkthrough.continueUIComponent = Make("Continue", null, panel);
+        walkthrough.backToLevelSelectionNavigation = Make("Back", null, panel);
+        walkthrough.roomIntegrityTextSpId = 3;
+        walkthrough.roomIntegrityTextMpId = 3;
+        walkthrough.unlockPointTextId = 4;
+        walkthrough.unlockLabLevelTextId = 5;
+        walkthrough.allLaboratoryPointsUnlockedTextId = 6;
+        walkthrough.getPointOnlyTextId = 7;
+        walkthrough.openCollectModeTextId = 8;
+        foreach (GameObject shown in new[] { picker.collectResults, picker.timeTrialResults, picker.walkthroughResults }) shown.SetActive(false);
+    }
+
+    static Text PanelText(string name, Transform parent)
+    {
+        GameObject text = new GameObject(name, typeof(RectTransform));
+        text.transform.SetParent(parent, false);
+        return text.AddComponent<Text>();
     }
 
     static void Furniture(string name, Transform room, Vector3 position)

@@ -1,0 +1,236 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Objectives, results, HUD and achievements (J9, J10, J11, J12, J18).</summary>
+public class ObjectiveTests : EngineTest
+{
+    static readonly AudioClip Timer = new AudioClip("timer", 10f);
+
+    /// <summary>Loads a level in the given objective; extra objects are made with the scene.</summary>
+    static void LoadLevel(string scene, LevelObjectiveType objective, System.Action extra = null)
+    {
+        Scenes.RegisterAll();
+        if (Scenes.ScenesData.getActualWorldId(scene) < 0)
+            Scenes.ScenesData.levels.Add(new LevelData { worldId = scene[1] - '0', levelId = scene[3] - '0', spSceneName = scene, mpSceneName = scene + "MP" });
+        PlayerPrefs.SetFloat(GlobalSoundGameController.ingameMixerTag, 0.4f);
+        EngineLoop.Build(Scenes.SaveController);
+        SaveControllerSingleton.Instance.setActiveObjectiveType(objective);
+        EngineLoop.RegisterScene(scene, () =>
+        {
+            Scenes.Level();
+            TimeTrialObjectiveController timeTrial = GameObject.Find("GameController").GetComponent<TimeTrialObjectiveController>();
+            timeTrial.timeObjective = 20f;
+            timeTrial.timerSound = Timer;
+            timeTrial.outOfTimeSound = new AudioClip("out", 1f);
+            if (extra != null) extra();
+        });
+        EngineLoop.LoadScene(scene);
+        EngineLoop.Run(0.6f);
+    }
+
+    static void EnterExit()
+    {
+        Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
+        foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
+        EngineLoop.Run(0.1f);
+    }
+
+    static void TouchRoom()
+    {
+        GameObject.FindGameObjectWithTag("Player").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>() });
+    }
+
+    static SaveSystem Reloaded()
+    {
+        SaveSystem save = ScriptableObject.CreateInstance<SaveSystem>();
+        save.loadData(false);
+        return save;
+    }
+
+    static ObjectiveBase Objective() { return MechanicsHelper.getObjectiveScript(); }
+
+    [Fact]
+    public void ExitShowsTheWalkthroughResultsAndFreezesTheActors()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Classic);
+        EnterExit();
+
+        Assert.True(GameObject.Find("WalkthroughResults").activeSelf);
+        Assert.Equal("Room integrity: 100%", GameObject.Find("IntegrityText").GetComponent<Text>().text);
+        Assert.False(GameObject.Find("Jim").GetComponent<PlayerMovement>().enabled);
+        Program.Press(KeyCode.Escape);
+        Assert.False(GameObject.Find("IngameMenu").GetComponent<IngameMenuController>().paused);
+    }
+
+    [Fact]
+    public void BackOnAWorldsLastLevelDoesNothing()
+    {
+        Scenes.RegisterAll();
+        Scenes.Save.saveLevelProgress(0, 1, 0);
+        Scenes.Save.saveLevelProgress(0, 2, 0);
+        Scenes.Save.saveLevelProgress(0, 2, 4);
+        LoadLevel("W0L2", LevelObjectiveType.Classic);
+        EnterExit();
+
+        Program.Press(KeyCode.Escape);
+        EngineLoop.Run(1f);
+
+        Assert.Equal("W0L2", SceneManager.GetActiveScene().name);
+        Assert.False(Reloaded().checkSavedData(0, 2, 1));
+    }
+
+    [Fact]
+    public void CoopCompletionSavesTheCoopValue()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Classic, () =>
+        {
+            GameObject joe = Scenes.Make("Joe", "Player");
+            joe.AddComponent<Rigidbody2D>();
+            joe.AddComponent<PlayerMovement>().Player = Scenes.PlayerControls[1];
+        });
+        RoomSpaceCheck space = GameObject.FindGameObjectWithTag("Room").GetComponentInChildren<RoomSpaceCheck>();
+        foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
+        EnterExit();
+        Program.Press(KeyCode.Return);
+
+        Assert.True(Program.RunUntilScene("W0L2", 2f));
+        Assert.True(Reloaded().checkSavedData(0, 1, 5));
+        Assert.False(Reloaded().checkSavedData(0, 1, 1));
+    }
+
+    static void Collectibles(int count)
+    {
+        GameObject parent = Scenes.Make("Collectibles", "Collectibles");
+        for (int i = 0; i < count; i++)
+        {
+            GameObject item = Scenes.Make("Vinyl" + i, null, parent.transform);
+            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            item.AddComponent<SpriteRenderer>();
+            Scenes.Make("Disc", null, item.transform).AddComponent<SpriteRenderer>();
+            item.AddComponent<CollectiblesStatus>().afterCollectEffectDuration = 0.2f;
+        }
+        GameObject info = Scenes.Make("CollectInfo");
+        info.AddComponent<Text>();
+        info.AddComponent<UITopPanelCollectInfo>();
+        GameObject warning = Scenes.Make("CollectWarning");
+        warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 4;
+        Scenes.Make("WarningText", null, warning.transform).AddComponent<Text>();
+    }
+
+    static void Collect(string name)
+    {
+        GameObject.Find(name).SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>());
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void AllCollectiblesThenTheExitSaveTheCollectResult()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Collect, () => Collectibles(2));
+        Collect("Vinyl0");
+        Assert.Equal("1/2", GameObject.Find("CollectInfo").GetComponent<Text>().text);
+        Collect("Vinyl1");
+        EnterExit();
+        Assert.True(Objective().IsInExitZone);
+
+        Program.Press(KeyCode.Escape);
+
+        Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
+        Assert.True(Reloaded().checkSavedData(0, 1, 2));
+    }
+
+    [Fact]
+    public void ExitIsBlockedWhileItemsAreLeft()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Collect, () => Collectibles(2));
+        Collect("Vinyl0");
+        EnterExit();
+
+        Assert.False(Objective().IsInExitZone);
+        Assert.Equal("1 more points to the next laboratory level", GameObject.Find("WarningText").GetComponent<Text>().text);
+        Program.Press(KeyCode.Return);
+        EngineLoop.Run(1f);
+        Assert.Equal("W0L1", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void BeatenTimeSavesTheBestTimeAndTheTimeTrialResult()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.TimeTrial, () =>
+        {
+            GameObject counter = Scenes.Make("TimeCounter");
+            counter.AddComponent<Text>();
+            counter.AddComponent<UITopPanelTimeTrialCounter>();
+        });
+        TouchRoom();
+        EngineLoop.Run(5f);
+        Assert.Equal("00:15.0", GameObject.Find("TimeCounter").GetComponent<Text>().text.Substring(0, 7));
+        EnterExit();
+
+        Program.Press(KeyCode.Return);
+
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+        SaveSystem save = Reloaded();
+        Assert.True(save.checkSavedData(0, 1, 3));
+        Assert.InRange(save.getBestTime(0, 1), 5f, 5.2f);
+    }
+
+    [Fact]
+    public void SlowerRunKeepsTheBestTime()
+    {
+        Scenes.RegisterAll();
+        Scenes.Save.saveBestLevelTime(0, 1, 3f);
+        LoadLevel("W0L1", LevelObjectiveType.TimeTrial);
+        TouchRoom();
+        EngineLoop.Run(4f);
+        EnterExit();
+        Assert.False(Objective().ObjectiveCompleted);
+
+        Program.Press(KeyCode.Escape);
+        Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
+
+        Assert.Equal(3f, Reloaded().getBestTime(0, 1));
+        Assert.False(Reloaded().checkSavedData(0, 1, 3));
+    }
+
+    [Fact]
+    public void FinishingW1L2UnderSevenSecondsUnlocksItsAchievement()
+    {
+        LoadLevel("W1L2", LevelObjectiveType.TimeTrial);
+        TouchRoom();
+        EngineLoop.Run(8f);
+        EnterExit();
+        Program.Press(KeyCode.Return);
+        Assert.False(Steamworks.SteamUserStats.SetCount.ContainsKey("W1L2_UNDER_7"));
+        Assert.True(Program.RunUntilScene("W1L2", 2f));
+        EngineLoop.Run(0.6f);
+        TouchRoom();
+        EngineLoop.Run(3f);
+        EnterExit();
+        Program.Press(KeyCode.Return);
+
+        Assert.Equal(1, Steamworks.SteamUserStats.SetCount["W1L2_UNDER_7"]);
+        bool achieved;
+        Steamworks.SteamUserStats.GetAchievement("W1L2_UNDER_7", out achieved);
+        Assert.True(achieved);
+    }
+
+    [Fact]
+    public void DamageSliderFollowsTheRoomIntegrity()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Classic);
+        Text shown = GameObject.Find("DamageText").GetComponent<Text>();
+        Transform slider = GameObject.Find("DamageSlider").transform;
+        Assert.Equal("100", shown.text);
+        Assert.Equal(200f, slider.localPosition.x, 3);
+
+        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) });
+        EngineLoop.Run(1f);
+
+        Assert.Equal("81", shown.text);
+        Assert.Equal(-200f + 400f * 0.81f, slider.localPosition.x, 3);
+    }
+}
