@@ -9,14 +9,24 @@ public class ObjectiveTests : EngineTest
 {
     static readonly AudioClip Timer = new AudioClip("timer", 10f);
 
-    /// <summary>Loads a level in the given objective; extra objects are made with the scene.</summary>
+    /// <summary>
+    /// Loads a level in the given objective, the save controller and the sound pool kept from an
+    /// earlier scene; extra objects are made with the scene.
+    /// </summary>
     static void LoadLevel(string scene, LevelObjectiveType objective, System.Action extra = null)
     {
         Scenes.RegisterAll();
         if (Scenes.ScenesData.getActualWorldId(scene) < 0)
             Scenes.ScenesData.levels.Add(new LevelData { worldId = scene[1] - '0', levelId = scene[3] - '0', spSceneName = scene, mpSceneName = scene + "MP" });
         PlayerPrefs.SetFloat(GlobalSoundGameController.ingameMixerTag, 0.4f);
-        EngineLoop.Build(Scenes.SaveController);
+        EngineLoop.Build(() =>
+        {
+            Scenes.SaveController();
+            GameObject pool = Scenes.Make("SoundPool", "SoundPoolManager");
+            pool.AddComponent<SoundPoolController>();
+            pool.AddComponent<AudioSource>();
+        });
+        EngineLoop.Step();
         SaveControllerSingleton.Instance.setActiveObjectiveType(objective);
         EngineLoop.RegisterScene(scene, () =>
         {
