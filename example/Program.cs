@@ -65,6 +65,15 @@ public static class Program
         Console.WriteLine("chair hp: " + chair.GetComponent<FurnitureProperties>().ActualHp + ", room integrity: " + room.GetComponent<RoomDamageHandler>().GetActualRoomIntegrity()
             + "%, damage slider: " + GameObject.Find("DamageText").GetComponent<UnityEngine.UI.Text>().text);
 
+        // Pause, then resume.
+        Press(KeyCode.Escape);
+        IngameMenuController menu = GameObject.FindGameObjectWithTag("IngameMenu").GetComponent<IngameMenuController>();
+        EngineLoop.Step();
+        Console.WriteLine("paused: " + menu.paused + ", time scale " + Time.timeScale + ", menu shown " + menu.MenuCanvas.activeSelf);
+        Press(KeyCode.Escape);
+        EngineLoop.Step();
+        Console.WriteLine("resumed: paused " + menu.paused + ", time scale " + Time.timeScale + ", menu shown " + menu.MenuCanvas.activeSelf);
+
         // The room reaches the exit, then Confirm.
         Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
         foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);

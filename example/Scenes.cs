@@ -198,6 +198,22 @@ public static class Scenes
         menu.MenuCanvas = Make("MenuCanvas", null, ingameMenu.transform);
         menu.mainPanel = Make("MainPanel", null, menu.MenuCanvas.transform);
         menu.soundPanel = Make("SoundPanel", null, menu.MenuCanvas.transform);
+        ingameMenu.AddComponent<UISoundsContainer>();
+        menu.openMenuSound = new AudioClip("menu-open", 0.3f);
+        menu.closeMenuSound = new AudioClip("menu-close", 0.3f);
+        Button resume = Make("Continue", null, menu.mainPanel.transform).AddComponent<Button>();
+        resume.onClick.AddListener(menu.ContinueButtonAction);
+        Slider music = Make("MusicVolume", null, menu.soundPanel.transform).AddComponent<Slider>();
+        IngameMenuSoundController volume = music.gameObject.AddComponent<IngameMenuSoundController>();
+        volume.mixer = SoundGroup.audioMixer;
+        volume.mixerParamName = GlobalSoundGameController.musicMixerTag;
+        music.onValueChanged.AddListener(volume.changeMusicVolume);
+
+        SoundsIDContainer sounds = Make("SoundContainer", "SoundContainer").AddComponent<SoundsIDContainer>();
+        sounds.soundID = new List<SoundsIDContainer.SoundID>
+        {
+            new SoundsIDContainer.SoundID { firstSoundType = SoundType.Wood, secondSoundType = SoundType.Metal, sourceSounds = new List<AudioClip> { new AudioClip("wood-on-metal", 0.4f) } },
+        };
     }
 
     /// <summary>The end-of-level panels; the walkthrough one fills integrity and points texts.</summary>

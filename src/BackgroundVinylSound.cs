@@ -45,7 +45,7 @@ public class BackgroundVinylSound : MonoBehaviour {
         // OnTransitionExitStarted.
         Com.LuisPedroFonseca.ProCamera2D.ProCamera2DTransitionsFX.Instance.OnTransitionExitStarted
             = muteSounds;
-        fadeSoundSpeed = Com.LuisPedroFonseca.ProCamera2D.ProCamera2DTransitionsFX.Instance.DurationExit;
+        fadeSoundSpeed = 1f / Com.LuisPedroFonseca.ProCamera2D.ProCamera2DTransitionsFX.Instance.DurationExit;
 	}
 
     // Update is called once per frame
@@ -62,7 +62,8 @@ public class BackgroundVinylSound : MonoBehaviour {
         // negative.
         if(betweenMusTime <= 0 && musicBits.Count != 0)
         {
-            musicBitsSource.clip = musicBits[getRandomClipIndex()];
+            musicBitsIndex = getRandomClipIndex();
+            musicBitsSource.clip = musicBits[musicBitsIndex];
             musicBitsSource.Play();
 
             waitingForEndSong = true;

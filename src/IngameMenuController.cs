@@ -263,11 +263,11 @@ public class IngameMenuController : MonoBehaviour {
 	IEnumerator pauseOthersCoroutine() {
 		while(true) {
 			if(preventedOpen && inputController.inputScheme.GetButtonDown(ingameMenuButton)) {
-				yield return new WaitForEndOfFrame();
+				yield return null;
 			}
 			if(soundsettingsSubmenuActive && inputController.inputScheme.GetButtonDown(ingameMenuButton)) {
 				exitSoundSettingsButtonAction();
-				yield return new WaitForEndOfFrame();
+				yield return null;
 			}
 			// levelChangeController may be missing in this mode, so the back button is checked
 			// only when it exists.

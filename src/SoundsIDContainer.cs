@@ -26,16 +26,14 @@ public class SoundsIDContainer : MonoBehaviour {
         // The first matching entry in list order wins; null when none match.
         foreach (var item in soundID)
         {
-            if(firstType == item.firstSoundType || secondType == item.secondSoundType) {
-                if(firstType == item.secondSoundType || secondType == item.firstSoundType) {
-                    if(item.sourceSounds.Count == 1) {
-                        return item.sourceSounds[0];
-                    }
-                    else {
-                        // Random.Range with ints excludes the upper bound, so any index from 0 to
-                        // Count - 1.
-                        return item.sourceSounds[UnityEngine.Random.Range(0,item.sourceSounds.Count)];
-                    }
+            if((firstType == item.firstSoundType && secondType == item.secondSoundType) || (firstType == item.secondSoundType && secondType == item.firstSoundType)) {
+                if(item.sourceSounds.Count == 1) {
+                    return item.sourceSounds[0];
+                }
+                else {
+                    // Random.Range with ints excludes the upper bound, so any index from 0 to
+                    // Count - 1.
+                    return item.sourceSounds[UnityEngine.Random.Range(0,item.sourceSounds.Count)];
                 }
             }
         }
