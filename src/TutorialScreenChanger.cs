@@ -83,9 +83,9 @@ public class TutorialScreenChanger : MonoBehaviour {
             {
                 if (!soundTriggered && actualScreenIndex > 0)
                 {
-                    if (soundContainer.nextScreenSound != null && SoundPoolController.instance != null)
+                    if (soundContainer.prevScreenSound != null && SoundPoolController.instance != null)
                     {
-                        SoundPoolController.instance.playSound(soundContainer.nextScreenSound);
+                        SoundPoolController.instance.playSound(soundContainer.prevScreenSound);
                     }
                     soundTriggered = true;
                 }

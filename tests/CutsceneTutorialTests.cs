@@ -1,0 +1,229 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Cutscenes and end credits (J16), tutorial screens and hints (J17).</summary>
+public class CutsceneTutorialTests : EngineTest
+{
+    static GameObject UI(string name, Transform parent)
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    static GameObject CutsceneObject()
+    {
+        Scenes.Camera();
+        Scenes.InputSystem();
+        GameObject cutscene = Scenes.Make("Cutscene", "GameController");
+        cutscene.AddComponent<InputController>();
+        cutscene.AddComponent<LoadingSceneController>().levelProgression = Scenes.Progression;
+        return cutscene;
+    }
+
+    [Fact]
+    public void CutsceneShowsALineAConfirmThenLoadsTheNextLevel()
+    {
+        Scenes.RegisterAll();
+        Scenes.Progression.setWorldAndLevelId(0, 1);
+        CutsceneController controller = null;
+        EngineLoop.Build(() =>
+        {
+            controller = CutsceneObject().AddComponent<CutsceneController>();
+            controller.engText = new TextAsset("0;1;1;Push it!\n0;1;3;Careful\\nnow.\n0;2;1;Another level\n");
+            foreach (string actor in new[] { "Jim", "Joe", "God", "JimNo", "JoeNo", "GodNo" })
+            {
+                GameObject bubble = Scenes.Make(actor + "Bubble");
+                Scenes.Make("Text", null, bubble.transform).AddComponent<Text>();
+                typeof(CutsceneController).GetField(actor.ToLower().Replace("no", "No") + "Bubble").SetValue(controller, bubble);
+            }
+        });
+        EngineLoop.Step();
+        Assert.Equal("Push it!", controller.jimBubble.GetComponentInChildren<Text>().text);
+        Assert.False(controller.godBubble.activeSelf);
+
+        Program.Press(KeyCode.Return);
+        Assert.True(controller.godBubble.activeSelf);
+        Assert.False(controller.jimBubble.activeSelf);
+        Assert.Equal("Careful\nnow.", controller.godBubble.GetComponentInChildren<Text>().text);
+
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+        Assert.True(Program.RunUntilScene("W0L2", 1f));
+    }
+
+    static CutsceneControllerUniversal BuildVoicedCutscene(out AudioSource voice)
+    {
+        Scenes.RegisterAll();
+        Scenes.Progression.setWorldAndLevelId(0, 1);
+        CutsceneControllerUniversal controller = null;
+        AudioSource source = null;
+        EngineLoop.Build(() =>
+        {
+            GameObject cutscene = CutsceneObject();
+            controller = cutscene.AddComponent<CutsceneControllerUniversal>();
+            controller.engText = new TextAsset("0;1;1;Hello\n0;1;1;Bye\n");
+            controller.root = UI("CutsceneCanvas", null);
+            controller.cutsceneScreens = new List<CutsceneScreen>();
+            for (int i = 0; i < 2; i++)
+            {
+                CutsceneScreen screen = UI("Screen" + i, controller.root.transform).AddComponent<CutsceneScreen>();
+                screen.uiText = UI("Text", screen.transform).AddComponent<Text>();
+                screen.bubles = new Image[0];
+                controller.cutsceneScreens.Add(screen);
+            }
+            VoiceOverManager manager = Scenes.Make("VoiceOver01", null, cutscene.transform).AddComponent<VoiceOverManager>();
+            manager.levelId = 1;
+            GameObject line = Scenes.Make("Line0", null, manager.transform);
+            source = line.AddComponent<AudioSource>();
+            source.clip = new AudioClip("hello-voice", 2f);
+            line.AddComponent<VoiceOver>();
+        });
+        voice = source;
+        EngineLoop.Step();
+        return controller;
+    }
+
+    [Fact]
+    public void VoicedCutsceneShowsEachLineForItsVoiceAndConfirmShortensIt()
+    {
+        AudioSource voice;
+        CutsceneControllerUniversal controller = BuildVoicedCutscene(out voice);
+        Text text = controller.cutsceneScreens[1].uiText;
+        Assert.Equal("Hello", text.text);
+        Assert.True(voice.isPlaying);
+
+        EngineLoop.Run(1f);
+        Program.Press(KeyCode.Return);
+        Assert.False(voice.isPlaying);
+        EngineLoop.Run(1f);
+        Assert.Equal("Bye", text.text);
+
+        EngineLoop.Run(1.5f);
+        Assert.Equal("Bye", text.text);
+        Assert.True(Program.RunUntilScene("W0L2", 4f));
+    }
+
+    [Fact]
+    public void PauseSkipsTheVoicedCutscene()
+    {
+        AudioSource voice;
+        BuildVoicedCutscene(out voice);
+
+        Program.Press(KeyCode.Escape);
+
+        Assert.True(Program.RunUntilScene("W0L2", 1f));
+    }
+
+    [Fact]
+    public void CreditsLeaveForTheMainMenuOnlyAfterTheyFinish()
+    {
+        Scenes.RegisterAll();
+        Credits credits = null;
+        EngineLoop.Build(() =>
+        {
+            Scenes.Camera();
+            Scenes.InputSystem();
+            GameObject controller = Scenes.Make("Credits", "GameController");
+            controller.AddComponent<InputController>();
+            credits = UI("Rows", null).AddComponent<Credits>();
+            credits.engText = new TextAsset("0;Programming\n1;Someone\n\n2;thanks\n");
+            GameObject row = UI("Row", null);
+            row.AddComponent<Text>();
+            EngineLoop.Prefab(row);
+            credits.texts = new[] { row.GetComponent<Text>(), row.GetComponent<Text>(), row.GetComponent<Text>() };
+            controller.AddComponent<EndGameCreditsController>().credits = credits;
+        });
+        EngineLoop.Step();
+        Assert.Equal(3, credits.transform.childCount);
+        Assert.Equal("THANKS", credits.transform.GetChild(2).GetComponent<Text>().text);
+        Assert.Equal(-180f, credits.transform.GetChild(2).localPosition.y);
+
+        Input.Press(KeyCode.X);
+        EngineLoop.Run(3f);
+        Assert.False(credits.IsFinished());
+        Assert.Equal("", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+        EngineLoop.Run(4.1f);
+        Assert.True(credits.IsFinished());
+        Assert.True(Program.RunUntilScene("0Main_menu", 2f));
+    }
+
+    [Fact]
+    public void TutorialPagesMoveWithTheirCounterAndSounds()
+    {
+        Scenes.RegisterAll();
+        AudioClip next = new AudioClip("next", 0.2f), previous = new AudioClip("previous", 0.2f);
+        TutorialScreenChanger changer = null;
+        EngineLoop.Build(() =>
+        {
+            Scenes.Camera();
+            Scenes.InputSystem();
+            GameObject game = Scenes.Make("GameController", "GameController");
+            game.AddComponent<InputController>();
+            GameObject pool = Scenes.Make("SoundPool", "SoundPoolManager");
+            pool.AddComponent<SoundPoolController>();
+            pool.AddComponent<AudioSource>();
+            GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
+            sound.soundGroup = Scenes.SoundGroup;
+            GameObject canvas = UI("TutorialCanvas", null);
+            canvas.AddComponent<CanvasScaler>();
+            UISoundsContainer sounds = canvas.AddComponent<UISoundsContainer>();
+            sounds.nextScreenSound = next;
+            sounds.prevScreenSound = previous;
+            GameObject pages = UI("Pages", canvas.transform);
+            changer = pages.AddComponent<TutorialScreenChanger>();
+            changer.changingSpeed = 3840f;
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject page = UI("Page" + i, pages.transform);
+                page.transform.localPosition = new Vector3(1920f * i, 0f, 0f);
+                UI("Counter", UI("Footer", page.transform).transform).AddComponent<Text>();
+            }
+            pages.AddComponent<TutorialScreenPagesCounter>().counterGameobjectName = "Counter";
+        });
+        EngineLoop.Step();
+        Assert.Equal("2/3", GameObject.Find("Page1").GetComponentInChildren<Text>().text);
+
+        Program.Press(KeyCode.PageDown);
+        EngineLoop.Run(1f);
+        Assert.Equal(-1920f, changer.transform.localPosition.x, 3);
+        Program.Press(KeyCode.PageUp);
+        EngineLoop.Run(1f);
+        Assert.Equal(0f, changer.transform.localPosition.x, 3);
+        Assert.False(GameObject.Find("Page1") != null);
+
+        List<AudioClip> played = SoundPoolController.instance.GetComponent<AudioSource>().played;
+        Assert.Equal(new List<AudioClip> { next, previous }, played);
+    }
+
+    [Fact]
+    public void HintShowsOnceTheRoomIsDamagedAndHidesInTheExit()
+    {
+        Scenes.RegisterAll();
+        EngineLoop.RegisterScene("W0L1", () =>
+        {
+            Scenes.Level();
+            GameObject hint = UI("Hint", null);
+            hint.AddComponent<Image>();
+            UI("HintText", hint.transform);
+            hint.AddComponent<TutorialUIHandler>();
+        });
+        EngineLoop.LoadScene("W0L1");
+        EngineLoop.Run(0.6f);
+        Image hint = GameObject.Find("Hint").GetComponent<Image>();
+        Assert.False(hint.enabled);
+
+        for (int i = 0; i < 2; i++)
+            GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) });
+        EngineLoop.Step();
+        Assert.True(hint.enabled);
+
+        Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
+        foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
+        EngineLoop.Run(0.1f);
+        Assert.False(hint.enabled);
+    }
+}
