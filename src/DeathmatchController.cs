@@ -327,6 +327,7 @@ public class DeathmatchController : GameModBase
     {
         fragsSelected = false;
         fragLimit = 2;
+        redScore = blueScore = 0;
     }
     IEnumerator returnToMainMenuWithTransition()
     {

@@ -136,6 +136,7 @@ public class HockeyController : GameModBase {
 
     public void returnToMainMenu() {
         fragsSelected = false;
+        redScore = blueScore = 0;
         LoadingSceneController.LoadScene(LoadingType.MinigamesSelectionScreen);
     }
 
