@@ -158,13 +158,18 @@ public static class Scenes
         damage.wallChunks = new List<RoomDamageHandler.WallChunksChanger>();
         damage.roomChunksToEnable = Make("RoomChunks", null, room.transform);
         damage.defaultWallChunks = EngineLoop.Prefab(Make("WallChunks"));
-        GameObject space = Make("RoomSpace", null, room.transform);
+        GameObject space = Make("RoomSpace", "RoomSpace", room.transform);
         space.AddComponent<BoxCollider2D>().isTrigger = true;
         space.AddComponent<RoomSpaceCheck>();
         Furniture("Chair", room.transform, new Vector3(-1f, 0f, 0f));
         Furniture("Table", room.transform, new Vector3(1f, 0f, 0f));
         foreach (float x in new[] { -1.5f, 1.5f })
-            Make("ExitTrigger", "ExitTrigger", room.transform).AddComponent<OnRoomTriggerHandler>().transform.localPosition = new Vector3(x, 0f, 0f);
+        {
+            GameObject trigger = Make("ExitTrigger", "ExitTrigger", room.transform);
+            trigger.transform.localPosition = new Vector3(x, 0f, 0f);
+            trigger.AddComponent<BoxCollider2D>().isTrigger = true;
+            trigger.AddComponent<OnRoomTriggerHandler>();
+        }
 
         GameObject player = Make("Jim", "Player");
         player.transform.position = new Vector3(-3f, 0f, 0f);
