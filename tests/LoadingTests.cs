@@ -22,6 +22,7 @@ public class LoadingTests : EngineTest
     public void EachLoadingTypeReachesItsScene()
     {
         Scenes.RegisterAll();
+        EngineLoop.Build(Scenes.SaveController);
         Scenes.Progression.setWorldAndLevelId(1, 1);
         LoadingSceneController.LoadScene(LoadingType.NextLevel);
         Assert.True(Program.RunUntilScene("EndGameCredits", 1f));
