@@ -19,6 +19,7 @@ public static class Scenes
     public static PlayerControlsScriptableObject[] PlayerControls;
     public static AudioMixerGroup SoundGroup;
     public static TextAsset English;
+    public static PersistInputDataContainer InputData;
 
     /// <summary>Makes the shared assets and registers every scene's builder.</summary>
     public static void RegisterAll()
@@ -35,6 +36,7 @@ public static class Scenes
         Save = ScriptableObject.CreateInstance<SaveSystem>();
         PlayerControls = new[] { ScriptableObject.CreateInstance<PlayerControlsScriptableObject>(), ScriptableObject.CreateInstance<PlayerControlsScriptableObject>() };
         SoundGroup = new AudioMixerGroup { audioMixer = new AudioMixer() };
+        InputData = ScriptableObject.CreateInstance<PersistInputDataContainer>();
         English = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "english.txt")));
 
         EngineLoop.RegisterScene("splash", Splash);
@@ -56,6 +58,11 @@ public static class Scenes
     {
         Camera();
         SaveController();
+        Make("NXRoot").AddComponent<NXRootModule>().Game = InputData;
+        Make("FrameRate").AddComponent<FrameRateSettings>();
+        Canvas canvas = Make("SplashCanvas").AddComponent<Canvas>();
+        canvas.gameObject.AddComponent<UIAssignCameraToCanvas>().UiCameraTag = "";
+        canvas.gameObject.AddComponent<VersionSystemSingleton>().versionLabel = Make("Version", null, canvas.transform).AddComponent<Text>();
         SplashScreenController splash = Make("SplashScreen").AddComponent<SplashScreenController>();
         splash.splash = new[] { Make("Logo1").AddComponent<Image>(), Make("Logo2").AddComponent<Image>() };
     }
@@ -73,9 +80,10 @@ public static class Scenes
 
     public static void MainMenu()
     {
-        Camera();
+        Camera().AddComponent<TransitionEnterWithProCamera2D>();
         SaveController();
         EventSystem events = InputSystem();
+        GameObject.Find("Main Camera").AddComponent<TransitionDisableInput>().nxInputModule = events.GetComponent<NXInputModule>();
         GameObject menu = Make("MainMenu");
         MainMenuSceneLoader loader = menu.AddComponent<MainMenuSceneLoader>();
         loader.levelProgressionContainer = Progression;
@@ -277,12 +285,13 @@ public static class Scenes
         properties.mpFurnituresProperties = health;
     }
 
-    public static void Camera()
+    public static GameObject Camera()
     {
         GameObject cam = Make("Main Camera", "MainCamera");
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<UnityEngine.Camera>();
         cam.AddComponent<ProCamera2DTransitionsFX>();
+        return cam;
     }
 
     /// <summary>The save controller: kept across scenes, so the copy in a later scene removes itself.</summary>
