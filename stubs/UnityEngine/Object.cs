@@ -121,12 +121,14 @@ namespace UnityEngine
             if (type == typeof(RectTransform) && !(transform is RectTransform))
             {
                 RectTransform rt = new RectTransform();
-                rt.CopyFrom(transform);
+                transform.MoveHierarchyTo(rt);
                 components[components.IndexOf(transform)] = rt;
                 transform = rt;
                 rt.Attach(this);
                 return rt;
             }
+            if ((typeof(UI.Graphic).IsAssignableFrom(type) || type == typeof(Canvas)) && !(transform is RectTransform))
+                AddComponent(typeof(RectTransform));
             Component c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);

@@ -22,6 +22,18 @@ namespace UnityEngine
             localScale = other.localScale;
         }
 
+        /// <summary>Hands this transform's place in the hierarchy to its replacement (a RectTransform).</summary>
+        internal void MoveHierarchyTo(Transform replacement)
+        {
+            replacement.CopyFrom(this);
+            replacement.parentTransform = parentTransform;
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = replacement;
+            foreach (Transform c in children) c.parentTransform = replacement;
+            replacement.children.AddRange(children);
+            children.Clear();
+            parentTransform = null;
+        }
+
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
