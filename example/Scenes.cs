@@ -242,24 +242,42 @@ public static class Scenes
         picker.collectResults = Make("CollectResults", null, results.transform);
         picker.timeTrialResults = Make("TimeTrialResults", null, results.transform);
         picker.walkthroughResults = Make("WalkthroughResults", null, results.transform);
-        UIResultsWalkthrough walkthrough = picker.walkthroughResults.AddComponent<UIResultsWalkthrough>();
+        UIResultsWalkthrough walkthrough = Panel<UIResultsWalkthrough>(picker.walkthroughResults);
         Transform panel = picker.walkthroughResults.transform;
-        walkthrough.finishedHeader = (RectTransform)new GameObject("Header", typeof(RectTransform)).transform;
-        walkthrough.pointsObtainText = PanelText("PointsText", panel);
-        walkthrough.roomIntegrityText = PanelText("IntegrityText", panel);
         walkthrough.unlockDmText = PanelText("UnlockDmText", panel);
         walkthrough.unlockCollectModeText = PanelText("UnlockCollectText", PanelText("UnlockCollect", panel).transform);
-        walkthrough.pointsIndicator = Make("PointsIndicator", null, panel);
         walkthrough.continueUIComponent = Make("Continue", null, panel);
         walkthrough.backToLevelSelectionNavigation = Make("Back", null, panel);
         walkthrough.roomIntegrityTextSpId = 3;
         walkthrough.roomIntegrityTextMpId = 3;
-        walkthrough.unlockPointTextId = 4;
-        walkthrough.unlockLabLevelTextId = 5;
-        walkthrough.allLaboratoryPointsUnlockedTextId = 6;
-        walkthrough.getPointOnlyTextId = 7;
         walkthrough.openCollectModeTextId = 8;
+        Panel<UIResultsCollect>(picker.collectResults);
+        UIResultsTimeTrial timeTrial = Panel<UIResultsTimeTrial>(picker.timeTrialResults);
+        timeTrial.timeTrialHeaderText = PanelText("TimeHeader", picker.timeTrialResults.transform);
+        timeTrial.goalTimeText = PanelText("GoalTime", picker.timeTrialResults.transform);
+        timeTrial.currentTimeText = PanelText("RunTime", picker.timeTrialResults.transform);
+        timeTrial.beatenTimeTextId = 9;
+        timeTrial.notBeatenTimeTextId = 10;
+        timeTrial.goalTimeTextId = 11;
+        timeTrial.currentTimeTextId = 12;
         foreach (GameObject shown in new[] { picker.collectResults, picker.timeTrialResults, picker.walkthroughResults }) shown.SetActive(false);
+    }
+
+    /// <summary>A results panel with the texts every objective's panel has.</summary>
+    static T Panel<T>(GameObject panel) where T : UIResultsBase
+    {
+        T results = panel.AddComponent<T>();
+        string prefix = panel.name == "WalkthroughResults" ? "" : panel.name;
+        results.finishedHeader = (RectTransform)new GameObject("Header", typeof(RectTransform)).transform;
+        results.pointsObtainText = PanelText(prefix + "PointsText", panel.transform);
+        results.roomIntegrityText = PanelText(prefix + "IntegrityText", panel.transform);
+        results.pointsIndicator = Make(prefix + "PointsIndicator", null, panel.transform);
+        results.integrityTextId = 3;
+        results.unlockPointTextId = 4;
+        results.unlockLabLevelTextId = 5;
+        results.allLaboratoryPointsUnlockedTextId = 6;
+        results.getPointOnlyTextId = 7;
+        return results;
     }
 
     static Text PanelText(string name, Transform parent)

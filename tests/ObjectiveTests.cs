@@ -60,16 +60,42 @@ public class ObjectiveTests : EngineTest
         return save;
     }
 
+    static GameObject RootObject(string name)
+    {
+        return System.Linq.Enumerable.First(SceneManager.GetActiveScene().GetRootGameObjects(), g => g.name == name);
+    }
+
     static ObjectiveBase Objective() { return MechanicsHelper.getObjectiveScript(); }
 
     [Fact]
     public void ExitShowsTheWalkthroughResultsAndFreezesTheActors()
     {
-        LoadLevel("W0L1", LevelObjectiveType.Classic);
+        LoadLevel("W0L1", LevelObjectiveType.Classic, () =>
+        {
+            GameObject.Find("GameController").GetComponent<CanvasLanguageController>().engText = new TextAsset("3;Room integrity: ^%\n13;Fine\n14;Scratched\n15;Wrecked\n16;Gone\n");
+            ResultsInfoHandler info = Scenes.Make("FurnitureInfo").AddComponent<ResultsInfoHandler>();
+            info.resultText = Scenes.Make("FurnitureInfoText").AddComponent<Text>();
+            info.objectsToShow = new List<GameObject> { info.resultText.gameObject };
+            GameObject state = Scenes.Make("ChairState");
+            state.SetActive(false);
+            state.AddComponent<Text>();
+            UIFurnitureDamageDisplayText display = state.AddComponent<UIFurnitureDamageDisplayText>();
+            display.furnitureType = FurnitureType.Chair;
+            display.lowDamageTextId = 13; display.mediumDamageTextId = 14; display.highDamageTextId = 15; display.destroyedTextId = 16;
+            Scenes.Make("Hud").AddComponent<ObjectDisableOnExitZone>();
+        });
+        Assert.False(GameObject.Find("FurnitureInfoText") != null);
+        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(30f, 0f) });
         EnterExit();
 
+        Assert.Equal("\nChair: 70% \nTable: 100% \n", GameObject.Find("FurnitureInfoText").GetComponent<Text>().text);
+        Assert.False(GameObject.Find("Hud") != null);
+        GameObject chairState = RootObject("ChairState");
+        chairState.SetActive(true);
+        Assert.Equal("Scratched", chairState.GetComponent<Text>().text);
+
         Assert.True(GameObject.Find("WalkthroughResults").activeSelf);
-        Assert.Equal("Room integrity: 100%", GameObject.Find("IntegrityText").GetComponent<Text>().text);
+        Assert.Equal("Room integrity: 81%", GameObject.Find("IntegrityText").GetComponent<Text>().text);
         Assert.False(GameObject.Find("Jim").GetComponent<PlayerMovement>().enabled);
         Program.Press(KeyCode.Escape);
         Assert.False(GameObject.Find("IngameMenu").GetComponent<IngameMenuController>().paused);
@@ -148,8 +174,35 @@ public class ObjectiveTests : EngineTest
 
         Program.Press(KeyCode.Escape);
 
+        Assert.True(GameObject.Find("CollectResults").activeSelf);
+        Assert.Equal("Room integrity: 100%", GameObject.Find("CollectResultsIntegrityText").GetComponent<Text>().text);
         Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
         Assert.True(Reloaded().checkSavedData(0, 1, 2));
+    }
+
+    [Fact]
+    public void SpawnerPlacesTheCollectiblesTheObjectiveCounts()
+    {
+        Sprite vinyl = new Sprite { name = "vinyl" };
+        LoadLevel("W0L1", LevelObjectiveType.Collect, () =>
+        {
+            Collectibles(1);
+            GameObject points = Scenes.Make("SpawnPoints");
+            for (int i = 0; i < 4; i++) Scenes.Make("Point" + i, null, points.transform).transform.position = new Vector3(10f * i, 5f, 0f);
+            RandomCollectibleSpawner spawner = GameObject.Find("Collectibles").AddComponent<RandomCollectibleSpawner>();
+            spawner.spawnersParent = points.transform;
+            spawner.collectible = GameObject.Find("Vinyl0");
+            spawner.numberOfCollectiblesToSpawn = 3;
+            CollectModeItemsHandler look = spawner.collectible.AddComponent<CollectModeItemsHandler>();
+            look.worldTextures = new List<CollectModeItemsHandler.WorldTex> { new CollectModeItemsHandler.WorldTex { worldPrefix = "W0", texturesToWorld = new List<Sprite> { vinyl } } };
+        });
+        CollectObjectsObjectiveController collect = (CollectObjectsObjectiveController)Objective();
+        Assert.Equal(3, collect.totalNumberOfItems);
+        Assert.Equal("0/3", GameObject.Find("CollectInfo").GetComponent<Text>().text);
+        Transform items = GameObject.Find("Collectibles").transform;
+        Assert.Equal(3, new HashSet<float>(new[] { items.GetChild(0).position.x, items.GetChild(1).position.x, items.GetChild(2).position.x }).Count);
+        Assert.All(new[] { items.GetChild(0), items.GetChild(1), items.GetChild(2) }, t => Assert.Equal(vinyl, t.GetComponent<SpriteRenderer>().sprite));
+        Assert.NotEqual(Vector3.one, items.GetChild(0).localScale);
     }
 
     [Fact]
@@ -179,6 +232,10 @@ public class ObjectiveTests : EngineTest
         EngineLoop.Run(5f);
         Assert.Equal("00:15.0", GameObject.Find("TimeCounter").GetComponent<Text>().text.Substring(0, 7));
         EnterExit();
+        Assert.Equal("New record!", GameObject.Find("TimeHeader").GetComponent<Text>().text);
+        Assert.Equal("Goal: 00:20.00", GameObject.Find("GoalTime").GetComponent<Text>().text);
+        Assert.StartsWith("Your time: 00:05.", GameObject.Find("RunTime").GetComponent<Text>().text);
+        Assert.True(GameObject.Find("TimeTrialResultsPointsIndicator").activeSelf);
 
         Program.Press(KeyCode.Return);
 
@@ -198,6 +255,8 @@ public class ObjectiveTests : EngineTest
         EngineLoop.Run(4f);
         EnterExit();
         Assert.False(Objective().ObjectiveCompleted);
+        Assert.Equal("Too slow", GameObject.Find("TimeHeader").GetComponent<Text>().text);
+        Assert.Equal("Goal: 00:03.00", GameObject.Find("GoalTime").GetComponent<Text>().text);
 
         Program.Press(KeyCode.Escape);
         Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
