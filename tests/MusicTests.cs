@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Music across scenes and the level's ambient and movement sounds (J14), the gramophone horn (J13).</summary>
+public class MusicTests : EngineTest
+{
+    static readonly AudioClip MenuSong = new AudioClip("menu-song", 1f), Song1 = new AudioClip("w0-song1", 3f), Song2 = new AudioClip("w0-song2", 3f);
+
+    [Fact]
+    public void MusicFollowsTheWorldsPlaylistDucksForTheEndScreenAndMutesOnListedScenes()
+    {
+        Scenes.RegisterAll();
+        MusicPlaylistManager music = null;
+        EngineLoop.RegisterScene("0Main_menu", () =>
+        {
+            Scenes.MainMenu();
+            GameObject player = Scenes.Make("Music");
+            player.AddComponent<AudioSource>().volume = 0.8f;
+            music = player.AddComponent<MusicPlaylistManager>();
+            music.scenesMusicSelector = new List<MusicPlaylistManager.ScenesSoundContainer>
+            {
+                new MusicPlaylistManager.ScenesSoundContainer { worldId = "0M", musicbg = new[] { MenuSong } },
+                new MusicPlaylistManager.ScenesSoundContainer { worldId = "W0", musicbg = new[] { Song1, Song2 } },
+            };
+            music.muteOnScenes = new List<string> { "EndGameCredits" };
+            music.loadingSceneName = "3LoadingScene";
+            music.fadeSpeed = 4f;
+            music.vinylGlobalSettings = ScriptableObject.CreateInstance<VinylEffectGlobalSettingsContainer>();
+            music.vinylGlobalSettings.vinylClips = new List<AudioClip> { new AudioClip("crackle", 60f) };
+            music.hushedVolumeOnEndGameScreen = 0.2f;
+        });
+        EngineLoop.LoadScene("0Main_menu");
+        EngineLoop.Step();
+        Assert.Equal(MenuSong, music.audioSource.clip);
+        Assert.True(music.audioSource.isPlaying);
+
+        LoadingSceneController.LoadScene("W0L1");
+        Program.RunUntilScene("W0L1", 1f);
+        EngineLoop.Run(1.1f);
+        Assert.Contains(music.audioSource.clip, new[] { Song1, Song2 });
+        Assert.Equal(MenuSong, music.audioSource.played[0]);
+
+        music.adjustEndGameScreenMusicVolume(1f);
+        EngineLoop.Run(0.5f);
+        Assert.InRange(music.audioSource.volume, 0.1f, 0.2f);
+        EngineLoop.Run(1f);
+        Assert.Equal(0.8f, music.audioSource.volume, 3);
+
+        LoadingSceneController.LoadScene("EndGameCredits");
+        Program.RunUntilScene("EndGameCredits", 1f);
+        EngineLoop.Run(0.5f);
+        Assert.False(music.audioSource.isPlaying);
+        int played = music.audioSource.played.Count;
+        EngineLoop.Run(2f);
+        Assert.Equal(played, music.audioSource.played.Count);
+    }
+
+    [Fact]
+    public void AmbienceRoomAndMovementSoundsFollowTheLevel()
+    {
+        Scenes.RegisterAll();
+        EngineLoop.RegisterScene("W0L1", () =>
+        {
+            Scenes.Level();
+            GameObject waterfall = Scenes.Make("Waterfall");
+            AudioSource rush = waterfall.AddComponent<AudioSource>();
+            rush.clip = new AudioClip("rush", 10f);
+            rush.maxDistance = 12f;
+            waterfall.AddComponent<AmbientSoundHandler>();
+            GameObject room = GameObject.FindGameObjectWithTag("Room");
+            GameObject walls = Scenes.Make("RoomSounds", null, room.transform);
+            walls.AddComponent<AudioSource>().clip = new AudioClip("thud", 0.5f);
+            Scenes.Make("LeftSide", null, walls.transform).AddComponent<BoxCollider2D>().transform.localPosition = new Vector3(0f, 10f, 0f);
+            walls.AddComponent<RoomSoundTrigger>();
+            GameObject cart = Scenes.Make("Cart");
+            cart.AddComponent<Rigidbody2D>();
+            cart.AddComponent<AudioSource>().clip = new AudioClip("wheels", 10f);
+            cart.AddComponent<ObjectPlaySoundOnMovement>().volumeVelocityTreshold = 1f;
+            GameObject horn = Scenes.Make("Horn");
+            horn.AddComponent<ParticleSystem>();
+            GramophoneHornEffect effect = horn.AddComponent<GramophoneHornEffect>();
+            effect.resizeMagnitude = 1.5f;
+            effect.resizingSpeed = 1f;
+            effect.musicMixerParamName = GlobalSoundGameController.musicMixerTag;
+            effect.masterMixerParamName = GlobalSoundGameController.masterMixerTag;
+            effect.particleNotes = new List<ParticleSystem> { horn.GetComponent<ParticleSystem>() };
+        });
+        EngineLoop.LoadScene("W0L1");
+        EngineLoop.Run(0.6f);
+        AudioSource ambience = GameObject.Find("Waterfall").GetComponent<AudioSource>();
+        Assert.True(ambience.isPlaying);
+        Camera.main.transform.position = new Vector3(20f, 0f, -10f);
+        EngineLoop.Step();
+        Assert.False(ambience.isPlaying);
+
+        AudioSource thud = GameObject.Find("RoomSounds").GetComponent<AudioSource>();
+        Assert.False(thud.isPlaying);
+        Scenes.Make("Wall").AddComponent<BoxCollider2D>().transform.position = new Vector3(0.5f, 10f, 0f);
+        EngineLoop.Step();
+        Assert.True(thud.isPlaying);
+
+        Rigidbody2D cart = GameObject.Find("Cart").GetComponent<Rigidbody2D>();
+        cart.velocity = new Vector2(3f, 0f);
+        EngineLoop.Step();
+        Assert.True(GameObject.Find("Cart").GetComponent<AudioSource>().isPlaying);
+        cart.velocity = Vector2.zero;
+        EngineLoop.Run(0.2f);
+        Assert.False(GameObject.Find("Cart").GetComponent<AudioSource>().isPlaying);
+
+        Transform horn = GameObject.Find("Horn").transform;
+        EngineLoop.Run(0.5f);
+        Assert.True(horn.localScale.x > 1f && horn.localScale.x <= 1.5f);
+        Assert.True(horn.GetComponent<ParticleSystem>().isPlaying);
+        PlayerPrefs.SetFloat(GlobalSoundGameController.musicMixerTag, 0f);
+        GameObject.Find("IngameMenu").GetComponent<IngameMenuController>().exitSoundSettingsButtonAction();
+        EngineLoop.Step();
+        Assert.Equal(1f, horn.localScale.x);
+        Assert.False(horn.GetComponent<ParticleSystem>().isPlaying);
+    }
+}
