@@ -81,11 +81,11 @@ namespace UnityEngine
             get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(s.x), Math.Abs(s.y), 0f)); }
         }
         public bool IsTouching(Collider2D other) { return enabled && other.enabled && bounds.Intersects(other.bounds); }
-        /// <summary>Touching an enabled collider on a layer of the filter's mask.</summary>
+        /// <summary>Touching an enabled collider the filter lets through (its mask only counts with useLayerMask).</summary>
         public bool IsTouching(ContactFilter2D filter)
         {
             foreach (Collider2D c in FindObjectsOfType<Collider2D>())
-                if (c != this && (filter.useTriggers || !c.isTrigger) && (filter.layerMask & (1 << c.gameObject.layer)) != 0 && IsTouching(c)) return true;
+                if (c != this && (filter.useTriggers || !c.isTrigger) && (!filter.useLayerMask || (filter.layerMask & (1 << c.gameObject.layer)) != 0) && IsTouching(c)) return true;
             return false;
         }
         public ColliderDistance2D Distance(Collider2D other)
@@ -156,7 +156,7 @@ namespace UnityEngine
 
     public struct ContactFilter2D
     {
-        public bool useTriggers;
+        public bool useTriggers, useLayerMask;
         public LayerMask layerMask;
         public void NoFilter() { }
     }
@@ -202,16 +202,17 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> layers = new List<string> { "Default" };
+        /// <summary>The project's named layers: Unity's Default and the game's level walls.</summary>
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int> { { "Default", 0 }, { "LevelWall", 8 } };
         int mask;
         public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
-        /// <summary>Each name gets its own layer number the first time it is asked for.</summary>
+        /// <summary>-1 for a name that is not a layer, as in Unity.</summary>
         public static int NameToLayer(string layerName)
         {
-            if (!layers.Contains(layerName)) layers.Add(layerName);
-            return layers.IndexOf(layerName);
+            int layer;
+            return layerName != null && layers.TryGetValue(layerName, out layer) ? layer : -1;
         }
     }
 
