@@ -76,6 +76,22 @@ public class CutsceneTutorialTests : EngineTest
             }
             VoiceOverManager manager = Scenes.Make("VoiceOver01", null, cutscene.transform).AddComponent<VoiceOverManager>();
             manager.levelId = 1;
+            GameObject tune = Scenes.Make("Tune", null, manager.transform);
+            tune.AddComponent<AudioSource>().clip = new AudioClip("tune", 30f);
+            tune.AddComponent<CutceneMusic>().time = 0.5f;
+            GameObject jim = UI("JimPortrait", controller.root.transform);
+            UI("Body", jim.transform).AddComponent<Image>();
+            CutceneFaceAnimation face = jim.AddComponent<CutceneFaceAnimation>();
+            face.root = (RectTransform)jim.transform;
+            face.face = UI("Face", jim.transform).AddComponent<Image>();
+            face.faces = new[] { new Sprite { name = "smile" }, new Sprite { name = "frown" } };
+            face.startPostion = new Vector3(-500f, 0f, 0f);
+            face.startScale = 0.5f;
+            face.scale = 1f;
+            face.speed = 4f;
+            face.state = 1;
+            controller.cutsceneScreens[1].character = face;
+            controller.cutsceneScreens[1].characterIn = true;
             GameObject line = Scenes.Make("Line0", null, manager.transform);
             source = line.AddComponent<AudioSource>();
             source.clip = new AudioClip("hello-voice", 2f);
@@ -94,8 +110,16 @@ public class CutsceneTutorialTests : EngineTest
         Text text = controller.cutsceneScreens[1].uiText;
         Assert.Equal("Hello", text.text);
         Assert.True(voice.isPlaying);
+        AudioSource tune = GameObject.Find("Tune").GetComponent<AudioSource>();
+        Assert.False(tune.isPlaying);
+        EngineLoop.Run(0.5f);
+        Assert.True(tune.isPlaying);
+        Transform portrait = GameObject.Find("JimPortrait").transform;
+        Assert.Equal(Vector3.zero, portrait.localPosition);
+        Assert.Equal(1f, portrait.localScale.x);
+        Assert.NotNull(GameObject.Find("Face").GetComponent<Image>().overrideSprite);
 
-        EngineLoop.Run(1f);
+        EngineLoop.Run(0.5f);
         Program.Press(KeyCode.Return);
         Assert.False(voice.isPlaying);
         EngineLoop.Run(1f);

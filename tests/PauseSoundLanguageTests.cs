@@ -196,7 +196,23 @@ public class PauseSoundLanguageTests : EngineTest
     [Fact]
     public void TextsResolveFromTheLanguageFile()
     {
-        LoadLevel();
+        LoadLevel(() =>
+        {
+            GameObject canvas = new GameObject("MenuTexts", typeof(RectTransform));
+            canvas.AddComponent<CanvasLanguageController>().engText = Scenes.English;
+            GameObject label = new GameObject("StoryLabel", typeof(RectTransform));
+            label.transform.SetParent(canvas.transform, false);
+            label.AddComponent<Text>().fontSize = 20;
+            label.AddComponent<IngameTextLocalisationSelector>().textId = 1;
+            label.AddComponent<CharacterSpacing>().finalAlignmentOffset = 4f;
+            GameObject icon = new GameObject("StoryIcon", typeof(RectTransform));
+            icon.transform.SetParent(label.transform, false);
+            ((RectTransform)icon.transform).sizeDelta = new Vector2(30f, 30f);
+            icon.AddComponent<Image>();
+            icon.AddComponent<ImgToText>();
+        });
+        Assert.Equal("Story", GameObject.Find("StoryLabel").GetComponent<Text>().text);
+        Assert.Equal(-(5 * 20 * 0.5f + 30f) / 2f + 4f, GameObject.Find("StoryIcon").transform.localPosition.x, 3);
         Assert.Equal("Level completed!", GameObject.Find("LevelName").GetComponent<Text>().text);
         Assert.Equal("Room integrity: 42%", TextLanguageSelector.getTextFromLanguageFileWithReplacedString(3, "42"));
         Assert.Equal("fallback", TextLanguageSelector.getTextFromLanguageFile(99, "fallback"));
