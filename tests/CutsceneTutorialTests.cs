@@ -224,6 +224,37 @@ public class CutsceneTutorialTests : EngineTest
     }
 
     [Fact]
+    public void TipFadesInWhilePlayersStandStillAndOutWhenTheyMove()
+    {
+        Scenes.RegisterAll();
+        EngineLoop.RegisterScene("W0L1", () =>
+        {
+            Scenes.Level();
+            GameObject tips = Scenes.Make("Tips");
+            tips.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Push from below\n2;Wait for your friend\n");
+            UIIngameTipsHandler handler = tips.AddComponent<UIIngameTipsHandler>();
+            handler.tipsSelector = new List<UIIngameTipsHandler.TipsSelector> { new UIIngameTipsHandler.TipsSelector { tipId = 2, coop = true } };
+            handler.onStartTipsTimer = 1f;
+            handler.showTipsTimer = 2f;
+            handler.fadeDuration = 0.2f;
+            handler.fadeOutDelay = 0.1f;
+            handler.tipText = Scenes.Make("TipText").AddComponent<Text>();
+        });
+        EngineLoop.LoadScene("W0L1");
+        Text tip = GameObject.Find("TipText").GetComponent<Text>();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(0f, tip.color.a);
+        EngineLoop.Run(0.8f);
+        Assert.Equal("Push from below", tip.text);
+        Assert.Equal(1f, tip.color.a);
+
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Run(0.5f);
+        Input.SetAxis("Horizontal", 0f);
+        Assert.Equal(0f, tip.color.a);
+    }
+
+    [Fact]
     public void HintShowsOnceTheRoomIsDamagedAndHidesInTheExit()
     {
         Scenes.RegisterAll();
