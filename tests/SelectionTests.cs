@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -93,6 +94,97 @@ public class SelectionTests : EngineTest
         Assert.True(Program.RunUntilScene("W0L1MP", 2f));
         Assert.Equal(LevelObjectiveType.Classic, SaveControllerSingleton.Instance.actualLevelObjectveType);
         LevelSelectionSpMpChangeHandler.type = GameModeType.Singleplayer;
+    }
+
+    static Text UIText(string name, Transform parent)
+    {
+        return UI(name, parent).AddComponent<Text>();
+    }
+
+    [Fact]
+    public void LevelSelectionTextsAndBadgesFollowTheSave()
+    {
+        Scenes.RegisterAll();
+        foreach (int value in new[] { 0, 1, 2 }) Scenes.Save.saveLevelProgress(0, 1, value);
+        Scenes.Save.saveLevelProgress(0, 2, 0);
+        Sprite spIcon = new Sprite { name = "sp", rect = new Rect(0f, 0f, 64f, 32f) };
+        EngineLoop.RegisterScene("1LevelsSelection", () =>
+        {
+            Scenes.LevelSelection();
+            GameObject.Find("GameController").AddComponent<CanvasLanguageController>().engText =
+                new TextAsset("1;First steps\n2;Second steps\n3;Finish the level\n4;Find the vinyls\n5;Beat the time\n6;All done\n7;Switch to co-op\n");
+            Transform canvas = GameObject.Find("LevelSelectionCanvas").transform;
+            UIText("LevelName", canvas).gameObject.AddComponent<LevelSelectionLevelNameChanger>().levelsTextId = new List<int> { 1, 2 };
+            LevelSelectionObjectivesInfoText hint = UIText("Hint", canvas).gameObject.AddComponent<LevelSelectionObjectivesInfoText>();
+            hint.spLevelNotFinishedId = 3; hint.itemsNotFoundId = 4; hint.timeTrialNotBeatenId = 5; hint.timeTrialBeatenText = 6;
+            GameObject points = UI("Points", canvas);
+            UIText("PointsText", points.transform).gameObject.AddComponent<LevelsSelectionPointsInfoText>();
+            Image pointsIcon = UI("PointsIcon", points.transform).AddComponent<Image>();
+            pointsIcon.sprite = new Sprite { texture = new Texture2D { width = 40 } };
+            pointsIcon.gameObject.AddComponent<LevelSelectionPointImgAdjuster>();
+            Image mode = UI("Mode", canvas).AddComponent<Image>();
+            mode.gameObject.AddComponent<LevelSelectionModeIndicator>().spImg = spIcon;
+            UIText("SwitchText", canvas).gameObject.AddComponent<LevelSelectionSPMPIdentificatorText>().switchToMpTextId = 7;
+            Scenes.Make("SpMp").AddComponent<LevelSelectionSpMpChangeHandler>();
+            foreach (string level in new[] { "Level1", "Level2" })
+            {
+                GameObject badge = UI("CollectBadge", GameObject.Find("World0").transform.Find(level));
+                badge.AddComponent<LevelSelectionButtonOverlayNotification>().objectiveToDisplay = LevelObjectiveType.Collect;
+            }
+        });
+        LevelSelectionButtonHandler.highlightType = LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel;
+        LevelSelectionSpMpChangeHandler.type = GameModeType.Singleplayer;
+        EngineLoop.LoadScene("1LevelsSelection");
+        EngineLoop.Step();
+
+        Assert.Equal("Second steps", GameObject.Find("LevelName").GetComponent<Text>().text);
+        Assert.Equal("Finish the level", GameObject.Find("Hint").GetComponent<Text>().text);
+        Assert.Equal("2× ", GameObject.Find("PointsText").GetComponent<Text>().text);
+        Assert.Equal(spIcon, GameObject.Find("Mode").GetComponent<Image>().sprite);
+        Assert.Equal(new Vector2(64f, 32f), ((RectTransform)GameObject.Find("Mode").transform).sizeDelta);
+        Assert.Equal("Switch to co-op", GameObject.Find("SwitchText").GetComponent<Text>().text);
+        Assert.Equal(3 * 14 * 0.5f / 2f + 20f + 20f, GameObject.Find("PointsIcon").transform.localPosition.x, 3);
+        Assert.True(GameObject.Find("World0").transform.Find("Level1/CollectBadge").gameObject.activeSelf);
+        Assert.False(GameObject.Find("World0").transform.Find("Level2/CollectBadge").gameObject.activeSelf);
+
+        Input.SetAxis("Horizontal", -1f);
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", 0f);
+        EngineLoop.Step();
+        Assert.Equal("First steps", GameObject.Find("LevelName").GetComponent<Text>().text);
+        Assert.Equal("Beat the time", GameObject.Find("Hint").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void NextWorldButtonOpensTheNextWorldOnceTheLastLevelIsFinished()
+    {
+        Scenes.RegisterAll();
+        foreach (int level in new[] { 1, 2 }) { Scenes.Save.saveLevelProgress(0, level, 0); Scenes.Save.saveLevelProgress(0, level, 1); }
+        Scenes.Save.saveLevelProgress(1, 1, 0);
+        LevelSelectionNextWorldButton next = null;
+        EngineLoop.RegisterScene("1LevelsSelection", () =>
+        {
+            Scenes.LevelSelection();
+            GameObject arrow = UI("NextWorld", GameObject.Find("World0").transform);
+            arrow.transform.localPosition = new Vector3(800f, 0f, 0f);
+            arrow.AddComponent<Image>();
+            arrow.AddComponent<Button>();
+            next = arrow.AddComponent<LevelSelectionNextWorldButton>();
+            next.type = LevelSelectionNextWorldButton.Type.NextWorld;
+        });
+        typeof(LevelSelectionButtonHandler).GetProperty("WorldIdKeeper").SetValue(null, 0);
+        typeof(LevelSelectionButtonHandler).GetProperty("LevelIdKeeper").SetValue(null, 2);
+        LevelSelectionButtonHandler.highlightType = LevelSelectionButtonHandler.HighlightButtonType.StoryLevel;
+        EngineLoop.LoadScene("1LevelsSelection");
+        EngineLoop.Step();
+        Assert.True(next.GetComponent<Button>().interactable);
+
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", 0f);
+        EngineLoop.Run(1f);
+
+        Assert.Equal("World1", Selected().transform.parent.name);
     }
 
     static GameObject UI(string name, Transform parent)
