@@ -1,6 +1,7 @@
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>A level: input, players and camera (J7), furniture damage and the room's destruction (J8).</summary>
@@ -73,6 +74,93 @@ public class LevelTests : EngineTest
         Assert.Equal(4f, GameObject.Find("Jim").GetComponent<Rigidbody2D>().drag);
         Assert.Equal(20f, GameObject.Find("Joe").GetComponent<PlayerMovement>().MovementSpeed);
         Assert.Equal(6f, GameObject.Find("Joe").GetComponent<Rigidbody2D>().drag);
+    }
+
+    [Fact]
+    public void PlayerShowsThePushingFaceAgainstTheRoomAndLatchesTheFirstTouch()
+    {
+        Sprite keys = new Sprite { name = "keys" }, pad = new Sprite { name = "pad" };
+        LoadLevel(() =>
+        {
+            GameObject jim = GameObject.Find("Jim");
+            PlayerAnimation animation = jim.AddComponent<PlayerAnimation>();
+            animation.standartFace = Scenes.Make("Face", null, jim.transform);
+            Scenes.Make("Blink", null, animation.standartFace.transform).AddComponent<Animator>();
+            animation.pushingFace = Scenes.Make("PushFace", null, jim.transform);
+            animation.objectToPingPong = Scenes.Make("Hat", null, jim.transform).transform;
+            animation.pingPongAngle = 20f;
+            animation.pingPongSpeed = 1f;
+            animation.exitTime = 0.3f;
+            GameObject hints = new GameObject("ControlHints", typeof(RectTransform));
+            NavigationTextureChanger changer = hints.AddComponent<NavigationTextureChanger>();
+            changer.keyboardTexture = keys;
+            changer.gamepadTexture = pad;
+            new GameObject("ConfirmHint", typeof(RectTransform)).AddComponent<Image>().transform.SetParent(hints.transform, false);
+            GameObject pusher = Scenes.Make("LeftPusher", null, GameObject.FindGameObjectWithTag("Room").transform);
+            RoomMovement push = pusher.AddComponent<RoomMovement>();
+            push.MovementTrigger = RoomMovement.RoomMovementTrigger.Left;
+            push.RoomMovementSpeed = 10f;
+        });
+        GameObject jimObject = GameObject.Find("Jim");
+        Collision2D roomHit = new Collision2D { collider = Room().GetComponent<Collider2D>() };
+        Assert.True(GameObject.Find("Face") != null);
+        jimObject.SendMessage("OnCollisionStay2D", roomHit);
+        jimObject.SendMessage("OnCollisionEnter2D", roomHit);
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Run(0.3f);
+        Assert.True(GameObject.Find("PushFace") != null);
+        Assert.False(GameObject.Find("Face") != null);
+        Assert.NotEqual(0f, GameObject.Find("Hat").transform.eulerAngles.z);
+        Assert.True(jimObject.GetComponent<PlayerTouchRoomDetectionHandler>().playerTouchedRoom);
+
+        jimObject.SendMessage("OnCollisionExit2D", roomHit);
+        Assert.True(jimObject.transform.Find("Face/Blink").GetComponent<Animator>().enabled);
+        EngineLoop.Run(0.4f);
+        Assert.True(GameObject.Find("Face") != null);
+        Assert.True(jimObject.GetComponent<PlayerTouchRoomDetectionHandler>().playerTouchedRoom);
+        Assert.Equal(pad, GameObject.Find("ConfirmHint").GetComponent<Image>().sprite);
+        Input.SetAxis("Horizontal", 0f);
+        Input.SetAxis("HorizontalKeyboard", 1f);
+        EngineLoop.Step();
+        Assert.Equal(keys, GameObject.Find("ConfirmHint").GetComponent<Image>().sprite);
+
+        Rigidbody2D room = Room().GetComponent<Rigidbody2D>();
+        room.velocity = Vector2.zero;
+        GameObject.Find("LeftPusher").SendMessage("OnTriggerStay2D", jimObject.GetComponent<Collider2D>());
+        Assert.True(room.velocity.x < 0f);
+    }
+
+    [Fact]
+    public void DebugFreeCameraTakesTheCameraFromThePlayers()
+    {
+        LoadLevel(() =>
+        {
+            GameObject cam = GameObject.Find("Main Camera");
+            cam.AddComponent<ProCamera2D>().AddCameraTarget(GameObject.Find("Jim").transform);
+            cam.AddComponent<ProCamera2DNumericBoundaries>();
+            cam.AddComponent<CameraFreeLook>().freeCamMovementSpeed = 0.5f;
+            GameObject.Find("Jim").AddComponent<GameObjectCameraClamp>();
+            GameObject minimap = Scenes.Make("MinimapCamera", null, cam.transform);
+            minimap.AddComponent<Camera>();
+            minimap.AddComponent<AdjustCameraSizeToParentCameraSize>();
+        });
+        Camera.main.orthographicSize = 7f;
+        EngineLoop.Step();
+        Assert.Equal(7f, GameObject.Find("MinimapCamera").GetComponent<Camera>().orthographicSize);
+
+        Debug.isDebugBuild = true;
+        try
+        {
+            Program.Press(KeyCode.C);
+            Input.SetAxis("Horizontal", 1f);
+            EngineLoop.Step();
+        }
+        finally { Debug.isDebugBuild = false; }
+
+        Assert.Empty(ProCamera2D.Instance.CameraTargets);
+        Assert.False(GameObject.Find("Main Camera").GetComponent<ProCamera2DNumericBoundaries>().enabled);
+        Assert.False(GameObject.Find("Jim").GetComponent<PlayerMovement>().enabled);
+        Assert.Equal(0.5f, Camera.main.transform.position.x, 3);
     }
 
     [Fact]
