@@ -151,6 +151,76 @@ public class MinigameTests : EngineTest
     }
 
     [Fact]
+    public void DeathmatchHudPlayersAndTvArrowFollowTheMatch()
+    {
+        Scenes.RegisterAll();
+        DeathmatchController.resetFraGselectionBoard();
+        typeof(DeathmatchWallScoreController).GetProperty("scored").SetValue(null, false);
+        EngineLoop.RegisterScene("DM1", () =>
+        {
+            Deathmatch();
+            GameObject hud = UI("Hud", null);
+            foreach (PlayerColorEnum side in new[] { PlayerColorEnum.JIM, PlayerColorEnum.JOE, PlayerColorEnum.NONE })
+            {
+                GameObject text = UI(side + "Score", hud.transform);
+                text.AddComponent<Text>();
+                DeathmatchUItext score = text.AddComponent<DeathmatchUItext>();
+                score.playerColor = side;
+                score.fragLimitTextId = 0;
+            }
+            GameObject onFrag = UI("Scores", hud.transform);
+            hud.AddComponent<DeatmatchOnFragHandler>().onFragElement = new List<GameObject> { onFrag };
+            GameObject table = Scenes.Make("Table");
+            DeathmMatchTableCollisionHandler tableHandler = table.AddComponent<DeathmMatchTableCollisionHandler>();
+            GameObject jim = GameObject.Find("Jim");
+            DeathMatchPlayerAnimation faces = jim.AddComponent<DeathMatchPlayerAnimation>();
+            faces.tableCollider = tableHandler;
+            faces.playerColor = PlayerColorEnum.JIM;
+            faces.animationWarTimeDelay = 0.2f;
+            foreach (string state in new[] { "Idle", "War", "Won", "Lost" })
+                typeof(DeathMatchPlayerAnimation).GetField(state.ToLower() + "State").SetValue(faces, Scenes.Make("Jim" + state, null, jim.transform));
+            jim.AddComponent<DeathMatchDisableScriptOnFrag>().scriptToDisable = jim.GetComponent<PlayerMovement>();
+            GameObject marker = Scenes.Make("TvArrow");
+            marker.AddComponent<SpriteRenderer>();
+            marker.AddComponent<MarkerContainer>();
+            EngineLoop.Prefab(marker);
+            GameObject tv = GameObject.Find("JOETV");
+            tv.AddComponent<DeathmatchTrackTvOutsideOfCamera>().markerPrefab = marker;
+            GameObject start = UI("StartButton", GameObject.Find("DeathmatchCanvas").transform);
+            start.AddComponent<Button>().onClick.AddListener(start.AddComponent<DeatmatchUIStartMatchButton>().startMatchAction);
+        });
+        EngineLoop.LoadScene("DM1");
+        EngineLoop.Step();
+        Assert.False(GameObject.Find("IngameMenu") != null);
+        Assert.False(GameObject.Find("Scores") != null);
+        Assert.Equal("Frag limit: 2", GameObject.Find("NONEScore").GetComponent<Text>().text);
+        GameObject.Find("StartButton").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Step();
+        Assert.True(GameObject.Find("IngameMenu") != null);
+        Assert.True(GameObject.Find("Scores") != null);
+
+        GameObject.Find("Table").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.Find("GoalWall").AddComponent<BoxCollider2D>() });
+        Assert.True(GameObject.Find("JimWar") != null);
+        GameObject.Find("Table").SendMessage("OnCollisionExit2D", new Collision2D { collider = GameObject.Find("GoalWall").GetComponent<Collider2D>() });
+        EngineLoop.Run(0.3f);
+        Assert.True(GameObject.Find("JimIdle") != null);
+
+        GameObject tvObject = GameObject.Find("JOETV");
+        tvObject.transform.position = new Vector3(-40f, 0f, 0f);
+        EngineLoop.Step();
+        Assert.True(GameObject.Find("TvArrow(Clone)") != null);
+        Assert.Equal(SCREENEDGE.LEFT, tvObject.GetComponent<DeathmatchTrackTvOutsideOfCamera>().edge);
+
+        TvDown(PlayerColorEnum.JOE);
+        EngineLoop.Run(1.6f);
+        Assert.Equal("JIM: 1/2", GameObject.Find("JIMScore").GetComponent<Text>().text);
+        Assert.Equal("JOE: 0/2", GameObject.Find("JOEScore").GetComponent<Text>().text);
+        Assert.True(GameObject.Find("JimWon") != null);
+        Assert.False(GameObject.Find("Jim").GetComponent<PlayerMovement>().enabled);
+        Assert.False(GameObject.Find("TvArrow(Clone)") != null);
+    }
+
+    [Fact]
     public void SecondTvWithinTheDelayIsADraw()
     {
         LoadDeathmatch();
