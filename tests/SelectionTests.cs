@@ -234,6 +234,16 @@ public class SelectionTests : EngineTest
                 handler.minigameSceneName = "W9LAB" + i;
                 button.onClick.AddListener(handler.loadMinigame);
             }
+            GameObject arrow = UI("ToCompetitive", lab.transform);
+            arrow.transform.localPosition = new Vector3(600f, 0f, 0f);
+            arrow.AddComponent<Button>();
+            arrow.AddComponent<MinigamesSelectionWorldChangingButtons>().type = MinigamesSelectionWorldChangingButtons.Type.NextWorld;
+            MinigamesSelectionDMTopPanelPicker panel = UI("DmPanel", canvas.transform).AddComponent<MinigamesSelectionDMTopPanelPicker>();
+            panel.frontTopImage = UI("Front", panel.transform).AddComponent<Image>();
+            panel.backTopImage = UI("Back", panel.transform).AddComponent<Image>();
+            panel.lockedPanelSprite = new Sprite { name = "locked" };
+            panel.unlockedPanelSprite = new Sprite { name = "unlocked" };
+            panel.worldSprites = new List<Sprite> { new Sprite { name = "city" } };
             MinigamesSelectionLevelDescriptionText text = UI("Description", lab.transform).AddComponent<MinigamesSelectionLevelDescriptionText>();
             description = text.gameObject.AddComponent<Text>();
             text.gameMode = GameModeType.Laboratory;
@@ -256,8 +266,10 @@ public class SelectionTests : EngineTest
     [Fact]
     public void MinigamesSelectionDescribesTheHighlightedLabAndLoadsIt()
     {
-        Text description = BuildMinigamesSelection(3, 1);
+        Text description = BuildMinigamesSelection(3, 2);
         Assert.Equal("LAB1", Selected().name);
+        Assert.Equal("unlocked", GameObject.Find("Front").GetComponent<Image>().sprite.name);
+        Assert.Equal("city", GameObject.Find("Back").GetComponent<Image>().sprite.name);
 
         Input.SetAxis("Horizontal", 1f);
         EngineLoop.Step();
@@ -277,8 +289,11 @@ public class SelectionTests : EngineTest
         EventSystem.current.SetSelectedGameObject(GameObject.Find("LAB2"));
         Assert.Equal("Locked, points needed: 3.", description.text);
         Program.Press(KeyCode.Return);
+        Assert.Equal("locked", GameObject.Find("Front").GetComponent<Image>().sprite.name);
 
-        Program.Press(KeyCode.PageDown);
+        Input.SetAxis("Horizontal", 1f);
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", 0f);
         EngineLoop.Run(1f);
         Assert.Equal("Deathmatch", Selected().name);
         Program.Press(KeyCode.Return);
