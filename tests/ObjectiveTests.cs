@@ -288,6 +288,47 @@ public class ObjectiveTests : EngineTest
     }
 
     [Fact]
+    public void FinishingTheWorldsLastLevelBarelyIntactUnlocksBothAchievementsOnce()
+    {
+        Scenes.RegisterAll();
+        foreach (int value in new[] { 0, 4, 1 }) Scenes.Save.saveLevelProgress(0, 1, value);
+        foreach (int value in new[] { 0, 4 }) Scenes.Save.saveLevelProgress(0, 2, value);
+        LoadLevel("W0L2", LevelObjectiveType.Classic);
+        Collision2D hit = new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) };
+        for (int i = 0; i < 3; i++) GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", hit);
+        for (int i = 0; i < 2; i++) GameObject.Find("Table").SendMessage("OnCollisionEnter2D", hit);
+        hit.relativeVelocity = new Vector2(8f, 0f);
+        GameObject.Find("Table").SendMessage("OnCollisionEnter2D", hit);
+        EngineLoop.Step();
+        Assert.Equal(1, GameObject.Find("GameController").GetComponent<LevelDamageLimitController>().getOverallPercentageDamage());
+        EnterExit();
+
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+
+        Assert.Equal(1, Steamworks.SteamUserStats.SetCount["COMPLETE_TUTORIAL"]);
+        Assert.Equal(1, Steamworks.SteamUserStats.SetCount["FINISH_BELOW_1"]);
+        Assert.False(Steamworks.SteamUserStats.SetCount.ContainsKey("COMPLETE_W1"));
+    }
+
+    [Fact]
+    public void CoopW2L3WithoutLostFurnitureUnlocksItsAchievement()
+    {
+        LoadLevel("W2L3", LevelObjectiveType.Classic, () =>
+        {
+            GameObject joe = Scenes.Make("Joe", "Player");
+            joe.AddComponent<Rigidbody2D>();
+            joe.AddComponent<PlayerMovement>().Player = Scenes.PlayerControls[1];
+        });
+        RoomSpaceCheck space = GameObject.FindGameObjectWithTag("Room").GetComponentInChildren<RoomSpaceCheck>();
+        foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
+        EnterExit();
+        Program.Press(KeyCode.Escape);
+
+        Assert.Equal(1, Steamworks.SteamUserStats.SetCount["W2L3_MP_FURNITURE_NO_LOST"]);
+    }
+
+    [Fact]
     public void DamageSliderFollowsTheRoomIntegrity()
     {
         LoadLevel("W0L1", LevelObjectiveType.Classic);
