@@ -142,6 +142,14 @@ public class LevelPartsTests : EngineTest
             trains.nextTrainDelay = 1f;
             trains.trainAudio = train.AddComponent<AudioSource>();
             trains.trainAudioFadeSpeed = 1f;
+            ObjectConstantMoving water = Scenes.Make("Water").AddComponent<ObjectConstantMoving>();
+            water.movementDirection = new Vector3(0f, 2f, 0f);
+            water.movementSpeed = 1f;
+            water.startDelay = 0.5f;
+            water.stopAfterSeconds = 1.5f;
+            ObjectLeaningContinously sign = Scenes.Make("Sign").AddComponent<ObjectLeaningContinously>();
+            sign.rotationSpeed = 10f;
+            sign.oneSideDuration = 2f;
             GameObject block = Scenes.Make("Liftable");
             block.AddComponent<Rigidbody2D>();
             block.AddComponent<LiftableBlock>();
@@ -152,11 +160,15 @@ public class LevelPartsTests : EngineTest
         Assert.InRange(GameObject.Find("Fan").transform.eulerAngles.z, 89f, 92f);
         Assert.InRange(GameObject.Find("Wall").transform.position.y, 0.59f, 0.62f);
         Assert.Equal(4f, GameObject.Find("Train").transform.position.x);
+        Assert.Equal(0.5f, GameObject.Find("Water").transform.position.y, 1);
+        Assert.InRange(GameObject.Find("Sign").transform.eulerAngles.z, 9.5f, 10.5f);
         GameObject.Find("Liftable").transform.position = new Vector3(0f, -1f, 0f);
         EngineLoop.Run(1f);
         Assert.Equal(0f, GameObject.Find("Platform").transform.position.x, 1);
         Assert.Equal(0f, GameObject.Find("Swing").transform.position.x, 1);
         Assert.Equal(0f, GameObject.Find("Liftable").transform.position.y);
+        Assert.Equal(1f, GameObject.Find("Water").transform.position.y, 1);
+        Assert.InRange(GameObjectHelper.WrapAngle(GameObject.Find("Sign").transform.eulerAngles.z), -1f, 1f);
 
         Room().GetComponent<RoomDamageHandler>().instantDestroy();
         EngineLoop.Step();

@@ -183,6 +183,15 @@ public class MenuTests : EngineTest
                 if (first == null) first = b; else second = b;
             }
             second.transform.localPosition = new Vector3(0f, -100f, 0f);
+            fonts.disabledFontColor = new Color32(139, 72, 0, 64);
+            GameObject volume = UI("Volume", canvas.transform);
+            volume.transform.localPosition = new Vector3(0f, -200f, 0f);
+            volume.AddComponent<Slider>();
+            GameObject volumeLabel = UI("VolumeLabel", canvas.transform);
+            volumeLabel.AddComponent<Text>().color = fonts.normalFontColor;
+            volumeLabel.AddComponent<BetterOutline>();
+            volumeLabel.AddComponent<GradientColor>();
+            volume.AddComponent<TextChangedOnSliderSelected>().textAffected = volumeLabel;
             events.firstSelectedGameObject = first.gameObject;
         });
         EngineLoop.Run(0.1f);
@@ -199,6 +208,22 @@ public class MenuTests : EngineTest
 
         Program.Press(KeyCode.Return);
         Assert.Contains(enter, GameObject.FindGameObjectWithTag("SoundPoolManager").GetComponents<AudioSource>()[0].played);
+
+        Text volumeLabel = GameObject.Find("VolumeLabel").GetComponent<Text>();
+        Assert.Equal((Color)fonts.normalFontColor, volumeLabel.color);
+        EngineLoop.Run(0.1f);
+        Input.SetAxis("Vertical", -1f);
+        EngineLoop.Step();
+        Input.SetAxis("Vertical", 0f);
+        EngineLoop.Step();
+        Assert.Equal("Volume", Selected().name);
+        Assert.Equal((Color)fonts.highlightedFontColor, volumeLabel.color);
+        Assert.True(volumeLabel.GetComponent<BetterOutline>().enabled);
+        second.interactable = false;
+        Select(second.gameObject);
+        EngineLoop.Step();
+        Assert.Equal((Color)fonts.normalFontColor, volumeLabel.color);
+        Assert.Equal((Color)fonts.disabledFontColor, second.GetComponentInChildren<Text>().color);
     }
 
     [Fact]
