@@ -218,7 +218,7 @@ public class LevelPartsTests : EngineTest
     [Fact]
     public void BuildingBlocksSetUpTheirBodiesAndColliders()
     {
-        PhysicsMaterial2D ice = new PhysicsMaterial2D { friction = 0f };
+        PhysicsMaterial2D ice = new PhysicsMaterial2D();
         LoadLevel(() =>
         {
             GameObject blocks = Scenes.Make("LevelBlocks");

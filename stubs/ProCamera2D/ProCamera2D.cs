@@ -13,8 +13,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     public class CameraTarget
     {
         public Transform TargetTransform;
-        public float TargetInfluenceH = 1f, TargetInfluenceV = 1f;
-        public Vector2 TargetOffset;
     }
 
     public class ProCamera2D : MonoBehaviour
@@ -25,7 +23,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f, float duration = 0f, Vector2 targetOffset = default(Vector2))
         {
-            CameraTarget t = new CameraTarget { TargetTransform = targetTransform, TargetInfluenceH = targetInfluenceH, TargetInfluenceV = targetInfluenceV, TargetOffset = targetOffset };
+            CameraTarget t = new CameraTarget { TargetTransform = targetTransform };
             CameraTargets.Add(t);
             return t;
         }

@@ -59,7 +59,6 @@ namespace Steamworks
         public static bool StoreStats() { stored.UnionWith(set); return true; }
         public static bool GetAchievement(string name, out bool achieved) { achieved = stored.Contains(name); return true; }
         public static string GetAchievementDisplayAttribute(string name, string key) { return name; }
-        public static bool RequestCurrentStats() { return false; }
         internal static void Reset() { set.Clear(); stored.Clear(); SetCount.Clear(); }
     }
 }

@@ -16,9 +16,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop, mute, playOnAwake = true;
-        public float spatialBlend;
         public float maxDistance = 500f;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         bool playing;
@@ -39,7 +37,6 @@ namespace UnityEngine
         public void Play() { playing = true; startedAt = Time.unscaledTime; if (clip != null) played.Add(clip); }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
-        public void UnPause() { if (clip != null) playing = true; }
         public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
     }

@@ -12,9 +12,7 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject;
         public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     public class AxisEventData : BaseEventData
@@ -63,7 +61,6 @@ namespace UnityEngine.EventSystems
         /// <summary>The enabled EventSystem of the scene.</summary>
         public static EventSystem current { get { return FindObjectsOfType<EventSystem>().FirstOrDefault(e => e.enabled); } }
         public GameObject currentSelectedGameObject { get { return selected; } }
-        public BaseInputModule currentInputModule { get { return module; } }
 
         public void SetSelectedGameObject(GameObject go) { SetSelectedGameObject(go, new BaseEventData(this)); }
         public void SetSelectedGameObject(GameObject go, BaseEventData data)

@@ -21,7 +21,6 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public float gravityScale = 1f;
         public bool simulated = true;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         public RigidbodyType2D bodyType;
         public RigidbodyConstraints2D constraints;
         public Vector2 centerOfMass;
@@ -62,18 +61,13 @@ namespace UnityEngine
         }
     }
 
-    public class PhysicsMaterial2D : Object
-    {
-        public float friction = 0.4f;
-        public float bounciness;
-    }
+    public class PhysicsMaterial2D : Object { }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
-        public float density = 1f;
         public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
         /// <summary>World box of the collider (the host sets sizes; a collider without one is a unit box).</summary>
         public virtual Bounds bounds
@@ -94,13 +88,6 @@ namespace UnityEngine
             float dx = Math.Max(a.min.x - b.max.x, b.min.x - a.max.x), dy = Math.Max(a.min.y - b.max.y, b.min.y - a.max.y);
             return new ColliderDistance2D { distance = Math.Max(dx, dy), isValid = true };
         }
-        public int OverlapCollider(ContactFilter2D filter, Collider2D[] results)
-        {
-            int n = 0;
-            foreach (Collider2D c in FindObjectsOfType<Collider2D>())
-                if (c != this && c.enabled && c.bounds.Intersects(bounds) && n < results.Length) results[n++] = c;
-            return n;
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -114,29 +101,19 @@ namespace UnityEngine
         }
     }
 
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class CircleCollider2D : Collider2D { }
 
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
-        public int pathCount = 1;
-        public Vector2[] GetPath(int index) { return points; }
-        public void SetPath(int index, Vector2[] path) { points = path; }
     }
 
-    public class CompositeCollider2D : Collider2D
-    {
-        public enum GeometryType { Outlines, Polygons }
-        public GeometryType geometryType;
-        public void GenerateGeometry() { }
-    }
+    public class CompositeCollider2D : Collider2D { }
 
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public Vector2 relativeVelocity;
-        public ContactPoint2D[] contacts = new ContactPoint2D[0];
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
@@ -149,16 +126,10 @@ namespace UnityEngine
         public bool isOverlapped { get { return distance < 0f; } }
     }
 
-    public struct ContactPoint2D
-    {
-        public Vector2 point, normal;
-    }
-
     public struct ContactFilter2D
     {
         public bool useTriggers, useLayerMask;
         public LayerMask layerMask;
-        public void NoFilter() { }
     }
 
     public struct RaycastHit2D
@@ -219,22 +190,9 @@ namespace UnityEngine
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
-        public bool enableCollision;
         public float breakForce = float.PositiveInfinity;
     }
-    public class AnchoredJoint2D : Joint2D
-    {
-        public Vector2 anchor, connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
-    }
-    public struct JointAngleLimits2D { public float min, max; }
-    public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
-    public class HingeJoint2D : AnchoredJoint2D
-    {
-        public bool useLimits, useMotor;
-        public JointAngleLimits2D limits;
-        public JointMotor2D motor;
-    }
+    public class HingeJoint2D : Joint2D { }
 
     /// <summary>A 3D collider: a box of the object's scale around its position.</summary>
     public class Collider : Behaviour

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public bool orthographic = true;
-        public Color backgroundColor;
         public float depth;
 
         /// <summary>The enabled camera tagged "MainCamera".</summary>
@@ -50,12 +49,7 @@ namespace UnityEngine
         }
     }
 
-    public class Material : Object
-    {
-        public Color color = Color.white;
-        public Texture mainTexture;
-    }
-    public class Texture : Object { public int width, height; }
+    public class Texture : Object { public int width; }
     public class Texture2D : Texture { }
 
     public class Sprite : Object
@@ -71,9 +65,6 @@ namespace UnityEngine
         public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
-        public int sortingLayerID;
-        public Material sharedMaterial;
-        public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material()); } set { sharedMaterial = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one)); } }
         /// <summary>True when the bounds overlap the main camera's view.</summary>
         public bool isVisible
@@ -92,7 +83,7 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
         public Vector2 size = Vector2.one;
         public override Bounds bounds
         {
@@ -110,8 +101,6 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
         public Vector2[] uv = new Vector2[0];
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
     }
     public class MeshFilter : Component
@@ -126,13 +115,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         public string playing { get; private set; }
         public readonly HashSet<string> triggers = new HashSet<string>();
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { playing = stateName; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public void SetBool(string name, bool value) { }
     }
 
     /// <summary>Plays clips for their length.</summary>
@@ -168,7 +154,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public bool playOnAwake = true;
         public MainModule main { get { return new MainModule { system = this }; } }
-        public int particleCount { get { return particles.Length; } }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }

@@ -55,7 +55,6 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetButton(string name) { return held.Contains(name); }
         public static bool GetButtonUp(string name) { return up.Contains(name); }
@@ -107,8 +106,6 @@ namespace UnityEngine
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { object v; return prefs.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-        public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void DeleteAll() { prefs.Clear(); }
         public static void Save() { }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
         public float progress { get { return isDone ? 1f : 0.9f; } }
     }
 }
@@ -21,7 +20,6 @@ namespace UnityEngine.SceneManagement
         readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
         public string name { get { return sceneName; } }
-        public bool isLoaded { get { return sceneName == EngineLoop.activeScene; } }
         public GameObject[] GetRootGameObjects()
         {
             string n = sceneName;

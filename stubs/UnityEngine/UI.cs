@@ -8,11 +8,9 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
     {
         public Camera worldCamera;
-        public RenderMode renderMode;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
@@ -36,8 +34,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
@@ -48,21 +44,16 @@ namespace UnityEngine.UI
         public Vector2 referenceResolution = new Vector2(1920f, 1080f);
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
     public class Text : MaskableGraphic
     {
         public string text = "";
         public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
-        public TextAnchor alignment;
         /// <summary>Width of the text on one line: half the font size a character.</summary>
         public float preferredWidth
         {
             get { return (text ?? "").Split('\n').Max(l => l.Length) * fontSize * 0.5f; }
         }
-        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize * 1.15f; } }
     }
 
     public class Image : MaskableGraphic
@@ -71,7 +62,6 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Sprite overrideSprite;
         public Type type;
-        public float fillAmount = 1f;
         public void SetNativeSize()
         {
             if (sprite != null && transform is RectTransform rt) rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -81,7 +71,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IMoveHandler, ISelectHandler, IDeselectHandler
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
 
         public bool IsInteractable()
         {
@@ -168,11 +157,6 @@ namespace UnityEngine.UI
             else base.OnMove(eventData);
         }
     }
-}
-
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
 
 namespace UnityEngine.Events
