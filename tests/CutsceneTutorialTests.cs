@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Cutscenes and end credits (J16), tutorial screens and hints (J17).</summary>
 public class CutsceneTutorialTests : EngineTest
 {
-    static GameObject UI(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
-
     static GameObject CutsceneObject()
     {
         Scenes.Camera();
@@ -272,7 +265,7 @@ public class CutsceneTutorialTests : EngineTest
         Assert.False(hint.enabled);
 
         for (int i = 0; i < 2; i++)
-            GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) });
+            GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = RoomCollider(), relativeVelocity = new Vector2(90f, 0f) });
         EngineLoop.Step();
         Assert.True(hint.enabled);
 

@@ -6,23 +6,9 @@ using Xunit;
 /// <summary>In-level HUD and co-op helpers (J12).</summary>
 public class HudTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
-
     static void LoadCoopLevel(System.Action extra)
     {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () =>
-        {
-            Scenes.Level();
-            GameObject joe = Scenes.Make("Joe", "Player");
-            joe.AddComponent<Rigidbody2D>();
-            joe.AddComponent<BoxCollider2D>();
-            joe.AddComponent<PlayerMovement>().Player = Scenes.PlayerControls[1];
-            joe.AddComponent<SpriteRenderer>();
-            extra();
-        });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
+        LoadLevel(() => { Joe().AddComponent<SpriteRenderer>(); extra(); });
     }
 
     static Image HudImage(string name)

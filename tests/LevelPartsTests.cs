@@ -6,16 +6,6 @@ using Xunit;
 /// <summary>Moving parts and level building blocks (J22).</summary>
 public class LevelPartsTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
-
-    static void LoadLevel(System.Action extra)
-    {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); extra(); });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Step();
-    }
-
     static void Enter(GameObject zone, IEnumerable<GameObject> what, bool exit = false)
     {
         foreach (GameObject go in what.ToList()) zone.SendMessage(exit ? "OnTriggerExit2D" : "OnTriggerEnter2D", go.GetComponent<Collider2D>());
@@ -32,7 +22,7 @@ public class LevelPartsTests : EngineTest
             ElevatorMovement movement = elevator.AddComponent<ElevatorMovement>();
             movement.positionToMove = new Vector3(0f, 3f, 0f);
             movement.elevatorSpeed = 3f;
-        });
+        }, 1f / 60f);
         GameObject elevatorObject = GameObject.Find("Elevator");
         List<GameObject> aboard = GameObject.FindGameObjectsWithTag("ExitTrigger").Concat(new[] { GameObject.Find("Jim") }).ToList();
 
@@ -76,7 +66,7 @@ public class LevelPartsTests : EngineTest
             Node("Node", liana.transform, true);
             Node("Bottom", liana.transform, true);
             liana.AddComponent<LianaDynamicCreator>().numberOfNodes = 4;
-        });
+        }, 1f / 60f);
         Transform bridgeT = GameObject.Find("Bridge").transform;
         Assert.Equal(3 + 5, bridgeT.childCount);
         List<HingeJoint2D> chain = bridgeT.GetComponentsInChildren<HingeJoint2D>().ToList();
@@ -104,7 +94,7 @@ public class LevelPartsTests : EngineTest
             NoGravityZone ngz = zone.AddComponent<NoGravityZone>();
             ngz.LinarDrag = 3f;
             ngz.GravityScale = 0f;
-        });
+        }, 1f / 60f);
         Rigidbody2D body = Room().GetComponent<Rigidbody2D>();
         GameObject zoneObject = GameObject.Find("Space");
         zoneObject.SendMessage("OnTriggerStay2D", Room().GetComponent<Collider2D>());
@@ -153,7 +143,7 @@ public class LevelPartsTests : EngineTest
             GameObject block = Scenes.Make("Liftable");
             block.AddComponent<Rigidbody2D>();
             block.AddComponent<LiftableBlock>();
-        });
+        }, 1f / 60f);
         EngineLoop.Run(1f);
         Assert.Equal(2f, GameObject.Find("Platform").transform.position.x, 1);
         Assert.Equal(1f, GameObject.Find("Swing").transform.position.x, 1);
@@ -189,7 +179,7 @@ public class LevelPartsTests : EngineTest
             spawner.objectsToSpawn = prefabs;
             spawner.spawnTimer = 1f;
             spawner.timeToKill = 2.5f;
-        });
+        }, 1f / 60f);
         List<string> spawned = new List<string>();
         for (int i = 0; i < 4; i++)
         {
@@ -210,7 +200,7 @@ public class LevelPartsTests : EngineTest
             wind.windGraph = new AnimationCurve(new Keyframe(0f, 5f), new Keyframe(100f, 5f));
             wind.rigidAffected = new[] { Room().GetComponent<Rigidbody2D>() };
             Scenes.Make("Emitter", null, wind.transform).AddComponent<WindRayEmitter>().transform.position = new Vector3(-10f, 1.2f, 0f);
-        });
+        }, 1f / 60f);
         EngineLoop.Run(0.5f);
         Assert.True(Room().GetComponent<Rigidbody2D>().velocity.x > 1f);
     }
@@ -252,7 +242,7 @@ public class LevelPartsTests : EngineTest
             spots.spawnPoints = new List<Transform> { Scenes.Make("Spot1").transform, Scenes.Make("Spot2").transform };
             spots.spawnPoints[0].position = new Vector3(7f, 7f, 0f);
             spots.spawnPoints[1].position = new Vector3(-7f, 7f, 0f);
-        });
+        }, 1f / 60f);
         EngineLoop.Run(1.1f);
         Assert.Equal(ice, GameObject.Find("Block").GetComponent<Collider2D>().sharedMaterial);
         Assert.Equal(ice, GameObject.Find("Composite").GetComponent<Collider2D>().sharedMaterial);

@@ -7,33 +7,11 @@ using Xunit;
 /// <summary>A level: input, players and camera (J7), furniture damage and the room's destruction (J8).</summary>
 public class LevelTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
     static FurnitureProperties Chair() { return GameObject.Find("Chair").GetComponent<FurnitureProperties>(); }
 
     static void Hit(FurnitureProperties furniture, float speed)
     {
         furniture.SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>(), relativeVelocity = new Vector2(speed, 0f) });
-    }
-
-    /// <summary>Loads a level; extra objects are made with the scene, before their Awake.</summary>
-    static void LoadLevel(System.Action extra = null)
-    {
-        Scenes.RegisterAll();
-        NXInputModule.method = InputMethod.GAMEPAD;
-        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); if (extra != null) extra(); });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
-    }
-
-    static GameObject Joe()
-    {
-        GameObject joe = Scenes.Make("Joe", "Player");
-        joe.AddComponent<Rigidbody2D>().drag = 2f;
-        PlayerMovement movement = joe.AddComponent<PlayerMovement>();
-        movement.MovementSpeed = 20f;
-        movement.Player = Scenes.PlayerControls[1];
-        joe.AddComponent<PlayerIdentification>().playerType = PlayerColorEnum.JOE;
-        return joe;
     }
 
     [Fact]
@@ -96,7 +74,7 @@ public class LevelTests : EngineTest
             changer.keyboardTexture = keys;
             changer.gamepadTexture = pad;
             new GameObject("ConfirmHint", typeof(RectTransform)).AddComponent<Image>().transform.SetParent(hints.transform, false);
-            GameObject pusher = Scenes.Make("LeftPusher", null, GameObject.FindGameObjectWithTag("Room").transform);
+            GameObject pusher = Scenes.Make("LeftPusher", null, Room().transform);
             RoomMovement push = pusher.AddComponent<RoomMovement>();
             push.MovementTrigger = RoomMovement.RoomMovementTrigger.Left;
             push.RoomMovementSpeed = 10f;

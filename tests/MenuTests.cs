@@ -7,13 +7,6 @@ using Xunit;
 
 public class MenuTests : EngineTest
 {
-    static GameObject UI(string name, Transform parent = null)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
-
     static Button MenuButton(string name, Transform parent, UnityEngine.Events.UnityAction onClick)
     {
         Button button = UI(name, parent).AddComponent<Button>();

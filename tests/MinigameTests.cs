@@ -8,13 +8,6 @@ using Xunit;
 /// <summary>Deathmatch (J19) and hockey (J20).</summary>
 public class MinigameTests : EngineTest
 {
-    static GameObject UI(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
-
     /// <summary>What both minigame scenes hold: camera, input, players, sound, the in-game menu.</summary>
     static GameObject MinigameBase()
     {

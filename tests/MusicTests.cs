@@ -69,7 +69,7 @@ public class MusicTests : EngineTest
             rush.clip = new AudioClip("rush", 10f);
             rush.maxDistance = 12f;
             waterfall.AddComponent<AmbientSoundHandler>();
-            GameObject room = GameObject.FindGameObjectWithTag("Room");
+            GameObject room = Room();
             GameObject walls = Scenes.Make("RoomSounds", null, room.transform);
             walls.AddComponent<AudioSource>().clip = new AudioClip("thud", 0.5f);
             Scenes.Make("LeftSide", null, walls.transform).AddComponent<BoxCollider2D>().transform.localPosition = new Vector3(0f, 10f, 0f);

@@ -41,16 +41,9 @@ public class ObjectiveTests : EngineTest
         EngineLoop.Run(0.6f);
     }
 
-    static void EnterExit()
-    {
-        Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
-        foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
-        EngineLoop.Run(0.1f);
-    }
-
     static void TouchRoom()
     {
-        GameObject.FindGameObjectWithTag("Player").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>() });
+        GameObject.FindGameObjectWithTag("Player").SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>() });
     }
 
     static SaveSystem Reloaded()
@@ -85,7 +78,7 @@ public class ObjectiveTests : EngineTest
             Scenes.Make("Hud").AddComponent<ObjectDisableOnExitZone>();
         });
         Assert.False(GameObject.Find("FurnitureInfoText") != null);
-        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(30f, 0f) });
+        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>(), relativeVelocity = new Vector2(30f, 0f) });
         EnterExit();
 
         Assert.Equal("\nChair: 70% \nTable: 100% \n", GameObject.Find("FurnitureInfoText").GetComponent<Text>().text);
@@ -121,13 +114,8 @@ public class ObjectiveTests : EngineTest
     [Fact]
     public void CoopCompletionSavesTheCoopValue()
     {
-        LoadLevel("W0L1", LevelObjectiveType.Classic, () =>
-        {
-            GameObject joe = Scenes.Make("Joe", "Player");
-            joe.AddComponent<Rigidbody2D>();
-            joe.AddComponent<PlayerMovement>().Player = Scenes.PlayerControls[1];
-        });
-        RoomSpaceCheck space = GameObject.FindGameObjectWithTag("Room").GetComponentInChildren<RoomSpaceCheck>();
+        LoadLevel("W0L1", LevelObjectiveType.Classic, () => Joe());
+        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
         foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
         EnterExit();
         Program.Press(KeyCode.Return);
@@ -158,7 +146,7 @@ public class ObjectiveTests : EngineTest
 
     static void Collect(string name)
     {
-        GameObject.Find(name).SendMessage("OnTriggerEnter2D", GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>());
+        GameObject.Find(name).SendMessage("OnTriggerEnter2D", Room().GetComponent<Collider2D>());
         EngineLoop.Step();
     }
 
@@ -294,7 +282,7 @@ public class ObjectiveTests : EngineTest
         foreach (int value in new[] { 0, 4, 1 }) Scenes.Save.saveLevelProgress(0, 1, value);
         foreach (int value in new[] { 0, 4 }) Scenes.Save.saveLevelProgress(0, 2, value);
         LoadLevel("W0L2", LevelObjectiveType.Classic);
-        Collision2D hit = new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) };
+        Collision2D hit = new Collision2D { collider = Room().GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) };
         for (int i = 0; i < 3; i++) GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", hit);
         for (int i = 0; i < 2; i++) GameObject.Find("Table").SendMessage("OnCollisionEnter2D", hit);
         hit.relativeVelocity = new Vector2(8f, 0f);
@@ -314,13 +302,8 @@ public class ObjectiveTests : EngineTest
     [Fact]
     public void CoopW2L3WithoutLostFurnitureUnlocksItsAchievement()
     {
-        LoadLevel("W2L3", LevelObjectiveType.Classic, () =>
-        {
-            GameObject joe = Scenes.Make("Joe", "Player");
-            joe.AddComponent<Rigidbody2D>();
-            joe.AddComponent<PlayerMovement>().Player = Scenes.PlayerControls[1];
-        });
-        RoomSpaceCheck space = GameObject.FindGameObjectWithTag("Room").GetComponentInChildren<RoomSpaceCheck>();
+        LoadLevel("W2L3", LevelObjectiveType.Classic, () => Joe());
+        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
         foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
         EnterExit();
         Program.Press(KeyCode.Escape);
@@ -337,7 +320,7 @@ public class ObjectiveTests : EngineTest
         Assert.Equal("100", shown.text);
         Assert.Equal(200f, slider.localPosition.x, 3);
 
-        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = GameObject.FindGameObjectWithTag("Room").GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) });
+        GameObject.Find("Chair").SendMessage("OnCollisionEnter2D", new Collision2D { collider = Room().GetComponent<Collider2D>(), relativeVelocity = new Vector2(90f, 0f) });
         EngineLoop.Run(1f);
 
         Assert.Equal("81", shown.text);

@@ -10,14 +10,6 @@ public class PauseSoundLanguageTests : EngineTest
 {
     static IngameMenuController Menu() { return GameObject.FindGameObjectWithTag("IngameMenu").GetComponent<IngameMenuController>(); }
 
-    static void LoadLevel(System.Action extra = null)
-    {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); if (extra != null) extra(); });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
-    }
-
     static List<AudioClip> Played()
     {
         return GameObject.FindGameObjectWithTag("SoundPoolManager").GetComponents<AudioSource>().SelectMany(s => s.played).ToList();

@@ -6,17 +6,7 @@ using Xunit;
 /// <summary>The room's destruction and what reacts to it (J8): hazards, destroyable furniture, pop-ups.</summary>
 public class RoomDestructionTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
-    static Collider2D RoomCollider() { return Room().GetComponent<Collider2D>(); }
     static LevelDamageLimitController Limit() { return GameObject.Find("GameController").GetComponent<LevelDamageLimitController>(); }
-
-    static void LoadLevel(System.Action extra)
-    {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); extra(); });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
-    }
 
     static void Hit(string furniture, float speed)
     {

@@ -187,13 +187,6 @@ public class SelectionTests : EngineTest
         Assert.Equal("World1", Selected().transform.parent.name);
     }
 
-    static GameObject UI(string name, Transform parent)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent, false);
-        return go;
-    }
-
     static Text BuildMinigamesSelection(int points, int worldsOpened)
     {
         Scenes.RegisterAll();

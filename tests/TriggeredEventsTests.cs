@@ -6,17 +6,7 @@ using Xunit;
 /// <summary>Triggered level events (J21): trigger zones and plates activate their targets once.</summary>
 public class TriggeredEventsTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
-    static Collider2D RoomCollider() { return Room().GetComponent<Collider2D>(); }
     static Collider2D PlayerCollider() { return GameObject.Find("Jim").GetComponent<Collider2D>(); }
-
-    static void LoadLevel(System.Action extra)
-    {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () => { Scenes.Level(); extra(); });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.2f);
-    }
 
     static T Target<T>(string name, List<ITriggeredBehaviour> into) where T : ITriggeredBehaviour
     {
@@ -58,7 +48,7 @@ public class TriggeredEventsTests : EngineTest
             ScaleDownDoor shrink = Target<ScaleDownDoor>("Gate", zone.scriptsToActivate);
             shrink.resizeAxis = "Y";
             shrink.resizeSpeed = 2f;
-        });
+        }, 0.2f);
         Assert.False(shown.activeSelf);
         Assert.False(GameObject.Find("Lift").GetComponent<RotateObject>().enabled);
 
@@ -99,7 +89,7 @@ public class TriggeredEventsTests : EngineTest
             PressurePlateRigidActivator activator = Scenes.Make("PressurePlate").AddComponent<PressurePlateRigidActivator>();
             pressure = Scenes.Make("PressureBlock").AddComponent<Rigidbody2D>();
             activator.plateRigid = pressure;
-        });
+        }, 0.2f);
         plate.SendMessage("OnCollisionEnter2D", new Collision2D { collider = plate.plateBlock.GetComponent<Collider2D>() });
         Assert.True(plate.plateTriggered);
         Assert.Equal(RigidbodyType2D.Dynamic, GameObject.Find("Bridge").GetComponent<Rigidbody2D>().bodyType);
@@ -142,7 +132,7 @@ public class TriggeredEventsTests : EngineTest
             ice.timeUntilCracks = 0.5f;
             ice.chunks = new List<GameObject> { Scenes.Make("IceChunk") };
             ice.chunks[0].SetActive(false);
-        });
+        }, 0.2f);
         GameObject.Find("Swap").SendMessage("OnTriggerEnter2D", RoomCollider());
         Assert.False(hidden.activeSelf);
         Assert.True(revealed.activeSelf);
@@ -181,7 +171,7 @@ public class TriggeredEventsTests : EngineTest
             GameObject insects = Scenes.Make("Insects");
             insects.AddComponent<ParticleSystem>().Emit(3);
             insects.AddComponent<InsectsSwarmTrigger>().gravityOnChange = -0.5f;
-        });
+        }, 0.2f);
         GameObject birdsObject = GameObject.Find("Birds");
         birdsObject.GetComponent<BirdsFleeBehaviour>().activate();
         Assert.Contains("blackFlee", birdsObject.GetComponent<Animator>().triggers);

@@ -6,16 +6,6 @@ using Xunit;
 /// <summary>Visual effects (J23): vignette, post-processing, colours, sprites, sorting, particles, animations.</summary>
 public class VisualEffectsTests : EngineTest
 {
-    static GameObject Room() { return GameObject.FindGameObjectWithTag("Room"); }
-
-    static void LoadLevel(System.Action extra)
-    {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W1L1", () => { Scenes.Level(); extra(); });
-        EngineLoop.LoadScene("W1L1");
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void VignetteFollowsTheRoomAndFadesInWhenTheRoomEnters()
     {
@@ -37,7 +27,7 @@ public class VisualEffectsTests : EngineTest
             night.AddComponent<PostProcessingBehaviour>();
             changer.cam05 = night.GetComponent<Camera>();
             changer.profile05day = day;
-        });
+        }, 1f / 60f, "W1L1");
         VignetteModel vignette = GameObject.Find("Main Camera").GetComponent<PostProcessingBehaviour>().profile.vignette;
         Room().transform.position = new Vector3(3f, 0f, 0f);
         EngineLoop.Run(0.2f);
@@ -86,7 +76,7 @@ public class VisualEffectsTests : EngineTest
             ScaleTweenEffect scale = pulse.AddComponent<ScaleTweenEffect>();
             scale.scaleSize = 2f;
             scale.timeToScale = 1f;
-        });
+        }, 1f / 60f, "W1L1");
         Assert.Equal(jungle, GameObject.Find("Tree").GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(first, GameObject.Find("Neon").GetComponent<SpriteRenderer>().sprite);
 
@@ -129,7 +119,7 @@ public class VisualEffectsTests : EngineTest
             GameObject orca = Scenes.Make("Orca");
             orca.AddComponent<Animator>();
             orca.AddComponent<OrcaAnimHandler>().animType = OrcaAnimHandler.OrcaAnimType.OrcaJump;
-        });
+        }, 1f / 60f, "W1L1");
         GameObject.Find("Sign").GetComponent<SpriteRenderer>().sortingOrder = 0;
         GameObject.Find("FarCamera").GetComponent<Camera>().depth = 0f;
         EngineLoop.Step();

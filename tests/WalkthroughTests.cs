@@ -3,13 +3,6 @@ using Xunit;
 
 public class WalkthroughTests : EngineTest
 {
-    static void EnterExit()
-    {
-        Collider2D exit = GameObject.FindGameObjectWithTag("Exit").GetComponent<Collider2D>();
-        foreach (GameObject trigger in GameObject.FindGameObjectsWithTag("ExitTrigger")) trigger.SendMessage("OnTriggerEnter2D", exit);
-        EngineLoop.Run(0.1f);
-    }
-
     [Fact]
     public void ExitThenConfirmSavesCompletionAndTheNextUnlockAndLoadsTheNextLevel()
     {
