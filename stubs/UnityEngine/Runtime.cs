@@ -69,10 +69,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static bool isDebugBuild = false;
-        public static readonly List<string> errors = new List<string>();
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { errors.Add(Convert.ToString(message)); Console.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
