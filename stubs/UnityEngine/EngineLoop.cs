@@ -404,7 +404,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -427,20 +426,6 @@ namespace UnityEngine
                 return Time.realtimeSinceStartup < end - 1e-5f;
             }
         }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -472,8 +457,6 @@ namespace UnityEngine
             if (seconds != null) return Time.time >= waitStart + seconds.seconds - 1e-5f;
             if (waitingFor is Coroutine other) return other.done;
             if (waitingFor is AsyncOperation op) return op.isDone;
-            if (waitingFor is CustomYieldInstruction custom) return !custom.keepWaiting;
-            if (waitingFor is DG.Tweening.Tween tween) return !tween.IsActive();
             return true;
         }
     }
