@@ -19,8 +19,6 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal Sequence owner;
 
-        public bool IsActive() { return !killed; }
-        public void Kill() { killed = true; }
 
         /// <summary>Advances by dt; returns the time left over once the tween has finished.</summary>
         internal virtual float Advance(float dt)
