@@ -98,10 +98,8 @@ public static class Scenes
     /// <summary>The level selection screen: a strip of worlds, each with a button per level.</summary>
     public static void LevelSelection()
     {
-        Camera();
         SaveController();
-        InputSystem();
-        Make("GameController", "GameController").AddComponent<InputController>();
+        GameController();
         GameObject canvas = new GameObject("LevelSelectionCanvas", typeof(RectTransform));
         canvas.AddComponent<CanvasScaler>();
         canvas.AddComponent<UISoundsContainer>();
@@ -133,12 +131,8 @@ public static class Scenes
     /// <summary>A level as the game holds it: controllers, the room with its furniture, a player and the exit.</summary>
     public static void Level()
     {
-        Camera();
         SaveController();
-        InputSystem();
-
-        GameObject game = Make("GameController", "GameController");
-        game.AddComponent<InputController>();
+        GameObject game = GameController();
         game.AddComponent<ObjectivePicker>();
         game.AddComponent<WalkthroughObjectiveController>().levelProgress = Progression;
         game.AddComponent<CollectObjectsObjectiveController>().levelProgress = Progression;
@@ -310,6 +304,16 @@ public static class Scenes
         cam.AddComponent<UnityEngine.Camera>();
         cam.AddComponent<ProCamera2DTransitionsFX>();
         return cam;
+    }
+
+    /// <summary>What a screen holds to be played: the camera, the input system and the controller reading it.</summary>
+    public static GameObject GameController(string name = "GameController")
+    {
+        Camera();
+        InputSystem();
+        GameObject controller = Make(name, "GameController");
+        controller.AddComponent<InputController>();
+        return controller;
     }
 
     /// <summary>The save controller: kept across scenes, so the copy in a later scene removes itself.</summary>

@@ -8,10 +8,7 @@ public class CutsceneTutorialTests : EngineTest
 {
     static GameObject CutsceneObject()
     {
-        Scenes.Camera();
-        Scenes.InputSystem();
-        GameObject cutscene = Scenes.Make("Cutscene", "GameController");
-        cutscene.AddComponent<InputController>();
+        GameObject cutscene = Scenes.GameController("Cutscene");
         cutscene.AddComponent<LoadingSceneController>().levelProgression = Scenes.Progression;
         return cutscene;
     }
@@ -141,10 +138,7 @@ public class CutsceneTutorialTests : EngineTest
         Credits credits = null;
         EngineLoop.Build(() =>
         {
-            Scenes.Camera();
-            Scenes.InputSystem();
-            GameObject controller = Scenes.Make("Credits", "GameController");
-            controller.AddComponent<InputController>();
+            GameObject controller = Scenes.GameController("Credits");
             credits = UI("Rows", null).AddComponent<Credits>();
             credits.engText = new TextAsset("0;Programming\n1;Someone\n\n2;thanks\n");
             GameObject row = UI("Row", null);
@@ -176,10 +170,7 @@ public class CutsceneTutorialTests : EngineTest
         TutorialScreenChanger changer = null;
         EngineLoop.Build(() =>
         {
-            Scenes.Camera();
-            Scenes.InputSystem();
-            GameObject game = Scenes.Make("GameController", "GameController");
-            game.AddComponent<InputController>();
+            GameObject game = Scenes.GameController();
             GameObject pool = Scenes.Make("SoundPool", "SoundPoolManager");
             pool.AddComponent<SoundPoolController>();
             pool.AddComponent<AudioSource>();
@@ -219,10 +210,8 @@ public class CutsceneTutorialTests : EngineTest
     [Fact]
     public void TipFadesInWhilePlayersStandStillAndOutWhenTheyMove()
     {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () =>
+        LoadLevel(() =>
         {
-            Scenes.Level();
             GameObject tips = Scenes.Make("Tips");
             tips.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Push from below\n2;Wait for your friend\n");
             UIIngameTipsHandler handler = tips.AddComponent<UIIngameTipsHandler>();
@@ -232,10 +221,8 @@ public class CutsceneTutorialTests : EngineTest
             handler.fadeDuration = 0.2f;
             handler.fadeOutDelay = 0.1f;
             handler.tipText = Scenes.Make("TipText").AddComponent<Text>();
-        });
-        EngineLoop.LoadScene("W0L1");
+        }, 0.5f);
         Text tip = GameObject.Find("TipText").GetComponent<Text>();
-        EngineLoop.Run(0.5f);
         Assert.Equal(0f, tip.color.a);
         EngineLoop.Run(0.8f);
         Assert.Equal("Push from below", tip.text);
@@ -250,17 +237,13 @@ public class CutsceneTutorialTests : EngineTest
     [Fact]
     public void HintShowsOnceTheRoomIsDamagedAndHidesInTheExit()
     {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () =>
+        LoadLevel(() =>
         {
-            Scenes.Level();
             GameObject hint = UI("Hint", null);
             hint.AddComponent<Image>();
             UI("HintText", hint.transform);
             hint.AddComponent<TutorialUIHandler>();
         });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
         Image hint = GameObject.Find("Hint").GetComponent<Image>();
         Assert.False(hint.enabled);
 

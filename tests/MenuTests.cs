@@ -129,9 +129,7 @@ public class MenuTests : EngineTest
         Scenes.RegisterAll();
         EngineLoop.Build(() =>
         {
-            Scenes.Camera();
-            Scenes.InputSystem();
-            Scenes.Make("GameController", "GameController").AddComponent<InputController>();
+            Scenes.GameController();
             Scenes.Make("Back").AddComponent<BackToMainMenuBehaviour>().soundContainer = Scenes.Make("Sounds").AddComponent<UISoundsContainer>();
         });
         EngineLoop.Step();

@@ -11,10 +11,7 @@ public class MinigameTests : EngineTest
     /// <summary>What both minigame scenes hold: camera, input, players, sound, the in-game menu.</summary>
     static GameObject MinigameBase()
     {
-        Scenes.Camera();
-        Scenes.InputSystem();
-        GameObject game = Scenes.Make("GameController", "GameController");
-        game.AddComponent<InputController>();
+        GameObject game = Scenes.GameController();
         GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
         sound.createSoundPoolObject = true;
         sound.startAmountOfAudioSources = 2;

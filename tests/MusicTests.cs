@@ -60,10 +60,8 @@ public class MusicTests : EngineTest
     [Fact]
     public void AmbienceRoomAndMovementSoundsFollowTheLevel()
     {
-        Scenes.RegisterAll();
-        EngineLoop.RegisterScene("W0L1", () =>
+        LoadLevel(() =>
         {
-            Scenes.Level();
             GameObject waterfall = Scenes.Make("Waterfall");
             AudioSource rush = waterfall.AddComponent<AudioSource>();
             rush.clip = new AudioClip("rush", 10f);
@@ -87,8 +85,6 @@ public class MusicTests : EngineTest
             effect.masterMixerParamName = GlobalSoundGameController.masterMixerTag;
             effect.particleNotes = new List<ParticleSystem> { horn.GetComponent<ParticleSystem>() };
         });
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Run(0.6f);
         AudioSource ambience = GameObject.Find("Waterfall").GetComponent<AudioSource>();
         Assert.True(ambience.isPlaying);
         Camera.main.transform.position = new Vector3(20f, 0f, -10f);

@@ -58,6 +58,15 @@ public class ObjectiveTests : EngineTest
         return System.Linq.Enumerable.First(SceneManager.GetActiveScene().GetRootGameObjects(), g => g.name == name);
     }
 
+    /// <summary>A co-op level with all furniture inside the room and the room in the exit.</summary>
+    static void CoopRoomAtTheExit(string scene)
+    {
+        LoadLevel(scene, LevelObjectiveType.Classic, () => Joe());
+        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
+        foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
+        EnterExit();
+    }
+
     static ObjectiveBase Objective() { return MechanicsHelper.getObjectiveScript(); }
 
     [Fact]
@@ -114,10 +123,7 @@ public class ObjectiveTests : EngineTest
     [Fact]
     public void CoopCompletionSavesTheCoopValue()
     {
-        LoadLevel("W0L1", LevelObjectiveType.Classic, () => Joe());
-        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
-        foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
-        EnterExit();
+        CoopRoomAtTheExit("W0L1");
         Program.Press(KeyCode.Return);
 
         Assert.True(Program.RunUntilScene("W0L2", 2f));
@@ -302,10 +308,7 @@ public class ObjectiveTests : EngineTest
     [Fact]
     public void CoopW2L3WithoutLostFurnitureUnlocksItsAchievement()
     {
-        LoadLevel("W2L3", LevelObjectiveType.Classic, () => Joe());
-        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
-        foreach (GameObject furniture in GameObject.FindGameObjectsWithTag("Furniture")) space.SendMessage("OnTriggerStay2D", furniture.GetComponent<Collider2D>());
-        EnterExit();
+        CoopRoomAtTheExit("W2L3");
         Program.Press(KeyCode.Escape);
 
         Assert.Equal(1, Steamworks.SteamUserStats.SetCount["W2L3_MP_FURNITURE_NO_LOST"]);

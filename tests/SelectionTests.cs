@@ -197,11 +197,8 @@ public class SelectionTests : EngineTest
         Text description = null;
         EngineLoop.Build(() =>
         {
-            Scenes.Camera();
             Scenes.SaveController();
-            Scenes.InputSystem();
-            GameObject game = Scenes.Make("GameController", "GameController");
-            game.AddComponent<InputController>();
+            GameObject game = Scenes.GameController();
             game.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Lab one\n2;Lab two\n3;Locked, points needed:\n4;Deathmatch\n");
             GameObject canvas = new GameObject("MinigamesCanvas", typeof(RectTransform));
             canvas.AddComponent<CanvasScaler>();
