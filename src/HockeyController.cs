@@ -134,9 +134,13 @@ public class HockeyController : GameModBase {
         restartScene();
     }
 
-    public void returnToMainMenu() {
+    public static void resetGoalsSelectionBoard() {
         fragsSelected = false;
         redScore = blueScore = 0;
+    }
+
+    public void returnToMainMenu() {
+        resetGoalsSelectionBoard();
         LoadingSceneController.LoadScene(LoadingType.MinigamesSelectionScreen);
     }
 

@@ -95,6 +95,7 @@ public class IngameMenuController : MonoBehaviour {
             // again. Singleplayer and Coop do nothing here.
             if (gameType.gameMode == GameModeType.Minigame) {
                 DeathmatchController.resetFraGselectionBoard();
+                HockeyController.resetGoalsSelectionBoard();
             }
 
             if (gameType.gameMode == GameModeType.Minigame || gameType.gameMode == GameModeType.Laboratory) {

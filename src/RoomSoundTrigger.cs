@@ -26,8 +26,8 @@ public class RoomSoundTrigger : MonoBehaviour {
             colliders.Add(trans.GetComponent<Collider2D>());
         }
 
-        // NameToLayer returns a layer index, which is assigned to layerMask here as it stands.
-        filter.layerMask = LayerMask.NameToLayer("LevelWall");
+        filter.layerMask = 1 << LayerMask.NameToLayer("LevelWall");
+        filter.useLayerMask = true;
         filter.useTriggers = true;
 
     }

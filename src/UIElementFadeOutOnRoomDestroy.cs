@@ -29,7 +29,7 @@ public class UIElementFadeOutOnRoomDestroy : MonoBehaviour
 		// Looked up lazily and retried every frame until the component is found.
 		if (objective == null)
 		{
-			objective = GameObject.FindGameObjectWithTag ("GameController").GetComponent<ObjectiveBase> ();
+			objective = MechanicsHelper.getObjectiveScript ();
 		}
 
 		// Deactivating the object also stops this Update.

@@ -365,5 +365,14 @@ public class MinigameTests : EngineTest
         Assert.Equal("JIM LOST.", GameObject.Find("RestartBoard").GetComponentInChildren<Text>().text);
         controller.playMatchAgain();
         Assert.Equal(0, controller.actualBlueScore);
+
+        EngineLoop.Run(0.1f);
+        controller = GameObject.Find("GameController").GetComponent<HockeyController>();
+        controller.startMatch();
+        GameObject.Find("JIMGate").SendMessage("OnTriggerEnter2D", GameObject.Find("Puck").GetComponent<Collider2D>());
+        Assert.Equal(1, controller.actualBlueScore);
+        GameObject.Find("IngameMenu").GetComponent<IngameMenuController>().ExitGameButtonAction();
+        Assert.False(HockeyController.fragsSelected);
+        Assert.Equal(0, controller.actualBlueScore);
     }
 }

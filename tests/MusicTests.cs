@@ -93,7 +93,12 @@ public class MusicTests : EngineTest
 
         AudioSource thud = GameObject.Find("RoomSounds").GetComponent<AudioSource>();
         Assert.False(thud.isPlaying);
-        Scenes.Make("Wall").AddComponent<BoxCollider2D>().transform.position = new Vector3(0.5f, 10f, 0f);
+        Scenes.Make("PlayerBeside").AddComponent<BoxCollider2D>().transform.position = new Vector3(0.5f, 10f, 0f);
+        EngineLoop.Step();
+        Assert.False(thud.isPlaying);
+        GameObject wall = Scenes.Make("Wall");
+        wall.layer = LayerMask.NameToLayer("LevelWall");
+        wall.AddComponent<BoxCollider2D>().transform.position = new Vector3(-0.5f, 10f, 0f);
         EngineLoop.Step();
         Assert.True(thud.isPlaying);
 

@@ -221,11 +221,13 @@ public class ObjectiveTests : EngineTest
             GameObject counter = Scenes.Make("TimeCounter");
             counter.AddComponent<Text>();
             counter.AddComponent<UITopPanelTimeTrialCounter>();
+            new GameObject("Badge", typeof(RectTransform)).AddComponent<Image>().gameObject.AddComponent<UIElementFadeOutOnRoomDestroy>();
         });
         TouchRoom();
         EngineLoop.Run(5f);
         Assert.Equal("00:15.0", GameObject.Find("TimeCounter").GetComponent<Text>().text.Substring(0, 7));
         EnterExit();
+        Assert.True(GameObject.Find("Badge") == null);
         Assert.Equal("New record!", GameObject.Find("TimeHeader").GetComponent<Text>().text);
         Assert.Equal("Goal: 00:20.00", GameObject.Find("GoalTime").GetComponent<Text>().text);
         Assert.StartsWith("Your time: 00:05.", GameObject.Find("RunTime").GetComponent<Text>().text);
