@@ -67,7 +67,9 @@ public class CutsceneTutorialTests : EngineTest
             VoiceOverManager manager = Scenes.Make("VoiceOver01", null, cutscene.transform).AddComponent<VoiceOverManager>();
             manager.levelId = 1;
             GameObject tune = Scenes.Make("Tune", null, manager.transform);
-            tune.AddComponent<AudioSource>().clip = new AudioClip("tune", 30f);
+            AudioSource music = tune.AddComponent<AudioSource>();
+            music.clip = new AudioClip("tune", 30f);
+            music.playOnAwake = false;
             tune.AddComponent<CutceneMusic>().time = 0.5f;
             GameObject jim = UI("JimPortrait", controller.root.transform);
             UI("Body", jim.transform).AddComponent<Image>();
@@ -232,6 +234,8 @@ public class CutsceneTutorialTests : EngineTest
         EngineLoop.Run(0.5f);
         Input.SetAxis("Horizontal", 0f);
         Assert.Equal(0f, tip.color.a);
+        EngineLoop.Run(7f);
+        Assert.Equal(1f, tip.color.a);
     }
 
     [Fact]

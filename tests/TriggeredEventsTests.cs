@@ -13,7 +13,7 @@ public class TriggeredEventsTests : EngineTest
         GameObject go = Scenes.Make(name);
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        go.AddComponent<AudioSource>();
+        go.AddComponent<AudioSource>().playOnAwake = false;
         T target = go.AddComponent<T>();
         into.Add(target);
         return target;

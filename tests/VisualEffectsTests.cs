@@ -110,7 +110,7 @@ public class VisualEffectsTests : EngineTest
             depth.valueToFix = -3f;
             depth.forceInUpdate = true;
             GameObject sparks = Scenes.Make("Sparks");
-            sparks.AddComponent<ParticleSystem>();
+            sparks.AddComponent<ParticleSystem>().playOnAwake = false;
             ParticlesRandomBurst burst = sparks.AddComponent<ParticlesRandomBurst>();
             burst.minTime = burst.maxTime = 0.5f;
             GameObject flags = Scenes.Make("Flags");

@@ -86,7 +86,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Called by the frame loop.</summary>
-        public static void Tick(float deltaTime, float unscaledDeltaTime)
+        public static void Tick(float deltaTime)
         {
             foreach (Tween t in running.ToList())
             {
@@ -129,12 +129,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) { return Fade(target, () => target.color, c => target.color = c, endValue, duration); }
         public static Tweener DOFade(this Graphic target, float endValue, float duration) { return Fade(target, () => target.color, c => target.color = c, endValue, duration); }
-        public static Tweener DOFade(this AudioSource target, float endValue, float duration)
-        {
-            return To(target, duration, () => { float v = target.volume; return p => target.volume = v + (endValue - v) * p; });
-        }
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration) { return ColorTo(target, () => target.color, c => target.color = c, endValue, duration); }
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration) { return ColorTo(target, () => target.color, c => target.color = c, endValue, duration); }
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return To(target, duration, () => { Vector3 s = target.position; return p => target.position = Vector3.Lerp(s, endValue, p); });

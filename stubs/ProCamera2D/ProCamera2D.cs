@@ -1,14 +1,13 @@
 // Stand-in for ProCamera2D (Com.LuisPedroFonseca.ProCamera2D), a camera asset: ProCamera2D keeps its
-// camera targets; ProCamera2DTransitionsFX raises the Started event at once and the Ended event
-// after DurationEnter/DurationExit. Instance is the scene's component.
+// camera targets; ProCamera2DTransitionsFX draws no transition and raises the exit's Started
+// event at once. Instance is the scene's component.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-    public enum UpdateType { LateUpdate, FixedUpdate, ManualUpdate }
+    public enum UpdateType { LateUpdate }
 
     public class CameraTarget
     {
@@ -42,16 +41,9 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         public static ProCamera2DTransitionsFX Instance { get { return FindObjectOfType<ProCamera2DTransitionsFX>(); } }
         public float DurationEnter = 0.5f;
         public float DurationExit = 0.5f;
-        public Action OnTransitionEnterStarted, OnTransitionEnterEnded, OnTransitionExitStarted, OnTransitionExitEnded;
+        public Action OnTransitionExitStarted;
 
-        public void TransitionEnter() { StartCoroutine(Run(OnTransitionEnterStarted, OnTransitionEnterEnded, DurationEnter)); }
-        public void TransitionExit() { StartCoroutine(Run(OnTransitionExitStarted, OnTransitionExitEnded, DurationExit)); }
-
-        IEnumerator Run(Action started, Action ended, float duration)
-        {
-            if (started != null) started();
-            yield return new WaitForSecondsRealtime(duration);
-            if (ended != null) ended();
-        }
+        public void TransitionEnter() { }
+        public void TransitionExit() { if (OnTransitionExitStarted != null) OnTransitionExitStarted(); }
     }
 }

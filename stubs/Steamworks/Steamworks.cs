@@ -1,17 +1,17 @@
 // Stand-in for Steamworks.NET (Steamworks), a sign-in/platform service, and its SteamManager
-// helper: there is no Steam client here, so SteamManager.Initialized is false. SteamUserStats
+// helper: it acts as a running client, so SteamManager.Initialized is true. SteamUserStats
 // keeps the achievements set in memory (what StoreStats stored is readable); callbacks never fire.
 using System;
 using System.Collections.Generic;
 
 public static class SteamManager
 {
-    public static bool Initialized { get { return false; } }
+    public static bool Initialized { get { return true; } }
 }
 
 namespace Steamworks
 {
-    public enum EResult { k_EResultOK = 1, k_EResultFail = 2 }
+    public enum EResult { k_EResultOK = 1 }
 
     public struct AppId_t { public uint m_AppId; }
 

@@ -1,5 +1,6 @@
-// Stand-in for Unity's audio: nothing is heard. An AudioSource is playing from Play() until Stop()
-// or its clip's length has passed; the mixer keeps the values set on it.
+// Stand-in for Unity's audio: nothing is heard. An AudioSource is playing from Play() (or from
+// being enabled, with playOnAwake and a clip) until Stop() or its clip's length has passed; the
+// mixer keeps the values set on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,7 +17,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop, playOnAwake = true;
         public float maxDistance = 500f;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         bool playing;
@@ -30,21 +31,17 @@ namespace UnityEngine
                 return playing && clip != null;
             }
         }
-        public float time { get { return isPlaying ? Time.unscaledTime - startedAt : 0f; } set { startedAt = Time.unscaledTime - value; } }
         /// <summary>Not Unity's: the clips this source has played, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
 
+        void OnEnable() { if (playOnAwake && clip != null) Play(); }
         public void Play() { playing = true; startedAt = Time.unscaledTime; if (clip != null) played.Add(clip); }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
     }
 
     public static class AudioListener
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 }
 

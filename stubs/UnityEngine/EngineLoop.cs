@@ -18,6 +18,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static List<GameObject> building;
+        /// <summary>Scaled time not yet taken by fixed steps.</summary>
+        static float fixedPending;
         internal static string activeScene = "";
         internal static string pendingScene;
         internal static AsyncOperation pendingOperation;
@@ -59,7 +61,7 @@ namespace UnityEngine
             }
             objects.Clear(); coroutines.Clear(); pendingDestroys.Clear(); invokes.Clear();
             sceneBuilders.Clear(); Errors.Clear();
-            building = null; activeScene = ""; pendingScene = null; pendingOperation = null;
+            building = null; fixedPending = 0f; activeScene = ""; pendingScene = null; pendingOperation = null;
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Screen.width = 1920; Screen.height = 1080;
             Application.Reset(); SceneManager.ResetEvents(); Physics2D.gravity = new Vector2(0f, -9.81f);
             Debug.isDebugBuild = false; AudioListener.volume = 1f;
@@ -72,16 +74,19 @@ namespace UnityEngine
             Time.Advance(dt);
             foreach (Behaviour b in Behaviours())
                 if (b.awoken && !b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
-            if (Time.timeScale > 0f)
+            float frameDelta = Time.deltaTime;
+            for (fixedPending += frameDelta; fixedPending >= Time.fixedDeltaTime - 1e-5f; fixedPending -= Time.fixedDeltaTime)
             {
+                Time.deltaTime = Time.fixedDeltaTime;
                 CallAll("FixedUpdate");
-                foreach (Rigidbody2D body in Behaviours<Rigidbody2D>()) body.Simulate(Time.deltaTime);
+                foreach (Rigidbody2D body in Behaviours<Rigidbody2D>()) body.Simulate(Time.fixedDeltaTime);
             }
+            Time.deltaTime = frameDelta;
             CallAll("Update");
             RunCoroutines(false);
             foreach (var inv in invokes.ToList())
                 if (inv.Item3 <= Time.time + 1e-5f && invokes.Remove(inv) && !inv.Item1.destroyed) Call(inv.Item1, inv.Item2);
-            DG.Tweening.DOTween.Tick(Time.deltaTime, Time.unscaledDeltaTime);
+            DG.Tweening.DOTween.Tick(Time.deltaTime);
             CallAll("LateUpdate");
             RunCoroutines(true);
             foreach (var d in pendingDestroys.ToList())
@@ -149,6 +154,8 @@ namespace UnityEngine
                 if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
                 if (b.enabled && go.activeInHierarchy && !b.destroyed) Call(b, "OnEnable");
             }
+            foreach (ParticleSystem p in go.components.OfType<ParticleSystem>())
+                if (p.playOnAwake && go.activeInHierarchy && !p.destroyed) p.Play();
         }
 
         internal static void Deactivate(GameObject go)
@@ -297,10 +304,6 @@ namespace UnityEngine
         {
             invokes.Add(Tuple.Create(mb, name, Time.time + time));
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
-        {
-            invokes.RemoveAll(i => i.Item1 == mb && (name == null || i.Item2 == name));
-        }
 
         // Instantiate
         internal static Object Clone(Object original, Transform parent, bool place = false, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
@@ -342,7 +345,7 @@ namespace UnityEngine
             if (go.transform is RectTransform rt)
             {
                 RectTransform srt = (RectTransform)source.transform;
-                rt.sizeDelta = srt.sizeDelta; rt.pivot = srt.pivot; rt.anchorMin = srt.anchorMin; rt.anchorMax = srt.anchorMax;
+                rt.sizeDelta = srt.sizeDelta; rt.pivot = srt.pivot;
             }
             foreach (Component c in source.components.Where(c => !(c is Transform) && !c.destroyed))
             {

@@ -1,6 +1,6 @@
-// Stand-in for Unity's 2D physics: bodies keep their values and the frame's physics step moves
-// Dynamic ones by velocity (drag damps); no collision detection and no gravity, the host sends
-// the trigger and collision messages. Raycasts hit enabled colliders whose box the ray crosses.
+// Stand-in for Unity's 2D physics: bodies keep their values and each physics step moves Dynamic
+// ones by velocity (drag damps; a body slow for Unity's time to sleep comes to rest); no collision
+// detection and no gravity, the host sends the trigger and collision messages. Raycasts hit enabled colliders whose box the ray crosses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,32 +10,31 @@ namespace UnityEngine
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
     public enum ForceMode2D { Force, Impulse }
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
+        // Unity's Physics2D defaults: a body slower than these for timeToSleep seconds sleeps.
+        const float linearSleepTolerance = 0.01f, angularSleepTolerance = 2f, timeToSleep = 0.5f;
+        Vector2 linearVelocity;
+        float slowFor;
+        /// <summary>Setting it wakes the body, as in Unity.</summary>
+        public Vector2 velocity { get { return linearVelocity; } set { linearVelocity = value; slowFor = 0f; } }
         public float angularVelocity;
         public float mass = 1f;
         public float drag;
         public float angularDrag = 0.05f;
         public float gravityScale = 1f;
-        public bool simulated = true;
         public RigidbodyType2D bodyType;
         public RigidbodyConstraints2D constraints;
         public Vector2 centerOfMass;
-        public bool freezeRotation
-        {
-            get { return (constraints & RigidbodyConstraints2D.FreezeRotation) != 0; }
-            set { constraints = value ? constraints | RigidbodyConstraints2D.FreezeRotation : constraints & ~RigidbodyConstraints2D.FreezeRotation; }
-        }
         public Vector2 position { get { return transform.position; } set { transform.position = value; } }
         public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0f, 0f, value); } }
 
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            if (bodyType != RigidbodyType2D.Dynamic || mass <= 0f) return;
+            if (bodyType != RigidbodyType2D.Dynamic || mass <= 0f || force.x == 0f && force.y == 0f) return;
             velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
         }
         public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
@@ -46,16 +45,17 @@ namespace UnityEngine
         }
         public void MovePosition(Vector2 p) { position = p; }
         public void MoveRotation(float angle) { rotation = angle; }
-        public bool IsTouching(Collider2D other) { return false; }
 
         internal void Simulate(float dt)
         {
-            if (bodyType != RigidbodyType2D.Dynamic || !simulated) return;
-            velocity *= 1f / (1f + dt * drag);
+            if (bodyType != RigidbodyType2D.Dynamic) return;
+            linearVelocity *= 1f / (1f + dt * drag);
             angularVelocity *= 1f / (1f + dt * angularDrag);
-            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0f;
-            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0f;
-            if (freezeRotation) angularVelocity = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) linearVelocity.x = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) linearVelocity.y = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0) angularVelocity = 0f;
+            slowFor = velocity.magnitude < linearSleepTolerance && Math.Abs(angularVelocity) < angularSleepTolerance ? slowFor + dt : 0f;
+            if (slowFor >= timeToSleep) { linearVelocity = Vector2.zero; angularVelocity = 0f; }
             transform.position += (Vector3)(velocity * dt);
             if (angularVelocity != 0f) transform.Rotate(0f, 0f, angularVelocity * dt);
         }
@@ -68,7 +68,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
         /// <summary>World box of the collider (the host sets sizes; a collider without one is a unit box).</summary>
         public virtual Bounds bounds
         {
@@ -86,7 +85,7 @@ namespace UnityEngine
         {
             Bounds a = bounds, b = other.bounds;
             float dx = Math.Max(a.min.x - b.max.x, b.min.x - a.max.x), dy = Math.Max(a.min.y - b.max.y, b.min.y - a.max.y);
-            return new ColliderDistance2D { distance = Math.Max(dx, dy), isValid = true };
+            return new ColliderDistance2D { distance = Math.Max(dx, dy) };
         }
     }
 
@@ -116,13 +115,11 @@ namespace UnityEngine
         public Vector2 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct ColliderDistance2D
     {
         public float distance;
-        public bool isValid;
         public bool isOverlapped { get { return distance < 0f; } }
     }
 
@@ -135,8 +132,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -157,7 +152,7 @@ namespace UnityEngine
                 Bounds b = c.bounds;
                 float tMin = 0f, tMax = distance;
                 if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)) continue;
-                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c, distance = tMin, point = origin + d * tMin }; }
+                if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c }; }
             }
             return best;
         }
@@ -203,8 +198,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
-        public Vector3 point;
     }
 
     public static class Physics
@@ -222,7 +215,7 @@ namespace UnityEngine
                 float tMin = 0f, tMax = maxDistance;
                 if (!Physics2D.Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Physics2D.Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)
                     || !Physics2D.Slab(origin.z, d.z, b.min.z, b.max.z, ref tMin, ref tMax)) continue;
-                if (tMin < best) { best = tMin; hitInfo = new RaycastHit { collider = c, distance = tMin, point = origin + d * tMin }; }
+                if (tMin < best) { best = tMin; hitInfo = new RaycastHit { collider = c }; }
             }
             return hitInfo.collider != null;
         }

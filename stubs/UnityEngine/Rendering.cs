@@ -10,7 +10,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float depth;
 
         /// <summary>The enabled camera tagged "MainCamera".</summary>
@@ -64,7 +63,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one)); } }
         /// <summary>True when the bounds overlap the main camera's view.</summary>
         public bool isVisible
@@ -96,18 +94,7 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class Mesh : Object
-    {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
-        public Vector2[] uv = new Vector2[0];
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
-    }
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
-    }
+    public class MeshFilter : Component { }
 
     public class RuntimeAnimatorController : Object { }
 
@@ -144,7 +131,6 @@ namespace UnityEngine
             public int maxParticles { get { return system.maxParticles; } set { system.maxParticles = value; } }
             public float gravityModifier { get { return system.gravityModifier; } set { system.gravityModifier = value; } }
             public float gravityModifierMultiplier { get { return system.gravityModifier; } set { system.gravityModifier = value; } }
-            public float duration { get { return system.duration; } }
         }
 
         internal int maxParticles = 1000;
@@ -157,8 +143,6 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void Clear() { particles = new Particle[0]; }
         public struct EmitParams { public float startLifetime; }
         public void Emit(EmitParams emitParams, int count)
         {

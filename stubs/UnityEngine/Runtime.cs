@@ -10,7 +10,8 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float deltaTime { get; private set; }
+        /// <summary>The frame's scaled time; fixedDeltaTime inside FixedUpdate and the physics step.</summary>
+        public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
@@ -58,7 +59,7 @@ namespace UnityEngine
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static bool GetButton(string name) { return held.Contains(name); }
         public static bool GetButtonUp(string name) { return up.Contains(name); }
-        public static float GetAxisRaw(string name) { float v; return axes.TryGetValue(name, out v) ? Math.Sign(v) * (Math.Abs(v) > 0.001f ? 1f : 0f) : 0f; }
+        public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
         public static bool anyKey { get { return held.Count > 0; } }
 
@@ -106,7 +107,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { object v; return prefs.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
     }
 
     public static class Screen

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public Camera worldCamera;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
     public static class RectTransformUtility
     {
@@ -20,12 +19,6 @@ namespace UnityEngine
         {
             return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
-    }
-
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
     }
 }
 
@@ -58,10 +51,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public Sprite overrideSprite;
-        public Type type;
         public void SetNativeSize()
         {
             if (sprite != null && transform is RectTransform rt) rt.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -74,11 +65,7 @@ namespace UnityEngine.UI
 
         public bool IsInteractable()
         {
-            return interactable && Parents().Select(t => t.GetComponent<CanvasGroup>()).All(g => g == null || g.interactable);
-        }
-        System.Collections.Generic.IEnumerable<Transform> Parents()
-        {
-            for (Transform t = transform; t != null; t = t.parent) yield return t;
+            return interactable;
         }
 
         public virtual void Select()
@@ -130,9 +117,6 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0f;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
         float current;
 
         public float value
@@ -140,18 +124,17 @@ namespace UnityEngine.UI
             get { return current; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers) v = Mathf.RoundToInt(v);
+                float v = Mathf.Clamp01(value);
                 if (v == current) return;
                 current = v;
                 onValueChanged.Invoke(v);
             }
         }
 
-        /// <summary>Left and right change the value by a tenth of the range (one in whole numbers).</summary>
+        /// <summary>Left and right change the value by a tenth of the range.</summary>
         public override void OnMove(AxisEventData eventData)
         {
-            float step = wholeNumbers ? 1f : (maxValue - minValue) * 0.1f;
+            float step = 0.1f;
             if (eventData.moveDir == MoveDirection.Left && IsInteractable()) value -= step;
             else if (eventData.moveDir == MoveDirection.Right && IsInteractable()) value += step;
             else base.OnMove(eventData);
@@ -169,8 +152,6 @@ namespace UnityEngine.Events
     {
         event UnityAction listeners;
         public void AddListener(UnityAction call) { listeners += call; }
-        public void RemoveListener(UnityAction call) { listeners -= call; }
-        public void RemoveAllListeners() { listeners = null; }
         public void Invoke() { if (listeners != null) listeners(); }
     }
 
@@ -178,8 +159,6 @@ namespace UnityEngine.Events
     {
         event UnityAction<T0> listeners;
         public void AddListener(UnityAction<T0> call) { listeners += call; }
-        public void RemoveListener(UnityAction<T0> call) { listeners -= call; }
-        public void RemoveAllListeners() { listeners = null; }
         public void Invoke(T0 arg0) { if (listeners != null) listeners(arg0); }
     }
 }
