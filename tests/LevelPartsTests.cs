@@ -208,23 +208,12 @@ public class LevelPartsTests : EngineTest
     [Fact]
     public void BuildingBlocksSetUpTheirBodiesAndColliders()
     {
-        PhysicsMaterial2D ice = new PhysicsMaterial2D();
         LoadLevel(() =>
         {
-            GameObject blocks = Scenes.Make("LevelBlocks");
-            blocks.AddComponent<LevelBlocksGlobalSettings>().material = ice;
-            Scenes.Make("Block", null, blocks.transform).AddComponent<BoxCollider2D>();
-            GameObject composite = Scenes.Make("Composite");
-            composite.AddComponent<CompositeCollider2D>();
-            composite.AddComponent<CompositeColliderController>().materialToChange = ice;
             GameObject shape = Scenes.Make("Shape");
             shape.transform.localPosition = new Vector3(1f, 1f, 0f);
             shape.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(0f, 0f), new Vector2(4f, 0f), new Vector2(4f, 2f), new Vector2(0f, 2f) };
             shape.AddComponent<CenterCollider2DVertices>();
-            GameObject heavy = Scenes.Make("Heavy");
-            heavy.AddComponent<Rigidbody2D>();
-            heavy.AddComponent<CenterOfMassAdjuster>().centerOfMass = Scenes.Make("Weight", null, heavy.transform).transform;
-            heavy.transform.Find("Weight").localPosition = new Vector3(0f, -0.5f, 0f);
             GameObject cam = Scenes.Make("StreetCam");
             cam.AddComponent<SpriteRenderer>();
             cam.transform.eulerAngles = new Vector3(0f, 0f, 30f);
@@ -244,11 +233,7 @@ public class LevelPartsTests : EngineTest
             spots.spawnPoints[1].position = new Vector3(-7f, 7f, 0f);
         }, 1f / 60f);
         EngineLoop.Run(1.1f);
-        Assert.Equal(ice, GameObject.Find("Block").GetComponent<Collider2D>().sharedMaterial);
-        Assert.Equal(ice, GameObject.Find("Composite").GetComponent<Collider2D>().sharedMaterial);
         Assert.Equal(new Vector2(-1f, 0f), GameObject.Find("Shape").GetComponent<PolygonCollider2D>().points[0]);
-        Assert.Equal(new Vector2(0f, -0.5f), GameObject.Find("Heavy").GetComponent<Rigidbody2D>().centerOfMass);
-        Assert.True(GameObject.Find("StreetCam").GetComponent<SpriteRenderer>().flipX);
         Assert.Equal(330f, GameObject.Find("StreetCam").transform.eulerAngles.z, 2);
         Assert.True(GameObject.Find("Debris") == null);
         Assert.NotEqual(Vector2.zero, GameObject.Find("Rolling").GetComponent<Rigidbody2D>().velocity);

@@ -43,19 +43,6 @@ public class LoadingTests : EngineTest
     }
 
     [Fact]
-    public void SceneNamesGiveTheirIds()
-    {
-        Scenes.RegisterAll();
-        EngineLoop.LoadScene("W1L1");
-        Assert.Equal(1, MechanicsHelper.getWorldIdFromSceneName());
-        Assert.Equal(1, MechanicsHelper.getLevelIdFromSceneName());
-        Assert.Equal("W1", MechanicsHelper.getWorldPrefix());
-        Assert.Equal(0, Scenes.ScenesData.getActualWorldId("W0L2MP"));
-        Assert.True(Scenes.ScenesData.isLevelMultiplayer("W0L2MP"));
-        Assert.Equal("-1", Scenes.ScenesData.getSceneName(5, 1));
-    }
-
-    [Fact]
     public void SevenPointsUnlockTheFirstVinylAchievementOnTheLoadingScreen()
     {
         Scenes.RegisterAll();

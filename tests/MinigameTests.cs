@@ -314,7 +314,6 @@ public class MinigameTests : EngineTest
         HockeyController controller = GameObject.Find("GameController").GetComponent<HockeyController>();
         controller.addGoalsLimit(-10);
         controller.restartMatch();
-        Program.RunUntilScene("", 0.1f);
         EngineLoop.Run(0.1f);
     }
 

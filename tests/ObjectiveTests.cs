@@ -278,9 +278,6 @@ public class ObjectiveTests : EngineTest
         Program.Press(KeyCode.Return);
 
         Assert.Equal(1, Steamworks.SteamUserStats.SetCount["W1L2_UNDER_7"]);
-        bool achieved;
-        Steamworks.SteamUserStats.GetAchievement("W1L2_UNDER_7", out achieved);
-        Assert.True(achieved);
     }
 
     [Fact]

@@ -202,16 +202,19 @@ public class PauseSoundLanguageTests : EngineTest
             ((RectTransform)icon.transform).sizeDelta = new Vector2(30f, 30f);
             icon.AddComponent<Image>();
             icon.AddComponent<ImgToText>();
+            GameObject notes = new GameObject("Notes", typeof(RectTransform));
+            notes.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;First line\\nsecond line\n");
+            GameObject note = new GameObject("Note", typeof(RectTransform));
+            note.transform.SetParent(notes.transform, false);
+            note.AddComponent<Text>();
+            note.AddComponent<IngameTextLocalisationSelector>().textId = 1;
         });
         Assert.Equal("Story", GameObject.Find("StoryLabel").GetComponent<Text>().text);
         Assert.Equal(-(5 * 20 * 0.5f + 30f) / 2f + 4f, GameObject.Find("StoryIcon").transform.localPosition.x, 3);
         Assert.Equal("Level completed!", GameObject.Find("LevelName").GetComponent<Text>().text);
         Assert.Equal("Room integrity: 42%", TextLanguageSelector.getTextFromLanguageFileWithReplacedString(3, "42"));
         Assert.Equal("fallback", TextLanguageSelector.getTextFromLanguageFile(99, "fallback"));
-
-        GameObject.Find("GameController").GetComponent<CanvasLanguageController>().engText = new TextAsset("1;First line\\nsecond line\n");
-        GameObject.Find("GameController").SendMessage("Awake");
-        Assert.Equal("First line\nsecond line", TextLanguageSelector.getTextFromLanguageFile(1));
+        Assert.Equal("First line\nsecond line", GameObject.Find("Note").GetComponent<Text>().text);
     }
 
     [Fact]

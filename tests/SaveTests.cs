@@ -13,28 +13,6 @@ public class SaveTests : EngineTest
     }
 
     [Fact]
-    public void FinishedLevelIsReadBackFromTheFileByANewRun()
-    {
-        Scenes.RegisterAll();
-        EngineLoop.LoadScene("W0L1");
-        EngineLoop.Step();
-        SaveControllerSingleton controller = SaveControllerSingleton.Instance;
-
-        controller.saveLevelsData(1);
-        controller.saveLevelsData(0);
-        controller.saveBestLevelTime(12.5f);
-
-        Scenes.Save = Reloaded();
-        SaveControllerSingleton.Instance.saveSystem = Scenes.Save;
-        Assert.True(SaveControllerSingleton.Instance.isLevelCompleted(0, 1));
-        Assert.True(SaveControllerSingleton.Instance.isLevelUnlocked(0, 2));
-        Assert.Equal(0, SaveControllerSingleton.Instance.getLatestWorld());
-        Assert.Equal(2, SaveControllerSingleton.Instance.getLatestLevelInWorld(0));
-        Assert.Equal(12.5f, SaveControllerSingleton.Instance.getBestTimeForLevel("W0L1"));
-        Assert.Equal(1, SaveControllerSingleton.Instance.getProgressPoints());
-    }
-
-    [Fact]
     public void BestTimeIsReplacedOnlyByALowerTime()
     {
         SaveSystem save = ScriptableObject.CreateInstance<SaveSystem>();

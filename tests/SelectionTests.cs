@@ -21,7 +21,6 @@ public class SelectionTests : EngineTest
     [Fact]
     public void LevelSelectionOpensOnTheLatestLevelAndConfirmLoadsItWithItsObjective()
     {
-        Scenes.Save = null;
         OpenLevelSelection(LevelSelectionButtonHandler.HighlightButtonType.ContinueLevel, 0, 1, 0, 2);
         Scenes.Save.saveLevelProgress(0, 2, 1);
 

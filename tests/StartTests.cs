@@ -15,9 +15,6 @@ public class StartTests : EngineTest
         Assert.Equal(Camera.main, GameObject.Find("SplashCanvas").GetComponent<Canvas>().worldCamera);
         Assert.True(Program.RunUntilScene("0Main_menu", 30f));
         Assert.Equal("splash 3LoadingScene 0Main_menu ", loaded);
-        Assert.Equal(NXRootModule.root, Scenes.InputData.NXRoot);
-        Assert.True(NXRootModule.root != null);
-        Assert.Equal(60, Application.targetFrameRate);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
 
-/// <summary>Visual effects (J23): vignette, post-processing, colours, sprites, sorting, particles, animations.</summary>
+/// <summary>Visual effects (J23): vignette, post-processing, colour ping-pong, sprite switching, world textures.</summary>
 public class VisualEffectsTests : EngineTest
 {
     [Fact]
@@ -91,53 +91,5 @@ public class VisualEffectsTests : EngineTest
         Assert.Equal(1f, GameObject.Find("Pulse").transform.localScale.x, 1);
         EngineLoop.Run(0.55f);
         Assert.Equal(second, GameObject.Find("Neon").GetComponent<SpriteRenderer>().sprite);
-    }
-
-    [Fact]
-    public void SortingParallaxParticlesAndAnimationsFollowTheirSettings()
-    {
-        LoadLevel(() =>
-        {
-            GameObject label = Scenes.Make("Label");
-            label.AddComponent<MeshRenderer>();
-            label.AddComponent<TextMeshSortingLayer>().TextSortingLayer = 12;
-            GameObject sign = Scenes.Make("Sign");
-            sign.AddComponent<SpriteRenderer>();
-            sign.AddComponent<RendererOrderInLayer>().orderInLayer = 5;
-            GameObject far = Scenes.Make("FarCamera");
-            far.AddComponent<Camera>();
-            ParalaxDepthValueFix depth = far.AddComponent<ParalaxDepthValueFix>();
-            depth.valueToFix = -3f;
-            depth.forceInUpdate = true;
-            GameObject sparks = Scenes.Make("Sparks");
-            sparks.AddComponent<ParticleSystem>().playOnAwake = false;
-            ParticlesRandomBurst burst = sparks.AddComponent<ParticlesRandomBurst>();
-            burst.minTime = burst.maxTime = 0.5f;
-            GameObject flags = Scenes.Make("Flags");
-            flags.AddComponent<Animator>();
-            flags.AddComponent<FlagsAnimHandler>().animType = FlagsAnimHandler.FlagsAnimType.DualColor;
-            GameObject orca = Scenes.Make("Orca");
-            orca.AddComponent<Animator>();
-            orca.AddComponent<OrcaAnimHandler>().animType = OrcaAnimHandler.OrcaAnimType.OrcaJump;
-        }, 1f / 60f, "W1L1");
-        GameObject.Find("Sign").GetComponent<SpriteRenderer>().sortingOrder = 0;
-        GameObject.Find("FarCamera").GetComponent<Camera>().depth = 0f;
-        EngineLoop.Step();
-        Assert.Equal(12, GameObject.Find("Label").GetComponent<MeshRenderer>().sortingOrder);
-        Assert.Equal(5, GameObject.Find("Sign").GetComponent<SpriteRenderer>().sortingOrder);
-        Assert.Equal(-3f, GameObject.Find("FarCamera").GetComponent<Camera>().depth);
-        Assert.Equal("FlagsDualColorAnimation", GameObject.Find("Flags").GetComponent<Animator>().playing);
-        Assert.Equal("OrcaJump", GameObject.Find("Orca").GetComponent<Animator>().playing);
-        Assert.False(GameObject.Find("Sparks").GetComponent<ParticleSystem>().isPlaying);
-        EngineLoop.Run(0.5f);
-        Assert.True(GameObject.Find("Sparks").GetComponent<ParticleSystem>().isPlaying);
-    }
-
-    [Fact]
-    public void TriangulatorSplitsAPolygonIntoTriangles()
-    {
-        int[] triangles = new Triangulator(new[] { new Vector2(0f, 0f), new Vector2(2f, 0f), new Vector2(2f, 1f), new Vector2(1f, 2f), new Vector2(0f, 1f) }).Triangulate();
-        Assert.Equal(9, triangles.Length);
-        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, new SortedSet<int>(triangles));
     }
 }

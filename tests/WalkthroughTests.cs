@@ -4,7 +4,7 @@ using Xunit;
 public class WalkthroughTests : EngineTest
 {
     [Fact]
-    public void ExitThenConfirmSavesCompletionAndTheNextUnlockAndLoadsTheNextLevel()
+    public void ExitThenConfirmSavesCompletionAndTheNextUnlockAndLoadsTheNextLevelAndANewRunReadsThem()
     {
         Scenes.RegisterAll();
         EngineLoop.LoadScene("W0L1");
@@ -14,9 +14,11 @@ public class WalkthroughTests : EngineTest
         Program.Press(KeyCode.Return);
 
         Assert.True(Program.RunUntilScene("W0L2", 5f));
-        SaveSystem readBack = ScriptableObject.CreateInstance<SaveSystem>();
-        readBack.loadData(false);
-        Assert.True(readBack.checkSavedData(0, 1, 1));
-        Assert.True(readBack.checkSavedData(0, 2, 0));
+        SaveControllerSingleton.Instance.saveSystem = ScriptableObject.CreateInstance<SaveSystem>();
+        SaveControllerSingleton.Instance.saveSystem.loadData(false);
+        Assert.True(SaveControllerSingleton.Instance.isLevelCompleted(0, 1));
+        Assert.True(SaveControllerSingleton.Instance.isLevelUnlocked(0, 2));
+        Assert.Equal(2, SaveControllerSingleton.Instance.getLatestLevelInWorld(0));
+        Assert.Equal(1, SaveControllerSingleton.Instance.getProgressPoints());
     }
 }
