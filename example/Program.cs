@@ -17,6 +17,7 @@ public static class Program
         StartNewGameAfterTheStory();
         SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene loaded: " + scene.name);
         EngineLoop.LoadScene("splash");
+        Console.WriteLine("version: " + GameObject.Find("Version").GetComponent<UnityEngine.UI.Text>().text);
 
         RunUntilScene("0Main_menu", 30f);
         Press(KeyCode.Return);
@@ -48,7 +49,7 @@ public static class Program
     {
         string level = SceneManager.GetActiveScene().name;
         EngineLoop.Step();
-        Console.WriteLine("level text: " + GameObject.Find("LevelName").GetComponent<UnityEngine.UI.Text>().text);
+        Console.WriteLine("level name: " + GameObject.Find("LevelName").GetComponent<UnityEngine.UI.Text>().text);
 
         // Hold Right on the gamepad: the player's body is pushed.
         Input.SetAxis("Horizontal", 1f);

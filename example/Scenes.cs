@@ -20,6 +20,8 @@ public static class Scenes
     public static AudioMixerGroup SoundGroup;
     public static TextAsset English;
     public static PersistInputDataContainer InputData;
+    /// <summary>The language file's id of each level's name.</summary>
+    public static readonly Dictionary<string, int> LevelNameIds = new Dictionary<string, int> { { "W0L1", 2 }, { "W0L2", 18 }, { "W1L1", 19 } };
 
     /// <summary>Makes the shared assets and registers every scene's builder.</summary>
     public static void RegisterAll()
@@ -37,13 +39,19 @@ public static class Scenes
         PlayerControls = new[] { ScriptableObject.CreateInstance<PlayerControlsScriptableObject>(), ScriptableObject.CreateInstance<PlayerControlsScriptableObject>() };
         SoundGroup = new AudioMixerGroup { audioMixer = new AudioMixer() };
         InputData = ScriptableObject.CreateInstance<PersistInputDataContainer>();
-        English = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "english.txt")));
+        English = Data("english.txt");
 
         EngineLoop.RegisterScene("splash", Splash);
         EngineLoop.RegisterScene("3LoadingScene", Loading);
         EngineLoop.RegisterScene("0Main_menu", MainMenu);
         EngineLoop.RegisterScene("1LevelsSelection", LevelSelection);
         foreach (LevelData level in ScenesData.levels) EngineLoop.RegisterScene(level.spSceneName, Level);
+    }
+
+    /// <summary>A text asset of the game's, from data/.</summary>
+    public static TextAsset Data(string file)
+    {
+        return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", file)));
     }
 
     public static GameObject Make(string name, string tag = null, Transform parent = null)
@@ -62,7 +70,9 @@ public static class Scenes
         Make("FrameRate").AddComponent<FrameRateSettings>();
         Canvas canvas = Make("SplashCanvas").AddComponent<Canvas>();
         canvas.gameObject.AddComponent<UIAssignCameraToCanvas>().UiCameraTag = "";
-        canvas.gameObject.AddComponent<VersionSystemSingleton>().versionLabel = Make("Version", null, canvas.transform).AddComponent<Text>();
+        VersionSystemSingleton version = canvas.gameObject.AddComponent<VersionSystemSingleton>();
+        version.versionLabel = Make("Version", null, canvas.transform).AddComponent<Text>();
+        version.versionInfo = Data("version.txt");
         SplashScreenController splash = Make("SplashScreen").AddComponent<SplashScreenController>();
         splash.splash = new[] { Make("Logo1").AddComponent<Image>(), Make("Logo2").AddComponent<Image>() };
     }
@@ -148,7 +158,9 @@ public static class Scenes
         game.AddComponent<CanvasLanguageController>().engText = English;
         GameObject levelName = Make("LevelName");
         levelName.AddComponent<Text>();
-        levelName.AddComponent<TextLanguageSelector>().textId = 2;
+        int nameId;
+        LevelNameIds.TryGetValue(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, out nameId);
+        levelName.AddComponent<TextLanguageSelector>().textId = nameId;
 
         GameObject room = Make("Room", "Room");
         room.AddComponent<Rigidbody2D>();
@@ -268,7 +280,7 @@ public static class Scenes
         results.pointsIndicator = Make(prefix + "PointsIndicator", null, panel.transform);
         results.integrityTextId = 3;
         results.unlockPointTextId = 4;
-        results.unlockLabLevelTextId = 5;
+        results.unlockLabLevelTextId = 17;
         results.allLaboratoryPointsUnlockedTextId = 6;
         results.getPointOnlyTextId = 7;
         return results;

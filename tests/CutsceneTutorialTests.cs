@@ -22,7 +22,7 @@ public class CutsceneTutorialTests : EngineTest
         EngineLoop.Build(() =>
         {
             controller = CutsceneObject().AddComponent<CutsceneController>();
-            controller.engText = new TextAsset("0;1;1;Push it!\n0;1;3;Careful\\nnow.\n0;2;1;Another level\n");
+            controller.engText = Scenes.Data("cutscenes.txt");
             foreach (string actor in new[] { "Jim", "Joe", "God", "JimNo", "JoeNo", "GodNo" })
             {
                 GameObject bubble = Scenes.Make(actor + "Bubble");
@@ -47,14 +47,14 @@ public class CutsceneTutorialTests : EngineTest
     static CutsceneControllerUniversal BuildVoicedCutscene(out AudioSource voice)
     {
         Scenes.RegisterAll();
-        Scenes.Progression.setWorldAndLevelId(0, 1);
+        Scenes.Progression.setWorldAndLevelId(0, 2);
         CutsceneControllerUniversal controller = null;
         AudioSource source = null;
         EngineLoop.Build(() =>
         {
             GameObject cutscene = CutsceneObject();
             controller = cutscene.AddComponent<CutsceneControllerUniversal>();
-            controller.engText = new TextAsset("0;1;1;Hello\n0;1;1;Bye\n");
+            controller.engText = Scenes.Data("cutscenes.txt");
             controller.root = UI("CutsceneCanvas", null);
             controller.cutsceneScreens = new List<CutsceneScreen>();
             for (int i = 0; i < 2; i++)
@@ -65,7 +65,7 @@ public class CutsceneTutorialTests : EngineTest
                 controller.cutsceneScreens.Add(screen);
             }
             VoiceOverManager manager = Scenes.Make("VoiceOver01", null, cutscene.transform).AddComponent<VoiceOverManager>();
-            manager.levelId = 1;
+            manager.levelId = 2;
             GameObject tune = Scenes.Make("Tune", null, manager.transform);
             AudioSource music = tune.AddComponent<AudioSource>();
             music.clip = new AudioClip("tune", 30f);
@@ -119,7 +119,7 @@ public class CutsceneTutorialTests : EngineTest
 
         EngineLoop.Run(1.5f);
         Assert.Equal("Bye", text.text);
-        Assert.True(Program.RunUntilScene("W0L2", 4f));
+        Assert.True(Program.RunUntilScene("W1L1", 4f));
     }
 
     [Fact]
@@ -130,7 +130,7 @@ public class CutsceneTutorialTests : EngineTest
 
         Program.Press(KeyCode.Escape);
 
-        Assert.True(Program.RunUntilScene("W0L2", 1f));
+        Assert.True(Program.RunUntilScene("W1L1", 1f));
     }
 
     [Fact]
@@ -142,7 +142,7 @@ public class CutsceneTutorialTests : EngineTest
         {
             GameObject controller = Scenes.GameController("Credits");
             credits = UI("Rows", null).AddComponent<Credits>();
-            credits.engText = new TextAsset("0;Programming\n1;Someone\n\n2;thanks\n");
+            credits.engText = Scenes.Data("credits.txt");
             GameObject row = UI("Row", null);
             row.AddComponent<Text>();
             EngineLoop.Prefab(row);
@@ -151,7 +151,7 @@ public class CutsceneTutorialTests : EngineTest
         });
         EngineLoop.Step();
         Assert.Equal(3, credits.transform.childCount);
-        Assert.Equal("THANKS", credits.transform.GetChild(2).GetComponent<Text>().text);
+        Assert.Equal("THANKS FOR PLAYING", credits.transform.GetChild(2).GetComponent<Text>().text);
         Assert.Equal(-180f, credits.transform.GetChild(2).localPosition.y);
 
         Input.Press(KeyCode.X);
@@ -215,7 +215,7 @@ public class CutsceneTutorialTests : EngineTest
         LoadLevel(() =>
         {
             GameObject tips = Scenes.Make("Tips");
-            tips.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Push from below\n2;Wait for your friend\n");
+            tips.AddComponent<CanvasLanguageController>().engText = Scenes.Data("tips.txt");
             UIIngameTipsHandler handler = tips.AddComponent<UIIngameTipsHandler>();
             handler.tipsSelector = new List<UIIngameTipsHandler.TipsSelector> { new UIIngameTipsHandler.TipsSelector { tipId = 2, coop = true } };
             handler.onStartTipsTimer = 1f;

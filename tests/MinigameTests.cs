@@ -16,7 +16,7 @@ public class MinigameTests : EngineTest
         sound.createSoundPoolObject = true;
         sound.startAmountOfAudioSources = 2;
         sound.soundGroup = Scenes.SoundGroup;
-        game.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Jim lost the round\n2;Joe lost the round\n3;Jim won!\n4;Joe won!\n5;Draw\n");
+        game.AddComponent<CanvasLanguageController>().engText = Scenes.English;
         Scenes.Make("Mode", Tags.GAME_MODE_TYPE_CONTROLLER).AddComponent<GameModeTypePicker>().gameMode = GameModeType.Minigame;
         foreach (string name in new[] { "Jim", "Joe" })
         {
@@ -40,7 +40,7 @@ public class MinigameTests : EngineTest
         DeathmatchUIstatePanel panel = board.AddComponent<DeathmatchUIstatePanel>();
         panel.jimFraggedImage = UI("JimImage", board.transform).AddComponent<Image>();
         panel.joeFraggedImage = UI("JoeImage", board.transform).AddComponent<Image>();
-        panel.jimFraggedTextId = 1; panel.joeFraggerTextId = 2; panel.jimWonTextId = 3; panel.joeWonTextId = 4; panel.drawTextId = 5;
+        panel.jimFraggedTextId = 26; panel.joeFraggerTextId = 27; panel.jimWonTextId = 28; panel.joeWonTextId = 29; panel.drawTextId = 30;
         board.SetActive(false);
         return panel;
     }
@@ -156,7 +156,6 @@ public class MinigameTests : EngineTest
                 text.AddComponent<Text>();
                 DeathmatchUItext score = text.AddComponent<DeathmatchUItext>();
                 score.playerColor = side;
-                score.fragLimitTextId = 0;
             }
             GameObject onFrag = UI("Scores", hud.transform);
             hud.AddComponent<DeatmatchOnFragHandler>().onFragElement = new List<GameObject> { onFrag };

@@ -74,7 +74,6 @@ public class ObjectiveTests : EngineTest
     {
         LoadLevel("W0L1", LevelObjectiveType.Classic, () =>
         {
-            GameObject.Find("GameController").GetComponent<CanvasLanguageController>().engText = new TextAsset("3;Room integrity: ^%\n13;Fine\n14;Scratched\n15;Wrecked\n16;Gone\n");
             ResultsInfoHandler info = Scenes.Make("FurnitureInfo").AddComponent<ResultsInfoHandler>();
             info.resultText = Scenes.Make("FurnitureInfoText").AddComponent<Text>();
             info.objectsToShow = new List<GameObject> { info.resultText.gameObject };
@@ -146,7 +145,7 @@ public class ObjectiveTests : EngineTest
         info.AddComponent<Text>();
         info.AddComponent<UITopPanelCollectInfo>();
         GameObject warning = Scenes.Make("CollectWarning");
-        warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 4;
+        warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 25;
         Scenes.Make("WarningText", null, warning.transform).AddComponent<Text>();
     }
 
@@ -207,7 +206,7 @@ public class ObjectiveTests : EngineTest
         EnterExit();
 
         Assert.False(Objective().IsInExitZone);
-        Assert.Equal("1 more points to the next laboratory level", GameObject.Find("WarningText").GetComponent<Text>().text);
+        Assert.Equal("Collect 1 more vinyls before the exit", GameObject.Find("WarningText").GetComponent<Text>().text);
         Program.Press(KeyCode.Return);
         EngineLoop.Run(1f);
         Assert.Equal("W0L1", SceneManager.GetActiveScene().name);

@@ -211,7 +211,7 @@ public class PauseSoundLanguageTests : EngineTest
         });
         Assert.Equal("Story", GameObject.Find("StoryLabel").GetComponent<Text>().text);
         Assert.Equal(-(5 * 20 * 0.5f + 30f) / 2f + 4f, GameObject.Find("StoryIcon").transform.localPosition.x, 3);
-        Assert.Equal("Level completed!", GameObject.Find("LevelName").GetComponent<Text>().text);
+        Assert.Equal("First steps", GameObject.Find("LevelName").GetComponent<Text>().text);
         Assert.Equal("Room integrity: 42%", TextLanguageSelector.getTextFromLanguageFileWithReplacedString(3, "42"));
         Assert.Equal("fallback", TextLanguageSelector.getTextFromLanguageFile(99, "fallback"));
         Assert.Equal("First line\nsecond line", GameObject.Find("Note").GetComponent<Text>().text);

@@ -110,12 +110,11 @@ public class SelectionTests : EngineTest
         EngineLoop.RegisterScene("1LevelsSelection", () =>
         {
             Scenes.LevelSelection();
-            GameObject.Find("GameController").AddComponent<CanvasLanguageController>().engText =
-                new TextAsset("1;First steps\n2;Second steps\n3;Finish the level\n4;Find the vinyls\n5;Beat the time\n6;All done\n7;Switch to co-op\n");
+            GameObject.Find("GameController").AddComponent<CanvasLanguageController>().engText = Scenes.English;
             Transform canvas = GameObject.Find("LevelSelectionCanvas").transform;
-            UIText("LevelName", canvas).gameObject.AddComponent<LevelSelectionLevelNameChanger>().levelsTextId = new List<int> { 1, 2 };
+            UIText("LevelName", canvas).gameObject.AddComponent<LevelSelectionLevelNameChanger>().levelsTextId = new List<int> { 2, 18 };
             LevelSelectionObjectivesInfoText hint = UIText("Hint", canvas).gameObject.AddComponent<LevelSelectionObjectivesInfoText>();
-            hint.spLevelNotFinishedId = 3; hint.itemsNotFoundId = 4; hint.timeTrialNotBeatenId = 5; hint.timeTrialBeatenText = 6;
+            hint.spLevelNotFinishedId = 20; hint.itemsNotFoundId = 21; hint.timeTrialNotBeatenId = 22; hint.timeTrialBeatenText = 23;
             GameObject points = UI("Points", canvas);
             UIText("PointsText", points.transform).gameObject.AddComponent<LevelsSelectionPointsInfoText>();
             Image pointsIcon = UI("PointsIcon", points.transform).AddComponent<Image>();
@@ -123,7 +122,7 @@ public class SelectionTests : EngineTest
             pointsIcon.gameObject.AddComponent<LevelSelectionPointImgAdjuster>();
             Image mode = UI("Mode", canvas).AddComponent<Image>();
             mode.gameObject.AddComponent<LevelSelectionModeIndicator>().spImg = spIcon;
-            UIText("SwitchText", canvas).gameObject.AddComponent<LevelSelectionSPMPIdentificatorText>().switchToMpTextId = 7;
+            UIText("SwitchText", canvas).gameObject.AddComponent<LevelSelectionSPMPIdentificatorText>().switchToMpTextId = 24;
             Scenes.Make("SpMp").AddComponent<LevelSelectionSpMpChangeHandler>();
             foreach (string level in new[] { "Level1", "Level2" })
             {
@@ -198,7 +197,7 @@ public class SelectionTests : EngineTest
         {
             Scenes.SaveController();
             GameObject game = Scenes.GameController();
-            game.AddComponent<CanvasLanguageController>().engText = new TextAsset("1;Lab one\n2;Lab two\n3;Locked, points needed:\n4;Deathmatch\n");
+            game.AddComponent<CanvasLanguageController>().engText = Scenes.English;
             GameObject canvas = new GameObject("MinigamesCanvas", typeof(RectTransform));
             canvas.AddComponent<CanvasScaler>();
             canvas.AddComponent<UISoundsContainer>();
@@ -237,7 +236,7 @@ public class SelectionTests : EngineTest
             description = text.gameObject.AddComponent<Text>();
             text.gameMode = GameModeType.Laboratory;
             text.appendPointsOnLockedText = true;
-            text.L1TextId = 1; text.L2TextId = 2; text.lockedTextId = 3;
+            text.L1TextId = 31; text.L2TextId = 32; text.lockedTextId = 33;
             GameObject competitive = UI("Competitive", worlds.transform);
             competitive.transform.localPosition = new Vector3(1920f, 0f, 0f);
             GameObject dm = UI("Deathmatch", competitive.transform);
