@@ -94,7 +94,9 @@ public static class Scenes
         SaveController();
         EventSystem events = InputSystem();
         GameObject.Find("Main Camera").AddComponent<TransitionDisableInput>().nxInputModule = events.GetComponent<NXInputModule>();
-        GameObject menu = Make("MainMenu");
+        GameObject menu = Make("MainMenu", "GameController");
+        Sound(menu);
+        Music();
         MainMenuSceneLoader loader = menu.AddComponent<MainMenuSceneLoader>();
         loader.levelProgressionContainer = Progression;
         loader.firstWorldId = 0;
@@ -105,11 +107,31 @@ public static class Scenes
         events.firstSelectedGameObject = story.gameObject;
     }
 
+    /// <summary>The persistent music player: a playlist for the menu and one per world.</summary>
+    public static void Music()
+    {
+        GameObject player = Make("MusicPlayer");
+        player.AddComponent<AudioSource>().outputAudioMixerGroup = SoundGroup;
+        MusicPlaylistManager music = player.AddComponent<MusicPlaylistManager>();
+        music.scenesMusicSelector = new List<MusicPlaylistManager.ScenesSoundContainer>
+        {
+            new MusicPlaylistManager.ScenesSoundContainer { worldId = "0M", musicbg = new[] { new AudioClip("menu-song", 60f) } },
+            new MusicPlaylistManager.ScenesSoundContainer { worldId = "W0", musicbg = new[] { new AudioClip("w0-song1", 90f), new AudioClip("w0-song2", 90f) } },
+            new MusicPlaylistManager.ScenesSoundContainer { worldId = "W1", musicbg = new[] { new AudioClip("w1-song1", 90f) } },
+        };
+        music.muteOnScenes = new List<string> { "EndGameCredits" };
+        music.loadingSceneName = "3LoadingScene";
+        music.fadeSpeed = 4f;
+        music.vinylGlobalSettings = ScriptableObject.CreateInstance<VinylEffectGlobalSettingsContainer>();
+        music.vinylGlobalSettings.vinylClips = new List<AudioClip> { new AudioClip("crackle", 60f) };
+        music.vinylGlobalSettings.vinylVolume = 0.3f;
+    }
+
     /// <summary>The level selection screen: a strip of worlds, each with a button per level.</summary>
     public static void LevelSelection()
     {
         SaveController();
-        GameController();
+        Sound(GameController());
         GameObject canvas = new GameObject("LevelSelectionCanvas", typeof(RectTransform));
         canvas.AddComponent<CanvasScaler>();
         canvas.AddComponent<UISoundsContainer>();
@@ -144,16 +166,23 @@ public static class Scenes
         SaveController();
         GameObject game = GameController();
         game.AddComponent<ObjectivePicker>();
-        game.AddComponent<WalkthroughObjectiveController>().levelProgress = Progression;
-        game.AddComponent<CollectObjectsObjectiveController>().levelProgress = Progression;
-        game.AddComponent<TimeTrialObjectiveController>().levelProgress = Progression;
+        game.AddComponent<WalkthroughObjectiveController>();
+        game.AddComponent<CollectObjectsObjectiveController>();
+        TimeTrialObjectiveController timeTrial = game.AddComponent<TimeTrialObjectiveController>();
+        timeTrial.timeObjective = 20f;
+        timeTrial.timerSound = new AudioClip("timer", 10f);
+        timeTrial.outOfTimeSound = new AudioClip("out-of-time", 1f);
+        timeTrial.newBestTimeSound = new AudioClip("new-best-time", 2f);
+        foreach (ObjectiveBase objective in game.GetComponents<ObjectiveBase>())
+        {
+            objective.levelProgress = Progression;
+            objective.levelCompletedSound = new AudioClip("level-completed", 2f);
+            objective.levelFailedSound = new AudioClip("level-failed", 2f);
+        }
         LevelDamageLimitController limit = game.AddComponent<LevelDamageLimitController>();
         limit.DamageObjective = 20;
         limit.RestartDelay = 2f;
-        GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
-        sound.createSoundPoolObject = true;
-        sound.startAmountOfAudioSources = 2;
-        sound.soundGroup = SoundGroup;
+        Sound(game);
         game.AddComponent<SteamAchievements>();
         game.AddComponent<CanvasLanguageController>().engText = English;
         GameObject levelName = Make("LevelName");
@@ -185,6 +214,17 @@ public static class Scenes
             trigger.AddComponent<OnRoomTriggerHandler>();
         }
 
+        GameObject collectibles = Make("Collectibles", "Collectibles");
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject item = Make("Vinyl" + i, null, collectibles.transform);
+            item.transform.position = new Vector3(3f + 3f * i, 2f, 0f);
+            item.AddComponent<BoxCollider2D>().isTrigger = true;
+            item.AddComponent<SpriteRenderer>();
+            Make("Disc", null, item.transform).AddComponent<SpriteRenderer>();
+            item.AddComponent<CollectiblesStatus>().afterCollectEffectDuration = 0.2f;
+        }
+
         GameObject player = Make("Jim", "Player");
         player.transform.position = new Vector3(-3f, 0f, 0f);
         player.AddComponent<Rigidbody2D>().drag = 2f;
@@ -210,6 +250,15 @@ public static class Scenes
         Make("DamageText", null, slider.transform).AddComponent<Text>();
         UITopPanelDmgSlider damageSlider = slider.AddComponent<UITopPanelDmgSlider>();
         damageSlider.dmgLine = (RectTransform)line.transform;
+        GameObject collectInfo = Make("CollectInfo", null, hud.transform);
+        collectInfo.AddComponent<Text>();
+        collectInfo.AddComponent<UITopPanelCollectInfo>();
+        GameObject timeCounter = Make("TimeCounter", null, hud.transform);
+        timeCounter.AddComponent<Text>();
+        timeCounter.AddComponent<UITopPanelTimeTrialCounter>();
+        GameObject warning = Make("CollectWarning", null, hud.transform);
+        warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 25;
+        Make("WarningText", null, warning.transform).AddComponent<Text>();
         Results(hud.transform);
 
         GameObject ingameMenu = Make("IngameMenu", "IngameMenu");
@@ -334,6 +383,15 @@ public static class Scenes
         SaveControllerSingleton save = Make("SaveController", "SaveController").AddComponent<SaveControllerSingleton>();
         save.saveSystem = Save;
         save.levelProgressionContainer = Progression;
+    }
+
+    /// <summary>The controller's sound settings: the sound pool it makes and the mixer volumes.</summary>
+    public static void Sound(GameObject controller)
+    {
+        GlobalSoundGameController sound = controller.AddComponent<GlobalSoundGameController>();
+        sound.createSoundPoolObject = true;
+        sound.startAmountOfAudioSources = 2;
+        sound.soundGroup = SoundGroup;
     }
 
     public static EventSystem InputSystem()

@@ -152,10 +152,7 @@ public class MenuTests : EngineTest
             Scenes.Camera();
             EventSystem events = Scenes.InputSystem();
             GameObject game = Scenes.Make("GameController", "GameController");
-            GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
-            sound.createSoundPoolObject = true;
-            sound.startAmountOfAudioSources = 1;
-            sound.soundGroup = Scenes.SoundGroup;
+            Scenes.Sound(game);
             GameObject canvas = UI("Canvas");
             fonts = canvas.AddComponent<UIFontPrefsContainer>();
             fonts.normalFontColor = new Color32(139, 72, 0, 255);

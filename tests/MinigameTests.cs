@@ -12,10 +12,7 @@ public class MinigameTests : EngineTest
     static GameObject MinigameBase()
     {
         GameObject game = Scenes.GameController();
-        GlobalSoundGameController sound = game.AddComponent<GlobalSoundGameController>();
-        sound.createSoundPoolObject = true;
-        sound.startAmountOfAudioSources = 2;
-        sound.soundGroup = Scenes.SoundGroup;
+        Scenes.Sound(game);
         game.AddComponent<CanvasLanguageController>().engText = Scenes.English;
         Scenes.Make("Mode", Tags.GAME_MODE_TYPE_CONTROLLER).AddComponent<GameModeTypePicker>().gameMode = GameModeType.Minigame;
         foreach (string name in new[] { "Jim", "Joe" })

@@ -6,47 +6,28 @@ using Xunit;
 /// <summary>Music across scenes and the level's ambient and movement sounds (J14), the gramophone horn (J13).</summary>
 public class MusicTests : EngineTest
 {
-    static readonly AudioClip MenuSong = new AudioClip("menu-song", 1f), Song1 = new AudioClip("w0-song1", 3f), Song2 = new AudioClip("w0-song2", 3f);
-
     [Fact]
     public void MusicFollowsTheWorldsPlaylistDucksForTheEndScreenAndMutesOnListedScenes()
     {
         Scenes.RegisterAll();
-        MusicPlaylistManager music = null;
-        EngineLoop.RegisterScene("0Main_menu", () =>
-        {
-            Scenes.MainMenu();
-            GameObject player = Scenes.Make("Music");
-            player.AddComponent<AudioSource>().volume = 0.8f;
-            music = player.AddComponent<MusicPlaylistManager>();
-            music.scenesMusicSelector = new List<MusicPlaylistManager.ScenesSoundContainer>
-            {
-                new MusicPlaylistManager.ScenesSoundContainer { worldId = "0M", musicbg = new[] { MenuSong } },
-                new MusicPlaylistManager.ScenesSoundContainer { worldId = "W0", musicbg = new[] { Song1, Song2 } },
-            };
-            music.muteOnScenes = new List<string> { "EndGameCredits" };
-            music.loadingSceneName = "3LoadingScene";
-            music.fadeSpeed = 4f;
-            music.vinylGlobalSettings = ScriptableObject.CreateInstance<VinylEffectGlobalSettingsContainer>();
-            music.vinylGlobalSettings.vinylClips = new List<AudioClip> { new AudioClip("crackle", 60f) };
-            music.hushedVolumeOnEndGameScreen = 0.2f;
-        });
         EngineLoop.LoadScene("0Main_menu");
         EngineLoop.Step();
-        Assert.Equal(MenuSong, music.audioSource.clip);
+        MusicPlaylistManager music = MusicPlaylistManager.Instance;
+        AudioClip menuSong = music.scenesMusicSelector[0].musicbg[0];
+        Assert.Equal(menuSong, music.audioSource.clip);
         Assert.True(music.audioSource.isPlaying);
 
         LoadingSceneController.LoadScene("W0L1");
         Program.RunUntilScene("W0L1", 1f);
-        EngineLoop.Run(1.1f);
-        Assert.Contains(music.audioSource.clip, new[] { Song1, Song2 });
-        Assert.Equal(MenuSong, music.audioSource.played[0]);
+        EngineLoop.Run(60f);
+        Assert.Contains(music.audioSource.clip, music.scenesMusicSelector[1].musicbg);
+        Assert.Equal(menuSong, music.audioSource.played[0]);
 
         music.adjustEndGameScreenMusicVolume(1f);
         EngineLoop.Run(0.5f);
         Assert.InRange(music.audioSource.volume, 0.1f, 0.2f);
         EngineLoop.Run(1f);
-        Assert.Equal(0.8f, music.audioSource.volume, 3);
+        Assert.Equal(1f, music.audioSource.volume, 3);
 
         LoadingSceneController.LoadScene("EndGameCredits");
         Program.RunUntilScene("EndGameCredits", 1f);

@@ -7,36 +7,26 @@ using Xunit;
 /// <summary>Objectives, results, HUD and achievements (J9, J10, J11, J12, J18).</summary>
 public class ObjectiveTests : EngineTest
 {
-    static readonly AudioClip Timer = new AudioClip("timer", 10f);
-
     /// <summary>
-    /// Loads a level in the given objective, the save controller and the sound pool kept from an
-    /// earlier scene; extra objects are made with the scene.
+    /// Loads a level in the given objective, the save controller, the music player and the sound
+    /// pool kept from an earlier scene; extra objects are made with the scene.
     /// </summary>
     static void LoadLevel(string scene, LevelObjectiveType objective, System.Action extra = null)
     {
         Scenes.RegisterAll();
         if (Scenes.ScenesData.getActualWorldId(scene) < 0)
             Scenes.ScenesData.levels.Add(new LevelData { worldId = scene[1] - '0', levelId = scene[3] - '0', spSceneName = scene, mpSceneName = scene + "MP" });
-        PlayerPrefs.SetFloat(GlobalSoundGameController.ingameMixerTag, 0.4f);
         EngineLoop.Build(() =>
         {
             Scenes.SaveController();
+            Scenes.Music();
             GameObject pool = Scenes.Make("SoundPool", "SoundPoolManager");
             pool.AddComponent<SoundPoolController>();
             pool.AddComponent<AudioSource>();
         });
         EngineLoop.Step();
         SaveControllerSingleton.Instance.setActiveObjectiveType(objective);
-        EngineLoop.RegisterScene(scene, () =>
-        {
-            Scenes.Level();
-            TimeTrialObjectiveController timeTrial = GameObject.Find("GameController").GetComponent<TimeTrialObjectiveController>();
-            timeTrial.timeObjective = 20f;
-            timeTrial.timerSound = Timer;
-            timeTrial.outOfTimeSound = new AudioClip("out", 1f);
-            if (extra != null) extra();
-        });
+        EngineLoop.RegisterScene(scene, () => { Scenes.Level(); if (extra != null) extra(); });
         EngineLoop.LoadScene(scene);
         EngineLoop.Run(0.6f);
     }
@@ -130,25 +120,6 @@ public class ObjectiveTests : EngineTest
         Assert.False(Reloaded().checkSavedData(0, 1, 1));
     }
 
-    static void Collectibles(int count)
-    {
-        GameObject parent = Scenes.Make("Collectibles", "Collectibles");
-        for (int i = 0; i < count; i++)
-        {
-            GameObject item = Scenes.Make("Vinyl" + i, null, parent.transform);
-            item.AddComponent<BoxCollider2D>().isTrigger = true;
-            item.AddComponent<SpriteRenderer>();
-            Scenes.Make("Disc", null, item.transform).AddComponent<SpriteRenderer>();
-            item.AddComponent<CollectiblesStatus>().afterCollectEffectDuration = 0.2f;
-        }
-        GameObject info = Scenes.Make("CollectInfo");
-        info.AddComponent<Text>();
-        info.AddComponent<UITopPanelCollectInfo>();
-        GameObject warning = Scenes.Make("CollectWarning");
-        warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 25;
-        Scenes.Make("WarningText", null, warning.transform).AddComponent<Text>();
-    }
-
     static void Collect(string name)
     {
         GameObject.Find(name).SendMessage("OnTriggerEnter2D", Room().GetComponent<Collider2D>());
@@ -156,9 +127,49 @@ public class ObjectiveTests : EngineTest
     }
 
     [Fact]
+    public void FinishedLevelPressedFromTheMainMenuPlaysCollectThenTheTimeTrial()
+    {
+        Scenes.RegisterAll();
+        foreach (int value in new[] { 0, 1 }) Scenes.Save.saveLevelProgress(0, 1, value);
+        Scenes.Save.saveLevelProgress(0, 2, 0);
+        EngineLoop.LoadScene("0Main_menu");
+        EngineLoop.Step();
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", -1f);
+        EngineLoop.Step();
+        Input.SetAxis("Horizontal", 0f);
+        EngineLoop.Run(0.5f);
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("W0L1", 2f));
+        EngineLoop.Run(0.6f);
+        Assert.Equal(LevelObjectiveType.Collect, SaveControllerSingleton.Instance.actualLevelObjectveType);
+
+        Collect("Vinyl0");
+        Collect("Vinyl1");
+        EnterExit();
+        Assert.True(GameObject.Find("CollectResults").activeSelf);
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+        Assert.True(Program.RunUntilScene("W0L1", 2f));
+        EngineLoop.Run(0.6f);
+        Assert.Equal(LevelObjectiveType.TimeTrial, SaveControllerSingleton.Instance.actualLevelObjectveType);
+
+        TouchRoom();
+        EngineLoop.Run(5f);
+        Assert.StartsWith("00:15.", GameObject.Find("TimeCounter").GetComponent<Text>().text);
+        EnterExit();
+        Assert.Equal("New record!", GameObject.Find("TimeHeader").GetComponent<Text>().text);
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+        Assert.True(Reloaded().checkSavedData(0, 1, 3));
+    }
+
+    [Fact]
     public void AllCollectiblesThenTheExitSaveTheCollectResult()
     {
-        LoadLevel("W0L1", LevelObjectiveType.Collect, () => Collectibles(2));
+        LoadLevel("W0L1", LevelObjectiveType.Collect);
         Collect("Vinyl0");
         Assert.Equal("1/2", GameObject.Find("CollectInfo").GetComponent<Text>().text);
         Collect("Vinyl1");
@@ -179,13 +190,12 @@ public class ObjectiveTests : EngineTest
         Sprite vinyl = new Sprite { name = "vinyl" };
         LoadLevel("W0L1", LevelObjectiveType.Collect, () =>
         {
-            Collectibles(1);
             GameObject points = Scenes.Make("SpawnPoints");
             for (int i = 0; i < 4; i++) Scenes.Make("Point" + i, null, points.transform).transform.position = new Vector3(10f * i, 5f, 0f);
             RandomCollectibleSpawner spawner = GameObject.Find("Collectibles").AddComponent<RandomCollectibleSpawner>();
             spawner.spawnersParent = points.transform;
             spawner.collectible = GameObject.Find("Vinyl0");
-            spawner.numberOfCollectiblesToSpawn = 3;
+            spawner.numberOfCollectiblesToSpawn = 2;
             CollectModeItemsHandler look = spawner.collectible.AddComponent<CollectModeItemsHandler>();
             look.worldTextures = new List<CollectModeItemsHandler.WorldTex> { new CollectModeItemsHandler.WorldTex { worldPrefix = "W0", texturesToWorld = new List<Sprite> { vinyl } } };
         });
@@ -193,15 +203,17 @@ public class ObjectiveTests : EngineTest
         Assert.Equal(3, collect.totalNumberOfItems);
         Assert.Equal("0/3", GameObject.Find("CollectInfo").GetComponent<Text>().text);
         Transform items = GameObject.Find("Collectibles").transform;
-        Assert.Equal(3, new HashSet<float>(new[] { items.GetChild(0).position.x, items.GetChild(1).position.x, items.GetChild(2).position.x }).Count);
-        Assert.All(new[] { items.GetChild(0), items.GetChild(1), items.GetChild(2) }, t => Assert.Equal(vinyl, t.GetComponent<SpriteRenderer>().sprite));
+        Assert.Equal(5f, items.GetChild(0).position.y);
+        Assert.Equal(5f, items.GetChild(2).position.y);
+        Assert.NotEqual(items.GetChild(0).position.x, items.GetChild(2).position.x);
+        Assert.All(new[] { items.GetChild(0), items.GetChild(2) }, t => Assert.Equal(vinyl, t.GetComponent<SpriteRenderer>().sprite));
         Assert.NotEqual(Vector3.one, items.GetChild(0).localScale);
     }
 
     [Fact]
     public void ExitIsBlockedWhileItemsAreLeft()
     {
-        LoadLevel("W0L1", LevelObjectiveType.Collect, () => Collectibles(2));
+        LoadLevel("W0L1", LevelObjectiveType.Collect);
         Collect("Vinyl0");
         EnterExit();
 
@@ -217,9 +229,6 @@ public class ObjectiveTests : EngineTest
     {
         LoadLevel("W0L1", LevelObjectiveType.TimeTrial, () =>
         {
-            GameObject counter = Scenes.Make("TimeCounter");
-            counter.AddComponent<Text>();
-            counter.AddComponent<UITopPanelTimeTrialCounter>();
             new GameObject("Badge", typeof(RectTransform)).AddComponent<Image>().gameObject.AddComponent<UIElementFadeOutOnRoomDestroy>();
         });
         TouchRoom();

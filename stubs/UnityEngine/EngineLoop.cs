@@ -89,10 +89,16 @@ namespace UnityEngine
             DG.Tweening.DOTween.Tick(Time.deltaTime);
             CallAll("LateUpdate");
             RunCoroutines(true);
-            foreach (var d in pendingDestroys.ToList())
-                if (d.Value <= Time.time + 1e-5f) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
+            DestroyDue();
             Input.EndFrame();
             if (pendingScene != null) ApplySceneLoad();
+        }
+
+        /// <summary>Destroys what is due: at the end of a frame, and after a scene's Awake calls (a copy that removes itself there gets no Start or Update).</summary>
+        static void DestroyDue()
+        {
+            foreach (var d in pendingDestroys.ToList())
+                if (d.Value <= Time.time + 1e-5f) { pendingDestroys.Remove(d); DestroyNow(d.Key); }
         }
 
         /// <summary>Steps frames for the given time.</summary>
@@ -110,6 +116,7 @@ namespace UnityEngine
             activeScene = name;
             Action build;
             if (sceneBuilders.TryGetValue(name, out build)) Build(build);
+            DestroyDue();
             if (pendingOperation != null) { pendingOperation.isDone = true; pendingOperation = null; }
             SceneManager.RaiseLoaded(new Scene(name));
         }
