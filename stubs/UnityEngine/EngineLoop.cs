@@ -94,7 +94,10 @@ namespace UnityEngine
             if (pendingScene != null) ApplySceneLoad();
         }
 
-        /// <summary>Destroys what is due: at the end of a frame, and after a scene's Awake calls (a copy that removes itself there gets no Start or Update).</summary>
+        /// <summary>
+        /// Destroys what is due: at the end of a frame, and after a scene's Awake calls (a copy
+        /// that removes itself there gets no Start or Update).
+        /// </summary>
         static void DestroyDue()
         {
             foreach (var d in pendingDestroys.ToList())

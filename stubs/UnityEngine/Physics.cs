@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics: bodies keep their values and each physics step moves Dynamic
 // ones by velocity (drag damps; a body slow for Unity's time to sleep comes to rest); no collision
-// detection and no gravity, the host sends the trigger and collision messages. Raycasts hit enabled colliders whose box the ray crosses.
+// detection and no gravity, the host sends the trigger and collision messages. Raycasts hit
+// enabled colliders whose box the ray crosses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
