@@ -173,11 +173,12 @@ public static class Scenes
         timeTrial.timerSound = new AudioClip("timer", 10f);
         timeTrial.outOfTimeSound = new AudioClip("out-of-time", 1f);
         timeTrial.newBestTimeSound = new AudioClip("new-best-time", 2f);
+        AudioClip completed = new AudioClip("level-completed", 2f), failed = new AudioClip("level-failed", 2f);
         foreach (ObjectiveBase objective in game.GetComponents<ObjectiveBase>())
         {
             objective.levelProgress = Progression;
-            objective.levelCompletedSound = new AudioClip("level-completed", 2f);
-            objective.levelFailedSound = new AudioClip("level-failed", 2f);
+            objective.levelCompletedSound = completed;
+            objective.levelFailedSound = failed;
         }
         LevelDamageLimitController limit = game.AddComponent<LevelDamageLimitController>();
         limit.DamageObjective = 20;
