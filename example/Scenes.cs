@@ -179,6 +179,7 @@ public static class Scenes
             objective.levelProgress = Progression;
             objective.levelCompletedSound = completed;
             objective.levelFailedSound = failed;
+            objective.endGameEffectVolume = 0.8f;
         }
         LevelDamageLimitController limit = game.AddComponent<LevelDamageLimitController>();
         limit.DamageObjective = 20;
@@ -256,7 +257,7 @@ public static class Scenes
         collectInfo.AddComponent<UITopPanelCollectInfo>();
         GameObject timeCounter = Make("TimeCounter", null, hud.transform);
         timeCounter.AddComponent<Text>();
-        timeCounter.AddComponent<UITopPanelTimeTrialCounter>();
+        timeCounter.AddComponent<UITopPanelTimeTrialCounter>().outOfTimeTextId = 10;
         GameObject warning = Make("CollectWarning", null, hud.transform);
         warning.AddComponent<UICollectItemsWarning>().collectItemWarningId = 25;
         Make("WarningText", null, warning.transform).AddComponent<Text>();

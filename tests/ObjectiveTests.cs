@@ -257,8 +257,11 @@ public class ObjectiveTests : EngineTest
         LoadLevel("W0L1", LevelObjectiveType.TimeTrial);
         TouchRoom();
         EngineLoop.Run(4f);
+        Assert.Equal("Too slow", GameObject.Find("TimeCounter").GetComponent<Text>().text);
         EnterExit();
         Assert.False(Objective().ObjectiveCompleted);
+        AudioSource endSound = System.Linq.Enumerable.Last(SoundPoolController.instance.GetComponents<AudioSource>(), s => s.clip != null && s.clip.name == "level-failed");
+        Assert.Equal(0.8f, endSound.volume);
         Assert.Equal("Too slow", GameObject.Find("TimeHeader").GetComponent<Text>().text);
         Assert.Equal("Goal: 00:03.00", GameObject.Find("GoalTime").GetComponent<Text>().text);
 
