@@ -81,7 +81,7 @@ public class BirdsFleeBehaviour : ITriggeredBehaviour
             timeToLive -= Time.deltaTime;
         }
 
-        if (timeToLive <= 0)
+        if (activated && timeToLive <= 0)
         {
             Destroy(gameObject);
         }

@@ -14,7 +14,7 @@ public class CanvasLanguageController : MonoBehaviour
     {
         get
         {
-            return textById.Count;
+            return textById == null ? 0 : textById.Count;
         }
     }
     /// <summary>
@@ -59,8 +59,8 @@ public class CanvasLanguageController : MonoBehaviour
     }
     Dictionary<int, string> parseLanguageFile(TextAsset languageText)
     {
-        // Each line is "id;text". A line that is only "\r", a blank line in a CRLF file, ends
-        // parsing, so everything after it is ignored.
+        // Each line is "id;text". A line that is only "\r", a blank line in a CRLF file, is
+        // skipped.
         string[] items = Regex.Split(languageText.text, "\n");
         Dictionary<int, string> textById = new Dictionary<int, string>();
         foreach (string lineText in items)
@@ -69,7 +69,7 @@ public class CanvasLanguageController : MonoBehaviour
                 continue;
             if (lineText == "\r")
             {
-                return textById;
+                continue;
             }
             string[] keyValue = lineText.Split(';');
             // Duplicate ids, a non-numeric id or a line without ';' throw here.

@@ -62,7 +62,8 @@ public class CollectObjectsObjectiveController : ObjectiveBase
         if (!this.disableFadeEffect)
             ProCamera2DTransitionsFX.Instance.TransitionEnter();
 
-        this.collectibleParent.SetActive(true);
+        if (this.collectibleParent != null)
+            this.collectibleParent.SetActive(true);
 
         if(GameObject.FindGameObjectWithTag("GameModeTypeController") != null)
         {
@@ -158,9 +159,9 @@ public class CollectObjectsObjectiveController : ObjectiveBase
     }
 
     public bool areAllObjectsCollected(){
-        // With an empty list the objective counts as completed; with no Collectibles object the
-        // list is null and this throws.
-        foreach (var item in this.collectibles)
+        // With an empty list, or no Collectibles object and so no list, the objective counts as
+        // completed.
+        foreach (var item in this.collectibles ?? new List<CollectiblesStatus>())
         {
             if(!item.Collected)
             {
@@ -178,7 +179,7 @@ public class CollectObjectsObjectiveController : ObjectiveBase
     private void debugModeCollectCallback(){
         if (Input.GetKeyDown(this.debugShortcutToEnd))
         {
-            foreach (var item in this.collectibles)
+            foreach (var item in this.collectibles ?? new List<CollectiblesStatus>())
             {
                 item.makeCollected();
             }

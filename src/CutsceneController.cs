@@ -72,6 +72,8 @@ public class CutsceneController : MonoBehaviour {
 		}
 		else {
 		chooseActorInCutscene(lineToDisplay);
+		if(lineIndex == lastTextIndex)
+			readyToLoadNextLevel = true;
 		}
 	}
 
@@ -172,8 +174,7 @@ public class CutsceneController : MonoBehaviour {
 	private IEnumerator startNextSceneCoroutine()
 	{
 		ProCamera2DTransitionsFX.Instance.TransitionExit();
-		// Waits the enter duration, assuming exit lasts as long as entry.
-		yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationEnter);
+		yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationExit);
 		LoadingSceneController.LoadScene(LoadingType.NextLevel);
 	}
 	

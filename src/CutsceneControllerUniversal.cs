@@ -151,9 +151,12 @@ public class CutsceneControllerUniversal : MonoBehaviour
 		}
 
 		// A line with an actor outside the screens leaves the index at -1, so the next line shows
-		// on the following frame.
+		// on the following frame; with no line left, or none at all, the next level loads.
 		if(currentScreenIndx<0){
-		NextLine ();
+		if(lineIndex == lastTextIndex)
+			StartCoroutine (LoadSceneCoroutine());
+		else
+			NextLine ();
 		return;
 		}
 
@@ -189,6 +192,9 @@ public class CutsceneControllerUniversal : MonoBehaviour
 		
 		foreach(string line in allLines)
 		{
+			// Blank lines, such as the one after a final newline, hold no cutscene line.
+			if(line.Trim() == string.Empty)
+				continue;
 			string[] splittedLine = line.Split(';');	
 
 			// A world id of -1 takes every line in the file, excluding lines whose world field is
@@ -249,7 +255,7 @@ public class CutsceneControllerUniversal : MonoBehaviour
 			}
 
 			ProCamera2DTransitionsFX.Instance.TransitionExit();
-			yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationEnter);
+			yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationExit);
 			LoadingSceneController.LoadScene(LoadingType.NextLevel);
 	}
 

@@ -32,9 +32,8 @@ public class DeathmMatchTableCollisionHandler : MonoBehaviour {
 
         if (dynamicCameraTestMode) {
             if (collision.gameObject.tag == tvTransform.tag) {
-                // StopCoroutine is given a new enumerator that was never started, so the pending
-                // removal coroutine keeps running.
-                StopCoroutine(offTableWaitCoroutine());
+                // Stops the pending removal, both its wait and the removal it chains to.
+                StopAllCoroutines();
             }
         }
 

@@ -31,14 +31,15 @@ public class EndGameCreditsController : MonoBehaviour
 	
 	void loadMainMenuScene()
 	{
-		// Keys held over several frames start the coroutine each frame.
+		// Disabled so keys held over several frames start the coroutine once; it runs on.
 		StartCoroutine(loadMainMenu());
+		enabled = false;
 	}
 	
 	private IEnumerator loadMainMenu()
 	{
 		ProCamera2DTransitionsFX.Instance.TransitionExit();
-		yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationEnter);
+		yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationExit);
 		LoadingSceneController.LoadScene(LoadingType.MainMenu);
 	}
 	

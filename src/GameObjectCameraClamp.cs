@@ -214,10 +214,13 @@ public class GameObjectCameraClamp : MonoBehaviour {
     public Vector3 posToRespawn()
     {
         List<Vector3> posList = new List<Vector3>();
+        // The rays start inside this object's own collider, so colliders holding the start point
+        // are left out while they are cast.
+        bool queriesStartInColliders = Physics2D.queriesStartInColliders;
+        Physics2D.queriesStartInColliders = false;
 
         foreach (var ray in raysToCheck)
         {
-            // The ray starts at this object's position, so its own collider may count as a hit.
             var hit2d = Physics2D.Raycast(transform.position, ray, respawnDistance);
 
             if (hit2d == false)
@@ -225,8 +228,13 @@ public class GameObjectCameraClamp : MonoBehaviour {
                 posList.Add(transform.position + ray * respawnDistance);
             }
         }
+        Physics2D.queriesStartInColliders = queriesStartInColliders;
 
-        // If all eight rays hit something, posList is empty.
+        // If all eight rays hit something, the respawn takes this object's own position.
+        if (posList.Count == 0)
+        {
+            return transform.position;
+        }
         return posList[Random.Range(0, posList.Count)]; 
     }
 

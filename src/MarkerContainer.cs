@@ -48,4 +48,10 @@ public class MarkerContainer : MonoBehaviour {
 	public void disableSprite() {
 		sr.enabled = false;
 	}
+
+	private void OnDestroy() {
+		if(roomDmg != null) {
+			roomDmg.OnRoomDestroy -= disableSprite;
+		}
+	}
 }

@@ -64,6 +64,8 @@ public class NXInputModule : BaseInputModule
     /// </summary>
     public override void Process()
     {
+        if (disabledInput) return;
+
         if (SendUpdateEvent())
             return;
 

@@ -28,6 +28,8 @@ public class ObjectDestroy : MonoBehaviour {
 
     private SpriteRenderer sr;
 
+    private bool wasVisible;
+
 	// Use this for initialization
 	void Start () {
 
@@ -46,10 +48,13 @@ public class ObjectDestroy : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        // OnExitScreen destroys as soon as the sprite is not visible to any camera, including
-        // before it first appears.
+        // OnExitScreen destroys once the sprite, seen at least once, is not visible to any camera.
+        if (method == Method.OnExitScreen && sr.isVisible)
+        {
+            wasVisible = true;
+        }
         if(method == Method.OnExitScreen
-            && sr.isVisible == false)
+            && wasVisible && sr.isVisible == false)
         {
             killObject();
         }

@@ -76,12 +76,13 @@ public class RoomSpaceCheck : MonoBehaviour
             // flagged.
             if(coll.name == g.gameObject.name) {
                 g.insideRoomSpace = true;
+            }
+            if(g.insideRoomSpace) {
                 i += 1;
             }
         }
 
-        // This reflects only the collider reported in this call, so it is true only when every
-        // tracked player shares that name or there are no players.
+        // True when every tracked player is inside, or there are no players.
         this.playersInsideRoom = (i == plMovements.Count);
     }
 

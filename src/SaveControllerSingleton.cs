@@ -327,9 +327,8 @@ public class SaveControllerSingleton : MonoBehaviour {
         int finalLevel = levelProgressionContainer.getLatestLevelInWorld(worldID, true);
         int actualLevel = levelProgressionContainer.getActualLevelId();
         
-        // Requires the current level to be the latest in both modes; one mismatch is enough to
-        // return false.
-        if(actualLevel != latestLevelCollect || actualLevel != latestLevelClassic) {
+        // Requires the current level to be the latest in either mode.
+        if(actualLevel != latestLevelCollect && actualLevel != latestLevelClassic) {
             return false;
         }
 

@@ -60,6 +60,8 @@ public class SaveSystem : ScriptableObject
     string progressPointsKey = "Points";
     // test mode will disable saving data
     public bool readOnly;
+    // set when an existing save file could not be read, so it is not overwritten
+    bool loadFailed;
 
     // save udpated world and levelId unlocking
     public void saveLevelProgress(int worldId, int levelId, int value, bool testing = false)
@@ -302,6 +304,7 @@ public class SaveSystem : ScriptableObject
             {
                 File.Delete(SaveControllerSingleton.SaveFilePath);
             }
+            loadFailed = false;
 
         }
         catch (Exception e)
@@ -354,25 +357,33 @@ public class SaveSystem : ScriptableObject
         try
         {
             saveData.Clear();
+            loadFailed = false;
             if (File.Exists(SaveControllerSingleton.SaveFilePath))
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new SaveDataBinder();
-                FileStream savefile = File.Open(SaveControllerSingleton.SaveFilePath, FileMode.Open);
-                // The binder limits what the file may contain; on any failure the list stays
-                // cleared.
-                saveData = (List<SaveData>)bf.Deserialize(savefile);
-                savefile.Close();
+                using (FileStream savefile = File.Open(SaveControllerSingleton.SaveFilePath, FileMode.Open))
+                {
+                    // The binder limits what the file may contain; on any failure the list stays
+                    // cleared and the file is closed.
+                    saveData = (List<SaveData>)bf.Deserialize(savefile);
+                }
             }
         }
         catch (Exception e)
         {
+            // Saves keep off the unread file until a load succeeds, so its progress is not lost.
+            loadFailed = true;
             Debug.LogError("error while loading game:" + e);
         }
     }
 
     void saveDataIntoFile()
     {
+        if (loadFailed)
+        {
+            return;
+        }
         try
         {
             BinaryFormatter bf = new BinaryFormatter();

@@ -93,6 +93,8 @@ public class SoundPoolController : MonoBehaviour
         {
             source = createNewSource();
         }
+        // A source that last played a loop plays once unless the caller loops it again.
+        source.loop = false;
         return source;
     }
     AudioSource createNewSource()

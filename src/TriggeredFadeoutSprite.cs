@@ -34,6 +34,8 @@ public class TriggeredFadeoutSprite : ITriggeredBehaviour {
             {
                 renderers.Add(child.GetComponent<SpriteRenderer>());
             }
+            // Children without a SpriteRenderer add null entries, dropped here.
+            renderers.RemoveAll(e => e == null);
         }
 
         foreach (var centerR in renderers)

@@ -41,6 +41,11 @@ public class UIFurnitureDamageDisplayText : MonoBehaviour
         dmgController = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER_TAG).GetComponent<LevelDamageLimitController>();
         results = GetComponent<Text>();
         furnitureHealth = assignFurniture();
+        // With no furniture of this type in the level the text is left as it is.
+        if (furnitureHealth == null)
+        {
+            return;
+        }
         var actualDmgForDisplay = getActualdmgForDisplay();
         // Bands fall through from high to low: at or above low threshold, then at or above medium,
         // then above zero, then exactly zero; negative values change nothing.

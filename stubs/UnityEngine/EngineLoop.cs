@@ -63,7 +63,7 @@ namespace UnityEngine
             sceneBuilders.Clear(); Errors.Clear();
             building = null; fixedPending = 0f; activeScene = ""; pendingScene = null; pendingOperation = null;
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Screen.width = 1920; Screen.height = 1080;
-            Application.Reset(); SceneManager.ResetEvents(); Physics2D.gravity = new Vector2(0f, -9.81f);
+            Application.Reset(); SceneManager.ResetEvents(); Physics2D.gravity = new Vector2(0f, -9.81f); Physics2D.queriesStartInColliders = true;
             Debug.isDebugBuild = false; AudioListener.volume = 1f;
             DG.Tweening.DOTween.KillAll();
             Steamworks.SteamUserStats.Reset();

@@ -1,7 +1,8 @@
 // Stand-in for Unity's 2D physics: bodies keep their values and each physics step moves Dynamic
 // ones by velocity (drag damps; a body slow for Unity's time to sleep comes to rest); no collision
 // detection and no gravity, the host sends the trigger and collision messages. Raycasts hit
-// enabled colliders whose box the ray crosses.
+// enabled colliders whose box the ray crosses (one holding the start point only while
+// queriesStartInColliders).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -140,6 +141,8 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
+        /// <summary>Unity's default: a ray that starts inside a collider hits it.</summary>
+        public static bool queriesStartInColliders = true;
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
         /// <summary>The nearest enabled collider whose box the ray crosses (slab test).</summary>
@@ -151,6 +154,7 @@ namespace UnityEngine
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled))
             {
                 Bounds b = c.bounds;
+                if (!queriesStartInColliders && b.Contains(new Vector3(origin.x, origin.y, b.center.z))) continue;
                 float tMin = 0f, tMax = distance;
                 if (!Slab(origin.x, d.x, b.min.x, b.max.x, ref tMin, ref tMax) || !Slab(origin.y, d.y, b.min.y, b.max.y, ref tMin, ref tMax)) continue;
                 if (tMin < bestT) { bestT = tMin; best = new RaycastHit2D { collider = c }; }
