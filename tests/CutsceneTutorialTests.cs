@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,11 +14,10 @@ public class CutsceneTutorialTests : EngineTest
         return cutscene;
     }
 
-    [Fact]
-    public void CutsceneShowsALineAConfirmThenLoadsTheNextLevel()
+    static CutsceneController BuildCutscene(int world, int level)
     {
         Scenes.RegisterAll();
-        Scenes.Progression.setWorldAndLevelId(0, 1);
+        Scenes.Progression.setWorldAndLevelId(world, level);
         CutsceneController controller = null;
         EngineLoop.Build(() =>
         {
@@ -31,6 +31,13 @@ public class CutsceneTutorialTests : EngineTest
             }
         });
         EngineLoop.Step();
+        return controller;
+    }
+
+    [Fact]
+    public void CutsceneShowsALineAConfirmThenLoadsTheNextLevel()
+    {
+        CutsceneController controller = BuildCutscene(0, 1);
         Assert.Equal("Push it!", controller.jimBubble.GetComponentInChildren<Text>().text);
         Assert.False(controller.godBubble.activeSelf);
 
@@ -44,7 +51,17 @@ public class CutsceneTutorialTests : EngineTest
         Assert.True(Program.RunUntilScene("W0L2", 1f));
     }
 
-    static CutsceneControllerUniversal BuildVoicedCutscene(out AudioSource voice)
+    [Fact]
+    public void OneLineCutsceneLoadsTheNextLevelOnConfirm()
+    {
+        CutsceneController controller = BuildCutscene(1, 1);
+        Assert.Equal("Here we go", controller.joeBubble.GetComponentInChildren<Text>().text);
+
+        Program.Press(KeyCode.Return);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 2f));
+    }
+
+    static CutsceneControllerUniversal BuildVoicedCutscene(out AudioSource voice, System.Action<CutsceneControllerUniversal> setup = null)
     {
         Scenes.RegisterAll();
         Scenes.Progression.setWorldAndLevelId(0, 2);
@@ -88,6 +105,7 @@ public class CutsceneTutorialTests : EngineTest
             source = line.AddComponent<AudioSource>();
             source.clip = new AudioClip("hello-voice", 2f);
             line.AddComponent<VoiceOver>();
+            if (setup != null) setup(controller);
         });
         voice = source;
         EngineLoop.Step();
@@ -123,6 +141,18 @@ public class CutsceneTutorialTests : EngineTest
     }
 
     [Fact]
+    public void CutsceneWithNoLinesOrEveryLineEndingOffScreenLoadsTheNextLevel()
+    {
+        AudioSource voice;
+        BuildVoicedCutscene(out voice, c => { c.debugMode = true; c.debugWorldId = 5; });
+        Assert.True(Program.RunUntilScene("W1L1", 2f));
+
+        CutsceneControllerUniversal controller = BuildVoicedCutscene(out voice, c => { c.debugMode = true; c.debugWorldId = -1; });
+        Assert.Equal("Push it!", controller.cutsceneScreens[1].uiText.text);
+        Assert.True(Program.RunUntilScene("3LoadingScene", 12f));
+    }
+
+    [Fact]
     public void PauseSkipsTheVoicedCutscene()
     {
         AudioSource voice;
@@ -154,13 +184,16 @@ public class CutsceneTutorialTests : EngineTest
         Assert.Equal("THANKS FOR PLAYING", credits.transform.GetChild(2).GetComponent<Text>().text);
         Assert.Equal(-180f, credits.transform.GetChild(2).localPosition.y);
 
+        int exits = 0;
+        ProCamera2DTransitionsFX.Instance.OnTransitionExitStarted += () => exits++;
         Input.Press(KeyCode.X);
         EngineLoop.Run(3f);
         Assert.False(credits.IsFinished());
         Assert.Equal("", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
-        EngineLoop.Run(4.1f);
+        EngineLoop.Run(4.3f);
         Assert.True(credits.IsFinished());
+        Assert.Equal(1, exits);
         Assert.True(Program.RunUntilScene("0Main_menu", 2f));
     }
 

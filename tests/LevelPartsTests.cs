@@ -221,6 +221,11 @@ public class LevelPartsTests : EngineTest
             street.mirrorTimer = 1f;
             ObjectDestroy timed = Scenes.Make("Debris").AddComponent<ObjectDestroy>();
             timed.destroyTimer = 0.5f;
+            GameObject drop = Scenes.Make("Drop");
+            drop.transform.position = new Vector3(0f, 7f, 0f);
+            drop.AddComponent<SpriteRenderer>();
+            drop.AddComponent<Rigidbody2D>().velocity = new Vector2(0f, -10f);
+            drop.AddComponent<ObjectDestroy>().method = ObjectDestroy.Method.OnExitScreen;
             GameObject rolling = Scenes.Make("Rolling");
             rolling.AddComponent<Rigidbody2D>();
             ObjectAddRandomRigidStartMovement push = rolling.AddComponent<ObjectAddRandomRigidStartMovement>();
@@ -236,8 +241,11 @@ public class LevelPartsTests : EngineTest
         Assert.Equal(new Vector2(-1f, 0f), GameObject.Find("Shape").GetComponent<PolygonCollider2D>().points[0]);
         Assert.Equal(330f, GameObject.Find("StreetCam").transform.eulerAngles.z, 2);
         Assert.True(GameObject.Find("Debris") == null);
+        Assert.True(GameObject.Find("Drop") != null);
         Assert.NotEqual(Vector2.zero, GameObject.Find("Rolling").GetComponent<Rigidbody2D>().velocity);
         Assert.NotEqual(0f, GameObject.Find("Rolling").GetComponent<Rigidbody2D>().angularVelocity);
         Assert.All(GameObject.FindGameObjectsWithTag("Furniture"), f => Assert.Equal(7f, f.transform.position.y, 3));
+        EngineLoop.Run(1f);
+        Assert.True(GameObject.Find("Drop") == null);
     }
 }

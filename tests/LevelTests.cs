@@ -176,6 +176,18 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
+    public void RespawnSpotIsBesideThePartnerClearOfItsCollider()
+    {
+        LoadLevel(() => Joe().AddComponent<GameObjectCameraClamp>());
+        Transform joe = GameObject.Find("Joe").transform;
+        joe.position = new Vector3(-6f, 0f, 0f);
+
+        Vector3 spot = joe.GetComponent<GameObjectCameraClamp>().posToRespawn();
+
+        Assert.InRange(Vector3.Distance(spot, joe.position), 1f, 1.5f);
+    }
+
+    [Fact]
     public void HitsPastTheDamageLimitBreakTheRoomAndRestartTheLevel()
     {
         LoadLevel();

@@ -36,6 +36,10 @@ public class MenuTests : EngineTest
         minigames.gameObject.AddComponent<MainMenuMinigamesButtonHandler>();
         EngineLoop.Step();
         Assert.True(minigames.interactable);
+        EngineLoop.Run(0.1f);
+        Program.Press(KeyCode.Return);
+        EngineLoop.Run(0.5f);
+        Assert.Equal("0Main_menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 
         Program.Press(KeyCode.Return);
         Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));

@@ -1,3 +1,4 @@
+using Com.LuisPedroFonseca.ProCamera2D;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -158,6 +159,10 @@ public class MinigameTests : EngineTest
             hud.AddComponent<DeatmatchOnFragHandler>().onFragElement = new List<GameObject> { onFrag };
             GameObject table = Scenes.Make("Table");
             DeathmMatchTableCollisionHandler tableHandler = table.AddComponent<DeathmMatchTableCollisionHandler>();
+            tableHandler.dynamicCameraTestMode = true;
+            tableHandler.tvTransform = GameObject.Find("JOETV").transform;
+            tableHandler.cameraOffTvRemoveTime = 0.5f;
+            GameObject.Find("Main Camera").AddComponent<ProCamera2D>().AddCameraTarget(tableHandler.tvTransform);
             GameObject jim = GameObject.Find("Jim");
             DeathMatchPlayerAnimation faces = jim.AddComponent<DeathMatchPlayerAnimation>();
             faces.tableCollider = tableHandler;
@@ -190,6 +195,12 @@ public class MinigameTests : EngineTest
         GameObject.Find("Table").SendMessage("OnCollisionExit2D", new Collision2D { collider = GameObject.Find("GoalWall").GetComponent<Collider2D>() });
         EngineLoop.Run(0.3f);
         Assert.True(GameObject.Find("JimIdle") != null);
+        Collision2D tvOnTable = new Collision2D { collider = GameObject.Find("JOETV").GetComponent<Collider2D>() };
+        GameObject.Find("Table").SendMessage("OnCollisionExit2D", tvOnTable);
+        EngineLoop.Run(1f);
+        GameObject.Find("Table").SendMessage("OnCollisionEnter2D", tvOnTable);
+        EngineLoop.Run(1f);
+        Assert.Single(ProCamera2D.Instance.CameraTargets);
 
         GameObject tvObject = GameObject.Find("JOETV");
         tvObject.transform.position = new Vector3(-40f, 0f, 0f);

@@ -98,7 +98,6 @@ public class ObjectiveTests : EngineTest
         Scenes.RegisterAll();
         Scenes.Save.saveLevelProgress(0, 1, 0);
         Scenes.Save.saveLevelProgress(0, 2, 0);
-        Scenes.Save.saveLevelProgress(0, 2, 4);
         LoadLevel("W0L2", LevelObjectiveType.Classic);
         EnterExit();
 
@@ -180,6 +179,27 @@ public class ObjectiveTests : EngineTest
 
         Assert.True(GameObject.Find("CollectResults").activeSelf);
         Assert.Equal("Room integrity: 100%", GameObject.Find("CollectResultsIntegrityText").GetComponent<Text>().text);
+        Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
+        Assert.True(Reloaded().checkSavedData(0, 1, 2));
+    }
+
+    [Fact]
+    public void LevelWithoutCollectiblesOrATableFinishesItsCollectRun()
+    {
+        LoadLevel("W0L1", LevelObjectiveType.Collect, () =>
+        {
+            GameObject.Find("Collectibles").tag = "Untagged";
+            Object.Destroy(GameObject.Find("Table"));
+            GameObject state = Scenes.Make("TableState");
+            state.SetActive(false);
+            state.AddComponent<Text>().text = "-";
+            state.AddComponent<UIFurnitureDamageDisplayText>().furnitureType = FurnitureType.Table;
+        });
+        EnterExit();
+        RootObject("TableState").SetActive(true);
+        Assert.Equal("-", RootObject("TableState").GetComponent<Text>().text);
+
+        Program.Press(KeyCode.Escape);
         Assert.True(Program.RunUntilScene("1LevelsSelection", 2f));
         Assert.True(Reloaded().checkSavedData(0, 1, 2));
     }

@@ -157,6 +157,25 @@ public class PauseSoundLanguageTests : EngineTest
     }
 
     [Fact]
+    public void AStoppedLoopsSourcePlaysTheNextSoundsOnce()
+    {
+        LoadLevel();
+        SoundPoolController pool = SoundPoolController.instance;
+        AudioClip hum = new AudioClip("hum", 0.5f);
+        pool.playSound(hum, true);
+        pool.stopClip(hum);
+        pool.playSound(new AudioClip("ding", 0.5f), 1f);
+        EngineLoop.Run(1f);
+        Assert.All(pool.GetComponents<AudioSource>(), s => Assert.False(s.isPlaying));
+
+        pool.playSound(hum, true);
+        pool.stopClip(hum);
+        pool.playSoundFromBank(SoundType.Wood, SoundType.Metal, 1f);
+        EngineLoop.Run(1f);
+        Assert.All(pool.GetComponents<AudioSource>(), s => Assert.False(s.isPlaying));
+    }
+
+    [Fact]
     public void MusicBitsDoNotRepeatAndFadeOverTheExitTransition()
     {
         BackgroundVinylSound vinyl = null;
@@ -208,6 +227,7 @@ public class PauseSoundLanguageTests : EngineTest
             note.transform.SetParent(notes.transform, false);
             note.AddComponent<Text>();
             note.AddComponent<IngameTextLocalisationSelector>().textId = 1;
+            Scenes.Make("WindowsTips").AddComponent<CanvasLanguageController>().engText = new TextAsset(Scenes.Data("tips.txt").text.Replace("\n", "\r\n\r\n"));
         });
         Assert.Equal("Story", GameObject.Find("StoryLabel").GetComponent<Text>().text);
         Assert.Equal(-(5 * 20 * 0.5f + 30f) / 2f + 4f, GameObject.Find("StoryIcon").transform.localPosition.x, 3);
@@ -215,6 +235,7 @@ public class PauseSoundLanguageTests : EngineTest
         Assert.Equal("Room integrity: 42%", TextLanguageSelector.getTextFromLanguageFileWithReplacedString(3, "42"));
         Assert.Equal("fallback", TextLanguageSelector.getTextFromLanguageFile(99, "fallback"));
         Assert.Equal("First line\nsecond line", GameObject.Find("Note").GetComponent<Text>().text);
+        Assert.StartsWith("Wait for your friend", GameObject.Find("WindowsTips").GetComponent<CanvasLanguageController>().getText(2));
     }
 
     [Fact]

@@ -95,6 +95,17 @@ public class RoomDestructionTests : EngineTest
     }
 
     [Fact]
+    public void BothCoopPlayersInTheRoomCountAsInside()
+    {
+        LoadLevel(() => Joe());
+        RoomSpaceCheck space = Room().GetComponentInChildren<RoomSpaceCheck>();
+        space.SendMessage("OnTriggerStay2D", GameObject.Find("Jim").GetComponent<Collider2D>());
+        Assert.False(space.playersInsideRoom);
+        space.SendMessage("OnTriggerStay2D", GameObject.Find("Joe").GetComponent<Collider2D>());
+        Assert.True(space.playersInsideRoom);
+    }
+
+    [Fact]
     public void DestroyableFurnitureShattersAndHitsPopUp()
     {
         LoadLevel(() =>

@@ -52,6 +52,17 @@ public class SaveTests : EngineTest
         SaveSystem save = Reloaded();
         Assert.Equal(0, save.getPoints());
         Assert.Equal(0, save.getLatestWorld());
+        File.Open(SaveControllerSingleton.SaveFilePath, FileMode.Open).Dispose();
+    }
+
+    [Fact]
+    public void SaveAfterALockedLoadKeepsTheFilesProgress()
+    {
+        SaveSystem save = ScriptableObject.CreateInstance<SaveSystem>();
+        save.saveLevelProgress(0, 1, 1);
+        using (File.Open(SaveControllerSingleton.SaveFilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) save.loadData(false);
+        save.saveLevelProgress(0, 2, 0);
+        Assert.True(Reloaded().checkSavedData(0, 1, 1));
     }
 
     [Fact]

@@ -41,7 +41,11 @@ public class TriggeredEventsTests : EngineTest
             script.scriptToControll = script.gameObject.AddComponent<RotateObject>();
             Target<TriggerPlaySound>("Horn", zone.scriptsToActivate).GetComponent<AudioSource>().clip = bang;
             Target<TriggerRevertGravity>("Gravity", zone.scriptsToActivate);
-            Target<TriggeredFadeoutSprite>("Ghost", zone.scriptsToActivate).fadeoutSpeed = 0.25f;
+            TriggeredFadeoutSprite ghost = Target<TriggeredFadeoutSprite>("Ghost", zone.scriptsToActivate);
+            ghost.fadeoutSpeed = 0.25f;
+            ghost.onlyChildrens = true;
+            Scenes.Make("GhostBody", null, ghost.transform).AddComponent<SpriteRenderer>();
+            Scenes.Make("GhostLabel", null, ghost.transform);
             TriggeredMoveIntoPosition move = Target<TriggeredMoveIntoPosition>("Door", zone.scriptsToActivate);
             move.positionToMove = new Vector3(0f, 2f, 0f);
             move.moveSpeed = 4f;
@@ -62,7 +66,8 @@ public class TriggeredEventsTests : EngineTest
         Assert.True(GameObject.Find("Lift").GetComponent<RotateObject>().enabled);
         Assert.Equal(new List<AudioClip> { bang }, GameObject.Find("Horn").GetComponent<AudioSource>().played);
         Assert.Equal(-1f, Room().GetComponent<Rigidbody2D>().gravityScale);
-        Assert.Equal(0f, GameObject.Find("Ghost").GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(1f, GameObject.Find("Ghost").GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(0f, GameObject.Find("GhostBody").GetComponent<SpriteRenderer>().color.a);
         Assert.Equal(new Vector3(0f, 2f, 0f), GameObject.Find("Door").transform.position);
         Assert.Equal(0f, GameObject.Find("Gate").transform.localScale.y);
         EngineLoop.Run(1f);
@@ -167,7 +172,6 @@ public class TriggeredEventsTests : EngineTest
             flee.animationType = BirdsFleeBehaviour.BirdAnimationType.BlackShort;
             flee.minFleeTime = flee.maxFleeTime = 1f;
             flee.distanceToTravel = 10f;
-            flee.timeToLive = 2f;
             GameObject insects = Scenes.Make("Insects");
             insects.AddComponent<ParticleSystem>().Emit(3);
             insects.AddComponent<InsectsSwarmTrigger>().gravityOnChange = -0.5f;
@@ -178,7 +182,9 @@ public class TriggeredEventsTests : EngineTest
         EngineLoop.Run(1f);
         Assert.Equal(10f, birdsObject.transform.position.magnitude, 3);
         Assert.True(birdsObject.transform.position.y > 0f);
-        EngineLoop.Run(1.1f);
+        EngineLoop.Run(3.9f);
+        Assert.True(birdsObject != null);
+        EngineLoop.Run(0.2f);
         Assert.True(birdsObject == null);
 
         ParticleSystem swarm = GameObject.Find("Insects").GetComponent<ParticleSystem>();
