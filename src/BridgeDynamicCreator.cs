@@ -36,6 +36,7 @@ public class BridgeDynamicCreator : MonoBehaviour {
         node.transform.position = tempPos = leftPlatform.transform.position + new Vector3((lPlatfromWidth / 2), 0);
 
         tempRigid = node.GetComponent<Rigidbody2D>();
+        lastNodeTransform = node.transform;
 
         
         var distanceBetwwenPlatforms = Vector3.Distance(leftPlatform.transform.position, rightPlatform.transform.position);
@@ -52,8 +53,7 @@ public class BridgeDynamicCreator : MonoBehaviour {
         // tempRigid is now the last node in the chain, so the right platform hangs from it.
         rightPlatform.GetComponent<HingeJoint2D>().connectedBody = tempRigid;
 
-        // lastNodeTransform is only set by createNode, so this throws when fewer than two nodes
-        // fit.
+        // With fewer than two nodes the template is the last node.
         lastNodeTransform.position = rightPlatform.transform.position - new Vector3(rPlatformWidth - nodeWidth, 0);
     }
 

@@ -115,15 +115,14 @@ public class WaitForObjectToResize: CustomYieldInstruction {
             // on frame rate.
             objToRes.localScale+=new Vector3(s, s, s);
             if (objToRes.localScale.x>=desSize) {
-              // The two-argument Vector3 sets z scale to 0 on finishing.
-              objToRes.localScale = new Vector3(desSize, desSize);
+              objToRes.localScale = new Vector3(desSize, desSize, desSize);
               return false;
             }else
               return true;
         case Type.shrink:
             objToRes.localScale-=new Vector3(s, s, s);
             if (objToRes.localScale.x<=desSize) {
-              objToRes.localScale = new Vector3(desSize, desSize);
+              objToRes.localScale = new Vector3(desSize, desSize, desSize);
               return false;
             }else
               return true;

@@ -24,6 +24,7 @@ public class DeathMatchPlayerAnimation : MonoBehaviour
         tableCollider.OnCollisionAction += crashAnimation;
         tableCollider.OnCollisionExitAction += crashAnimationExit;
         enableAnimation(idleState);
+        onWarState = false;
     }
     void Start ()
     {

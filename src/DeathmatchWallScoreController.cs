@@ -21,8 +21,8 @@ public class DeathmatchWallScoreController : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        // The handler is added on every Start and never removed, so the subscription list grows
-        // with each reload.
+        // The handler is added on every Start and removes itself after the next load has reset
+        // the score flag.
         SceneManager.sceneLoaded += OnSceneIsLoaded;
         controller = GameObject.FindGameObjectWithTag("GameController").GetComponent<DeathmatchController>();
         dmRestartDelay = controller.restartDelay;
@@ -85,5 +85,6 @@ public class DeathmatchWallScoreController : MonoBehaviour {
 
     void OnSceneIsLoaded(Scene scene, LoadSceneMode mode) {
         scored = false;
+        SceneManager.sceneLoaded -= OnSceneIsLoaded;
     }
 }

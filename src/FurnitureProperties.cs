@@ -44,11 +44,12 @@ public class FurnitureProperties : MonoBehaviour
             Debug.LogError("Furniture tag is not assigned. " + transform.name);
             return;
         }
-        // Start returns before this when the tag is wrong, so damageHandler stays null and the
-        // first collision throws.
+        // Start returns before this when the tag is wrong, so damageHandler stays null and
+        // collisions are ignored.
         damageHandler = GameObject.FindGameObjectWithTag("Room").GetComponent<RoomDamageHandler>();
 
-        if (spFurnituresProperties.destroyable)
+        // Destroyability comes from the asset the stats were read from.
+        if ((GameObject.FindGameObjectsWithTag("Player").Length == 2 ? mpFurnituresProperties : spFurnituresProperties).destroyable)
         {
             gameObject.AddComponent<FurnitureDestroyableHandler>();
         }
@@ -66,7 +67,7 @@ public class FurnitureProperties : MonoBehaviour
     void OnCollisionEnter2D(Collision2D coll)
     {
         // Ignores hits during the room's start-up delay so spawn contacts cause no damage.
-        if (elapsedtime < damageHandler.DamageDelayOnStart) return;
+        if (damageHandler == null || elapsedtime < damageHandler.DamageDelayOnStart) return;
 
         collisionMagnitude = coll.relativeVelocity.magnitude;
         if (collisionMagnitude > 0f)
@@ -112,7 +113,7 @@ public class FurnitureProperties : MonoBehaviour
                 ActualHp -= maxDmg;
             }
         }
-        else if (collisionMagnitude < maxDmg)
+        else
         {
             if (!damageDisabled)
             {

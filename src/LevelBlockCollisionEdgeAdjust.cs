@@ -12,9 +12,7 @@ public class LevelBlockCollisionEdgeAdjust : MonoBehaviour {
   // Use this for initialization
   void Awake() {
     if (Application.isEditor&&!Application.isPlaying)  {
-      // Checks for any Collider2D but then takes a BoxCollider2D, so another collider type leaves
-      // colliderBox null.
-      if (GetComponent<Collider2D>()==null)
+      if (GetComponent<BoxCollider2D>()==null)
         componentAttached = false;
       else {
         colliderBox = GetComponent<BoxCollider2D>();

@@ -14,7 +14,7 @@ public class LevelBlockTilingColliderAdjuster: MonoBehaviour {
 
   void Awake() {
     if (Application.isEditor&&!Application.isPlaying) {
-      if (GetComponent<Collider2D>()==null||GetComponent<SpriteRenderer>()==null )
+      if (GetComponent<BoxCollider2D>()==null||GetComponent<SpriteRenderer>()==null )
         componentAttached = false;
       else {
         colliderBox = GetComponent<BoxCollider2D>();

@@ -254,6 +254,7 @@ public class MusicPlaylistManager : MonoBehaviour
                 blockedScene = false;
             }
         }
+        blockedScene = false;
         return false;
     }
     /// <summary>

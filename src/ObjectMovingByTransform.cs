@@ -138,9 +138,8 @@ public class ObjectMovingByTransform : MonoBehaviour
     // Gizmos pro scenu
     void OnDrawGizmos()
     {
-        // Once Start has run, destinationPos is already a world position, so in play mode this
-        // line adds the offset a second time.
-        Vector3 endPositionLocal = transform.position + destinationPos;
+        // Once Start has run, in play mode, destinationPos is already a world position.
+        Vector3 endPositionLocal = Application.isPlaying ? destinationPos : transform.position + destinationPos;
         Gizmos.DrawLine(transform.position, endPositionLocal);
     }
 }

@@ -228,8 +228,7 @@ public class ObjectiveBase : MonoBehaviour
         if (!disableFadeEffect)
         {
             ProCamera2DTransitionsFX.Instance.TransitionExit();
-            // Waits DurationEnter even though the exit transition is started.
-            yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationEnter);
+            yield return new WaitForSeconds(ProCamera2DTransitionsFX.Instance.DurationExit);
         }
         else
         {

@@ -49,6 +49,9 @@ public class ObjectsSoundTrigger : MonoBehaviour {
 				maximumMagnitude = Mathf.Abs(Physics2D.gravity.y) * GetComponent<Rigidbody2D>().gravityScale;
 			}
 		}
+		else {
+			maximumMagnitude = Mathf.Abs(Physics2D.gravity.y);
+		}
 
 		if(soundAsset != null) {
 			minVol = soundAsset.minimumVolumeToPlay;

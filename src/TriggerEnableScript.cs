@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Toggles a script on activation. After each toggle the type flips, so repeated activations
-/// alternate.
+/// Toggles a script on activation. With changeOnActivate the type flips after each toggle, so
+/// repeated activations alternate.
 /// </summary>
 public class TriggerEnableScript : ITriggeredBehaviour {
 
@@ -60,12 +60,12 @@ public class TriggerEnableScript : ITriggeredBehaviour {
         if (triggerType == TriggerUpdateType.DisableScript)
         {
             scriptToControll.enabled = false;
-            triggerType = TriggerUpdateType.EnableScript;
+            if (changeOnActivate) triggerType = TriggerUpdateType.EnableScript;
         }
         else
         {
             scriptToControll.enabled = true;
-            triggerType = TriggerUpdateType.DisableScript;
+            if (changeOnActivate) triggerType = TriggerUpdateType.DisableScript;
         }
     }
 }

@@ -19,12 +19,12 @@ public class TriggerRevertGravity : ITriggeredBehaviour {
         {
             foreach (var i in GameObject.FindGameObjectsWithTag(t))
             {
-                // Tagged objects without a Rigidbody2D add null, and activate then throws on that
-                // entry.
                 rigids.Add(i.GetComponent<Rigidbody2D>());
             }
 
         }
+        // Tagged objects without a Rigidbody2D added null entries, dropped here.
+        rigids.RemoveAll(e => e == null);
     }
 
     // Update is called once per frame

@@ -14,8 +14,8 @@ public class UIAssignCameraToCanvas : MonoBehaviour {
 
         canvas = GetComponent<Canvas>();
 
-        // An empty tag, or a tagged object without a Camera, falls back to the main camera.
-        if (UiCameraTag == string.Empty || GameObject.FindGameObjectWithTag(UiCameraTag).GetComponent<Camera>() == false )
+        // An empty tag, no tagged object, or one without a Camera, falls back to the main camera.
+        if (UiCameraTag == string.Empty || GameObject.FindGameObjectWithTag(UiCameraTag) == null || GameObject.FindGameObjectWithTag(UiCameraTag).GetComponent<Camera>() == false )
         {
             canvas.worldCamera = Camera.main;
         }

@@ -135,21 +135,19 @@ public class UITopPanelDmgSlider : MonoBehaviour
         switch (dmgSliderMode)
         {
             case Mode.Damage:
-                // Exactly 80 and exactly 30 match no branch, so the sprite from the previous frame
-                // stays.
                 if (actualDamage > 80)
                 {
                     imageTexture.sprite = lowDmgTexture;
                 }
-                else if (actualDamage < 80 && actualDamage > 30)
+                else if (actualDamage <= 80 && actualDamage > 30)
                 {
                     imageTexture.sprite = mediumDmgTexture;
                 }
-                else if (actualDamage < 30 && actualDamage > 0)
+                else if (actualDamage <= 30 && actualDamage > 0)
                 {
                     imageTexture.sprite = highDmgTexture;
                 }
-                else if (actualDamage == 0)
+                else if (actualDamage <= 0)
                 {
                     imageTexture.sprite = highDmgTexture;
                 }
