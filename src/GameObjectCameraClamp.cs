@@ -209,7 +209,8 @@ public class GameObjectCameraClamp : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns a random spot respawnDistance away in a direction the raycast found clear.
+    /// Returns a random spot respawnDistance away in a direction the raycast found clear, or this
+    /// object's own position when none is.
     /// </summary>
     public Vector3 posToRespawn()
     {
