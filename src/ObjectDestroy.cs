@@ -49,14 +49,16 @@ public class ObjectDestroy : MonoBehaviour {
 	void Update () {
 
         // OnExitScreen destroys once the sprite, seen at least once, is not visible to any camera.
-        if (method == Method.OnExitScreen && sr.isVisible)
+        if(method == Method.OnExitScreen)
         {
-            wasVisible = true;
-        }
-        if(method == Method.OnExitScreen
-            && wasVisible && sr.isVisible == false)
-        {
-            killObject();
+            if (sr.isVisible)
+            {
+                wasVisible = true;
+            }
+            else if (wasVisible)
+            {
+                killObject();
+            }
         }
 	}
 
