@@ -121,13 +121,13 @@ public class CollectObjectsObjectiveController : ObjectiveBase
             }
 
             if (this.isButtonPressed(returnToLevelSelectionScreenKey)){
-                this.saveProgress(2);
+                this.saveProgress((int)ObjectivesCount.COLLECT);
                 this.loadNext(LoadingType.LevelSelectionScreen);
                 this.enabled = false;
             }else
             if (this.isButtonPressed(continueToNextLevelKey))
             {
-                this.saveProgress(2);
+                this.saveProgress((int)ObjectivesCount.COLLECT);
                 // Continuing moves to the TimeTrial objective of the same level rather than a
                 // different scene.
                 SaveControllerSingleton.Instance.setActiveObjectiveType(LevelObjectiveType.TimeTrial);

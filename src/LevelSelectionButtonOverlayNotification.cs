@@ -30,21 +30,21 @@ public class LevelSelectionButtonOverlayNotification : MonoBehaviour {
         // Multiplayer markers check objective 5 only and ignore objectiveToDisplay.
         if (multiplayer)
         {
-            if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, 5)) return true;
+            if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, (int)ObjectivesCount.LEVELS_COMPLETED_MP)) return true;
         }
         else
             switch (objectiveToDisplay)
             {
                 case LevelObjectiveType.Classic:
-                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, 1)) return true;
+                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, (int)ObjectivesCount.LEVELS_COMPLETED_SP)) return true;
                     break;
 
                 case LevelObjectiveType.Collect:
-                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, 2)) return true;
+                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, (int)ObjectivesCount.COLLECT)) return true;
                     break;
 
                 case LevelObjectiveType.TimeTrial:
-                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, 3)) return true;
+                    if (SaveControllerSingleton.Instance.isObjectiveCompleted(button.WorldId, button.levelId, (int)ObjectivesCount.TIME_TRIAL)) return true;
                     break;
             }
 

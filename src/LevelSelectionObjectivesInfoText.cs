@@ -55,21 +55,21 @@ public class LevelSelectionObjectivesInfoText : MonoBehaviour {
         if (LevelSelectionSpMpChangeHandler.type == GameModeType.Coop)
         {
             // If even objective 0 is incomplete the text keeps its last value.
-            if (isObjectiveCompleted(5))
+            if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_COMPLETED_MP))
                 textToDisplay.text = mpFinishedCached;
-            else if (isObjectiveCompleted(0))
+            else if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_UNLOCKED_SP))
                 textToDisplay.text = mpNotFinishedCached;
         }
         else if (LevelSelectionSpMpChangeHandler.type == GameModeType.Singleplayer)
         {
             if (walkthroughOnly) // walkthroughs count as one... and so here is simplified version for only one objective
             {
-                if (isObjectiveCompleted(1))  // this first objective is walkthrough objective(when its higher than 1... but it should explain itself)
+                if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_COMPLETED_SP))  // this first objective is walkthrough objective(when its higher than 1... but it should explain itself)
                 {
                     // Walkthrough levels reuse the co-op finished text.
                     textToDisplay.text = mpFinishedCached;
                 }
-                else if (isObjectiveCompleted(0))
+                else if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_UNLOCKED_SP))
                 {
                     textToDisplay.text = spNotFinishedCached;
                 }
@@ -79,15 +79,15 @@ public class LevelSelectionObjectivesInfoText : MonoBehaviour {
 
 
             // normal text displaying... like for normal stages
-            if (isObjectiveCompleted(3))
+            if (isObjectiveCompleted((int)ObjectivesCount.TIME_TRIAL))
             {
                 textToDisplay.text = getBeatenTimeTrialText();
             }
-            else if (isObjectiveCompleted(2))
+            else if (isObjectiveCompleted((int)ObjectivesCount.COLLECT))
                 textToDisplay.text = timeTrialNotBeatenCached;
-            else if (isObjectiveCompleted(1))
+            else if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_COMPLETED_SP))
                 textToDisplay.text = itemsNotFoundCached;
-            else if (isObjectiveCompleted(0))
+            else if (isObjectiveCompleted((int)ObjectivesCount.LEVELS_UNLOCKED_SP))
                 textToDisplay.text = spNotFinishedCached;
         }
     }

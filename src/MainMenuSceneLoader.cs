@@ -43,7 +43,7 @@ public class MainMenuSceneLoader : MonoBehaviour {
         nxModule.disableInput();
 
         enteredTransition = true;
-        SaveControllerSingleton.Instance.getLatestWorld(0);
+        SaveControllerSingleton.Instance.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
 
         // With nothing opened in the first world, the first level loads directly and level
         // selection is skipped.

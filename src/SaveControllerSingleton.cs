@@ -60,7 +60,7 @@ public class SaveControllerSingleton : MonoBehaviour {
 
     public bool isLevelCompleted(int worldId, int levelId) {
         // Values 1 and 5 both mean the level was completed, one per mode, so either counts.
-        if(saveSystem.checkSavedData(worldId, levelId, 1) || saveSystem.checkSavedData(worldId, levelId,5)) {
+        if(saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.LEVELS_COMPLETED_SP) || saveSystem.checkSavedData(worldId, levelId,(int)ObjectivesCount.LEVELS_COMPLETED_MP)) {
             return true;
         }
         return false;
@@ -92,21 +92,21 @@ public class SaveControllerSingleton : MonoBehaviour {
     /// saved for this level.
     /// </summary>
     public int getHighestObjectiveId(int worldId, int levelId) {
-        if(saveSystem.checkSavedData(worldId, levelId, 3)) 
+        if(saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.TIME_TRIAL)) 
         {
-            return 3;
+            return (int)ObjectivesCount.TIME_TRIAL;
         } 
-        if(saveSystem.checkSavedData(worldId, levelId, 2)) 
+        if(saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.COLLECT)) 
         {
-            return 2;
+            return (int)ObjectivesCount.COLLECT;
         }
-        if(saveSystem.checkSavedData(worldId, levelId, 1)) 
+        if(saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.LEVELS_COMPLETED_SP)) 
         {
-            return 1;
+            return (int)ObjectivesCount.LEVELS_COMPLETED_SP;
         } 
-        if(saveSystem.checkSavedData(worldId, levelId, 0)) 
+        if(saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.LEVELS_UNLOCKED_SP)) 
         {
-            return 0;
+            return (int)ObjectivesCount.LEVELS_UNLOCKED_SP;
         }
 
         return -1;
@@ -116,22 +116,22 @@ public class SaveControllerSingleton : MonoBehaviour {
         // Only 0 to 3 can come from getHighestObjectiveId; for -1 the previous type stays in
         // place.
         switch(getHighestObjectiveId(world, levelId)){
-            case 0:
+            case (int)ObjectivesCount.LEVELS_UNLOCKED_SP:
                 actualLevelObjectveType = LevelObjectiveType.Classic;
             break;
-            case 1:
+            case (int)ObjectivesCount.LEVELS_COMPLETED_SP:
                 actualLevelObjectveType = LevelObjectiveType.Collect;
             break;
-            case 2:
+            case (int)ObjectivesCount.COLLECT:
                 actualLevelObjectveType = LevelObjectiveType.TimeTrial;
             break;
-            case 3:
+            case (int)ObjectivesCount.TIME_TRIAL:
                 actualLevelObjectveType = LevelObjectiveType.TimeTrial;
             break;
-            case 4:
+            case (int)ObjectivesCount.LEVELS_UNLOCKED_MP:
                 actualLevelObjectveType = LevelObjectiveType.Classic;
             break;
-            case 5:
+            case (int)ObjectivesCount.LEVELS_COMPLETED_MP:
                 actualLevelObjectveType = LevelObjectiveType.Classic;
             break;
         }
@@ -141,9 +141,9 @@ public class SaveControllerSingleton : MonoBehaviour {
         try {
             // Value 4 marks a multiplayer unlock and 0 a single player unlock.
             if(multiplayer) {
-                return saveSystem.checkSavedData(worldId, levelId, 4);
+                return saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
             } else {
-                return saveSystem.checkSavedData(worldId, levelId, 0);
+                return saveSystem.checkSavedData(worldId, levelId, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
             }
         } catch (Exception){
             return false;
@@ -163,7 +163,7 @@ public class SaveControllerSingleton : MonoBehaviour {
 
     public bool isAnyLevelInWorldCompleted(int worldId){
         try{
-            if(saveSystem.checkWorldSavedDataforValue(worldId, 1) || saveSystem.checkWorldSavedDataforValue(worldId, 5)){
+            if(saveSystem.checkWorldSavedDataforValue(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_SP) || saveSystem.checkWorldSavedDataforValue(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_MP)){
                 return true;
             }
             return false;
@@ -180,7 +180,7 @@ public class SaveControllerSingleton : MonoBehaviour {
         try {
             for(int i = 1; i < 7; i++) {
                 for(int j = 1; j < 7; j++) {
-                    if(!saveSystem.checkSavedData(i, j, 2)) {
+                    if(!saveSystem.checkSavedData(i, j, (int)ObjectivesCount.COLLECT)) {
                         return false;
                     }
                 } 
@@ -194,7 +194,7 @@ public class SaveControllerSingleton : MonoBehaviour {
     public void saveLevelsData(int type){
         try {    
             // Unlock values are written for the next level; in the last world nothing is saved.
-            if(type == 0 || type == 4){
+            if(type == (int)ObjectivesCount.LEVELS_UNLOCKED_SP || type == (int)ObjectivesCount.LEVELS_UNLOCKED_MP){
                 int worldID = levelProgressionContainer.getActualWorldId();
                 int finalWorld = levelProgressionContainer.getLastWorldId();
                 
@@ -217,9 +217,9 @@ public class SaveControllerSingleton : MonoBehaviour {
 
     public void    saveUnlockedLevel(bool multiplayer) {
         if(!multiplayer){
-            saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  0, testingMode);
+            saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  (int)ObjectivesCount.LEVELS_UNLOCKED_SP, testingMode);
         } else {
-            saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  4, testingMode);
+            saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  (int)ObjectivesCount.LEVELS_UNLOCKED_MP, testingMode);
         }
     }
 
@@ -227,8 +227,8 @@ public class SaveControllerSingleton : MonoBehaviour {
     /// Unlocks the current level in both single player and multiplayer.
     /// </summary>
     public void saveUnlockedLevel() {
-        saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  0, testingMode);
-        saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  4, testingMode);
+        saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  (int)ObjectivesCount.LEVELS_UNLOCKED_SP, testingMode);
+        saveSystem.saveLevelProgress(levelProgressionContainer.getActualWorldId(), levelProgressionContainer.getActualLevelId(),  (int)ObjectivesCount.LEVELS_UNLOCKED_MP, testingMode);
     }
 
     public void saveBestLevelTime(float time) {
@@ -269,9 +269,9 @@ public class SaveControllerSingleton : MonoBehaviour {
     public int getLatestLevelInWorld(int worldId, bool multiplayer = false){
         try {
             if(multiplayer) {
-                return saveSystem.getLatestLevelId(worldId, 4);
+                return saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
             } else {
-                return saveSystem.getLatestLevelId(worldId, 0);
+                return saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
             }
 
             
@@ -296,11 +296,11 @@ public class SaveControllerSingleton : MonoBehaviour {
         
         // A story level is the latest unlocked level in either mode, so both 0 and 4 unlock values
         // are checked.
-        if((saveSystem.getLatestWorld(0) != worldId) && saveSystem.getLatestWorld(4) != worldId){
+        if((saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP) != worldId) && saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP) != worldId){
             return false;
         }
 
-        if(saveSystem.getLatestLevelId(worldId, 0) != levelId && saveSystem.getLatestLevelId(worldId, 4) != levelId){
+        if(saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_UNLOCKED_SP) != levelId && saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_UNLOCKED_MP) != levelId){
             return false;
         }
 
@@ -312,8 +312,8 @@ public class SaveControllerSingleton : MonoBehaviour {
             return false;
         }
 
-        int latestWorldClassic = saveSystem.getLatestWorld(0);
-        int latestWorldCollect = saveSystem.getLatestWorld(4);
+        int latestWorldClassic = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestWorldCollect = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int worldID = levelProgressionContainer.getActualWorldId();
 
@@ -321,8 +321,8 @@ public class SaveControllerSingleton : MonoBehaviour {
             return false;
         }
 
-        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, 0);
-        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, 4);
+        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int finalLevel = levelProgressionContainer.getLatestLevelInWorld(worldID, true);
         int actualLevel = levelProgressionContainer.getActualLevelId();
@@ -346,12 +346,12 @@ public class SaveControllerSingleton : MonoBehaviour {
             return false;
         }
 
-        int latestWorldClassic = saveSystem.getLatestWorld(0);
-        int latestWorldCollect = saveSystem.getLatestWorld(4);
+        int latestWorldClassic = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestWorldCollect = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int worldID = levelProgressionContainer.getActualWorldId();      
-        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, 0);
-        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, 4);
+        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
         int actualLevel = levelProgressionContainer.getActualLevelId();
 
         // A save whose latest classic world and level are both 0 is treated as a fresh start,
@@ -375,7 +375,7 @@ public class SaveControllerSingleton : MonoBehaviour {
         try{
             int latestLevel = levelProgressionContainer.getLatestLevelInWorld(worldId, includeCutscenes);
             // Takes the higher latest completed level across the two completion values 1 and 5.
-            int finalStoryLevelCompleted = saveSystem.getLatestLevelId(worldId, 1) > saveSystem.getLatestLevelId(worldId, 5) ? saveSystem.getLatestLevelId(worldId, 1) : saveSystem.getLatestLevelId(worldId, 5); 
+            int finalStoryLevelCompleted = saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_SP) > saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_MP) ? saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_SP) : saveSystem.getLatestLevelId(worldId, (int)ObjectivesCount.LEVELS_COMPLETED_MP); 
 
             if(latestLevel == finalStoryLevelCompleted){
                 return true;

@@ -95,7 +95,7 @@ public class SaveSystem : ScriptableObject
         // save value
         saveData.Add(new SaveData(currentId, value));
         // do not reward for ingame menu
-        if (value != 0 && value != 4)
+        if (value != (int)ObjectivesCount.LEVELS_UNLOCKED_SP && value != (int)ObjectivesCount.LEVELS_UNLOCKED_MP)
         {
             // Values 0 and 4 add no point; any other new entry adds one.
             addOneProgressPoint();

@@ -165,7 +165,7 @@ public class TimeTrialObjectiveController : ObjectiveBase {
         // Goal 3 is saved only when the run finished within the target time.
         if (isTimeBeaten())
         {
-            saveProgress(3);
+            saveProgress((int)ObjectivesCount.TIME_TRIAL);
         }
 
 

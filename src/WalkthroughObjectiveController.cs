@@ -120,15 +120,15 @@ public class WalkthroughObjectiveController : ObjectiveBase {
         // Both branches save goals 0 and 4. Co-op adds goal 5, and single player adds goal 1.
         if (multiplayerGame)
         {
-            saveProgress(0);
-            saveProgress(4);
-            saveProgress(5);
+            saveProgress((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+            saveProgress((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+            saveProgress((int)ObjectivesCount.LEVELS_COMPLETED_MP);
         }
         else
         {
-            saveProgress(0);
-            saveProgress(4);
-            saveProgress(1);
+            saveProgress((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+            saveProgress((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+            saveProgress((int)ObjectivesCount.LEVELS_COMPLETED_SP);
         }
 
     }
