@@ -18,8 +18,7 @@ public static class ConversionHelper  {
   /// Turns literal backslash-n sequences into real line breaks, changing the passed Text in place.
   /// </summary>
   public static Text UITextConverseNewLine(Text t) {
-    Text result = t;
     t.text = t.text.Replace("\\n", "\n");
-    return result;
+    return t;
   }
 }

@@ -61,21 +61,20 @@ public class CutceneCharacterAnimation : MonoBehaviour
 						// Scale eases out with a sine curve while position and alpha move
 						// linearly.
 						float tims = Mathf.Sin (time * (Mathf.PI / 2));
-						float tim = time;
 						float al = 1;
 						Vector3 pos = position;
 
 						switch (state) {
 						case 0:
 							sc = Mathf.Lerp (startScale, scale, tims);
-							pos = new Vector3 (Mathf.Lerp (startPostion.x, position.x, tim), Mathf.Lerp (startPostion.y, position.y, tim), Mathf.Lerp (startPostion.z, position.z, tim));
-							al = tim;
+							pos = new Vector3 (Mathf.Lerp (startPostion.x, position.x, time), Mathf.Lerp (startPostion.y, position.y, time), Mathf.Lerp (startPostion.z, position.z, time));
+							al = time;
 
 						break;
 						case 2:
 							sc = Mathf.Lerp (scale, endScale, tims);
-							pos = new Vector3 (Mathf.Lerp (position.x, endPosition.x, tim), Mathf.Lerp (position.y, endPosition.y, tim), Mathf.Lerp (position.z, endPosition.z, tim));
-							al = 1 - tim;
+							pos = new Vector3 (Mathf.Lerp (position.x, endPosition.x, time), Mathf.Lerp (position.y, endPosition.y, time), Mathf.Lerp (position.z, endPosition.z, time));
+							al = 1 - time;
 							break;
 
 						}

@@ -118,7 +118,7 @@ public class DeathmatchTrackTvOutsideOfCamera : MonoBehaviour {
     }
 
     void createMarkObject() {
-        activeMarker = Instantiate(markerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        activeMarker = Instantiate(markerPrefab, Vector3.zero, Quaternion.identity);
         markerContainer = activeMarker.GetComponent<MarkerContainer>();
         activeMarker.SetActive(false);
     }

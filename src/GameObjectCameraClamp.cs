@@ -119,9 +119,7 @@ public class GameObjectCameraClamp : MonoBehaviour {
     /// </summary>
     public bool isTouchingTopByValue(float edgeValue = 0.5f)
     {
-        bool isTouching = MechanicsHelper.isAproximate(transform.position.y, cameraRect.yMax - edgeValue, 0.15f);
-        
-        return isTouching;
+        return MechanicsHelper.isAproximate(transform.position.y, cameraRect.yMax - edgeValue, 0.15f);
     }
 
     /// <summary>

@@ -10,8 +10,7 @@ public static class GameObjectHelper {
   /// first match or null.
   /// </summary>
   public static GameObject findAllObjects(string objectName) {
-    List<GameObject> rootObjects = new List<GameObject>();
-    rootObjects = SceneManager.GetActiveScene().GetRootGameObjects().ToList();
+    List<GameObject> rootObjects = SceneManager.GetActiveScene().GetRootGameObjects().ToList();
 
     foreach (GameObject rootObj in rootObjects)
     {

@@ -34,9 +34,8 @@ public class LevelBlockCollisionEdgeAdjust : MonoBehaviour {
       colliderBox.edgeRadius = radius;
       // Shrinks the base 0.4 size by the rounded edge in local units so outer bounds stay put:
       // radius 0.01 at scale 2 gives 0.4 - 0.01 = 0.39.
-      var resultSize = new Vector2(0.4f-radius*2/Mathf.Abs(gameObject.transform.localScale.x), 
+      colliderBox.size = new Vector2(0.4f-radius*2/Mathf.Abs(gameObject.transform.localScale.x), 
                                 0.4f-radius*2/Mathf.Abs(gameObject.transform.localScale.y));
-      colliderBox.size = resultSize;
     }
   }
 }

@@ -29,8 +29,7 @@ public class MechanicsHelper :MonoBehaviour {
   /// Returns the first enabled ObjectiveBase on the GameController, or null if none is enabled.
   /// </summary>
   public static ObjectiveBase getObjectiveScript() { //Find the currently active objective script
-    List<ObjectiveBase> objectiveList = new List<ObjectiveBase>();
-    objectiveList = GameObject.FindGameObjectWithTag("GameController").GetComponents<ObjectiveBase>().ToList();
+    List<ObjectiveBase> objectiveList = GameObject.FindGameObjectWithTag("GameController").GetComponents<ObjectiveBase>().ToList();
 
     foreach (ObjectiveBase xs in objectiveList) {
       if (xs.enabled)
@@ -65,8 +64,7 @@ public class MechanicsHelper :MonoBehaviour {
   }
 
   public static string getWorldPrefix() {
-    string prefix = SceneManager.GetActiveScene().name.Substring(0,2);
-    return prefix;
+    return SceneManager.GetActiveScene().name.Substring(0,2);
   }
 
   public static string getLevelName() {
@@ -74,7 +72,6 @@ public class MechanicsHelper :MonoBehaviour {
   }
 
   public static string getLevelPrefix() {
-    string prefix = SceneManager.GetActiveScene().name.Substring(0,4);
-    return prefix;
+    return SceneManager.GetActiveScene().name.Substring(0,4);
   }
 }

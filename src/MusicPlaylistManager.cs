@@ -125,7 +125,6 @@ public class MusicPlaylistManager : MonoBehaviour
     private void createWorldPlaylist()
     {
         //GAME MODE LAB//
-        string objectName = gameObject.name;
         if (GameObject.FindGameObjectWithTag("GameModeTypeController") != null) //when in lab or mange buddies
         {
             var gameModeController = GameObject.FindGameObjectWithTag("GameModeTypeController").GetComponent<GameModeTypePicker>();
@@ -295,8 +294,7 @@ public class MusicPlaylistManager : MonoBehaviour
     private void pickVinylEffect()
     {
         // vinylGlobalSettings must be assigned and must hold at least one clip.
-        AudioClip vinylClip = vinylGlobalSettings.getRandomVinylClip();
-        vinylNoise.clip = vinylClip;
+        vinylNoise.clip = vinylGlobalSettings.getRandomVinylClip();
         vinylNoise.loop = true;
         vinylNoise.volume = vinylGlobalSettings.vinylVolume;
         vinylNoise.Play();

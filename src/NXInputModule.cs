@@ -95,11 +95,8 @@ public class NXInputModule : BaseInputModule
             return false;
 
         BaseEventData data = GetBaseEventData();
-        var submit = false;
-        var cancel = false;
-
-        submit = GetButtonDown(EPlayerButtons.Confirm);
-        cancel = GetButtonDown(EPlayerButtons.Back);
+        var submit = GetButtonDown(EPlayerButtons.Confirm);
+        var cancel = GetButtonDown(EPlayerButtons.Back);
         if (submit)
         {
             for (int i = 0; i < Players.Length; i++)

@@ -125,9 +125,7 @@ public class ObjectOutsideOfCameraTracker : MonoBehaviour {
 
 		// x uses half the height and y half the width; with a 1920x1080 screen and a 45 degree
 		// angle this gives (540, 960) before the bounds tests.
-		Vector2 t = new Vector2(CalcOffset(angle, Screen.height / 2f), CalcOffset(angle - Mathf.PI * 0.5f, Screen.width / 2f));
-
-		return t;
+		return new Vector2(CalcOffset(angle, Screen.height / 2f), CalcOffset(angle - Mathf.PI * 0.5f, Screen.width / 2f));
 	}
 
 	/// <summary>

@@ -28,7 +28,7 @@ public class RandomCollectibleSpawner : MonoBehaviour {
         // least numberOfCollectiblesToSpawn child spawn points.
         for (int i = 0; i < numberOfCollectiblesToSpawn - 1; i++) {
             randomIndex = Random.Range(0, spawnPoints.Count);
-            GameObject go = Instantiate(collectible, spawnPoints[randomIndex].transform.position, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(collectible, spawnPoints[randomIndex].transform.position, Quaternion.identity);
             go.transform.parent = transform;
             spawnPoints.Remove(spawnPoints[randomIndex]);
         }

@@ -188,8 +188,7 @@ public class RoomDamageHandler : MonoBehaviour
 
     private string getWorldPrefix() 
     {
-        string prefix = SceneManager.GetActiveScene().name.Substring(0, 2);
-        return prefix;
+        return SceneManager.GetActiveScene().name.Substring(0, 2);
     }
 
     private void burstParticlesOnDestroy() 

@@ -195,9 +195,6 @@ public class SaveControllerSingleton : MonoBehaviour {
         try {    
             // Unlock values are written for the next level; in the last world nothing is saved.
             if(type == (int)ObjectivesCount.LEVELS_UNLOCKED_SP || type == (int)ObjectivesCount.LEVELS_UNLOCKED_MP){
-                int worldID = levelProgressionContainer.getActualWorldId();
-                int finalWorld = levelProgressionContainer.getLastWorldId();
-                
                 if(levelProgressionContainer.getActualWorldId() == levelProgressionContainer.getLastWorldId()){
                     return;
                 } 
@@ -251,8 +248,7 @@ public class SaveControllerSingleton : MonoBehaviour {
             int worldId = levelProgressionContainer.getWorldId(sceneName);
             int levelId = levelProgressionContainer.getLevelId(sceneName);
 
-            float time = saveSystem.getBestTime(worldId, levelId);
-            return time;
+            return saveSystem.getBestTime(worldId, levelId);
         } catch {
             return 0;
         }

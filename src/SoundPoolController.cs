@@ -136,14 +136,12 @@ public class SoundPoolController : MonoBehaviour
     public void playSound(AudioSource audioSource)
     {
         var s = getFreeSlot();
-        float originalVolume = s.volume;
         s = audioSource;
         s.Play();
     }
     public void playSound(AudioClip audioClip, float volume)
     {
         var s = getFreeSlot();
-        float originalVolume = s.volume;
         s.volume = volume;
         s.clip = audioClip;
         s.Play();

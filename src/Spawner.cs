@@ -64,10 +64,8 @@ public class Spawner : MonoBehaviour {
         }
 
         // The first pick excludes index 0, since previousSpawnIndex starts at 0.
-        var index = previousSpawnIndex;
-
         //get random while not same as previous
-        index = RandHelpers.getRandomNumberExcluded(objectsToSpawn.Count, index);
+        var index = RandHelpers.getRandomNumberExcluded(objectsToSpawn.Count, previousSpawnIndex);
 
         var o = Instantiate(objectsToSpawn[index], transform.position, Quaternion.identity);
         previousSpawnIndex = index;

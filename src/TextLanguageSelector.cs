@@ -70,10 +70,7 @@ public class TextLanguageSelector : MonoBehaviour {
             return defaultText;
         }
 
-        string a =languageController.getText(languageTextId);
         // Every "^" in the translated text is replaced by insertedString.
-        string ret = a.Replace("^", insertedString);
-
-        return ret;
+        return languageController.getText(languageTextId).Replace("^", insertedString);
     }
 }

@@ -24,8 +24,7 @@ public class TextureChangeByWorld : MonoBehaviour {
   }
 
   string getWorldPrefix() {
-    string prefix = SceneManager.GetActiveScene().name.Substring(0,2);
-    return prefix;
+    return SceneManager.GetActiveScene().name.Substring(0,2);
   }
 	
 }

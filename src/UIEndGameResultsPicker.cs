@@ -114,8 +114,7 @@ public class UIEndGameResultsPicker : MonoBehaviour
         var pointsAchieved = SaveControllerSingleton.Instance.getProgressPoints() + 1; // +1 = current points that will be achieved
         // True only on the exact point that reaches the maximum, e.g. maximum 10 with 9 saved
         // points.
-        var isEqual = pointsAchieved == laboratoryPointsData.getMaximumPoints();
-        return isEqual;
+        return pointsAchieved == laboratoryPointsData.getMaximumPoints();
     }
 
     public int pointsToNextUnlock()

@@ -55,7 +55,6 @@ public class UIFurnitureTextHandler : MonoBehaviour
     {
         // Builds "#RRGGBB" from the color bytes, e.g. (255,128,0) gives "#FF8000"; alpha is
         // dropped.
-        string hex = "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 }

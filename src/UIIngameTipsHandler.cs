@@ -68,7 +68,7 @@ public class UIIngameTipsHandler : MonoBehaviour
 		}
 		else
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -85,7 +85,7 @@ public class UIIngameTipsHandler : MonoBehaviour
 		}
 		else if (objective.IsInExitZone)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 		// Pausing hides the tip at once, with no tween, and restarts the countdown.
 		if (ingameMenu.paused)
@@ -124,7 +124,7 @@ public class UIIngameTipsHandler : MonoBehaviour
 		else
 		{
 			t -= Time.deltaTime;
-			if ((double)t < 0.0 && !tipShowed)
+			if (t < 0f && !tipShowed)
 			{
 				showTip();
 			}
@@ -133,7 +133,7 @@ public class UIIngameTipsHandler : MonoBehaviour
 
 	private void fadeoutTip()
 	{
-		if (base.gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			t = showTipsTimer;
 			if (firstTime)

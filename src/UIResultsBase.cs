@@ -29,7 +29,6 @@ public class UIResultsBase : MonoBehaviour
         // Expects the UIEndGameResultsPicker on the direct parent.
         resultsPicker = transform.parent.GetComponent<UIEndGameResultsPicker>();
         damageController = GameObject.FindGameObjectWithTag(Tags.GAME_CONTROLLER_TAG).GetComponent<LevelDamageLimitController>();
-        var tempWorldId = MechanicsHelper.getWorldIdFromSceneName();
     }
 
     protected void handleLabUnlockText()

@@ -36,7 +36,6 @@ public class UIResultsCollectObjectiveHandler : MonoBehaviour
             collectIndicator.SetActive(false);
             // Remaining count is total minus collected, e.g. 5 total and 3 collected gives 2,
             // appended after a space to the localized text.
-            var textToDisplay = (objective.totalNumberOfItems - objective.numberOfCollectedItems).ToString();
             var numberToDisplay = objective.totalNumberOfItems - objective.numberOfCollectedItems;
             TextLanguageSelector.getTextFromLanguageFile(ref headerText, objectsNotCollectedTextId, " " + numberToDisplay.ToString());
         }

@@ -34,7 +34,6 @@ public class UITopPanelCollectInfo : UITopTextChallengesBase
     private string getCollectionText()
     {
         // Shown as collected over total, e.g. "3/5".
-        string text = collectObjective.numberOfCollectedItems + "/" + collectObjective.totalNumberOfItems;
-        return text;
+        return collectObjective.numberOfCollectedItems + "/" + collectObjective.totalNumberOfItems;
     }
 }

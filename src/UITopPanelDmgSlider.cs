@@ -185,8 +185,8 @@ public class UITopPanelDmgSlider : MonoBehaviour
                 textDmgVisualisation.text = dmgToText.ToString();
                 break;
             case Mode.NoDamage:
-                float furnitureInScene = (float)furnitureCheck.FurnitureInSceneCount;
-                float furnitureInside = (float)furnitureCheck.FurnitureInsideCount;
+                float furnitureInScene = furnitureCheck.FurnitureInSceneCount;
+                float furnitureInside = furnitureCheck.FurnitureInsideCount;
                 textDmgVisualisation.text = furnitureInside + "/" + furnitureInScene;
                 break;
         }
