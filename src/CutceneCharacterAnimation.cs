@@ -60,19 +60,19 @@ public class CutceneCharacterAnimation : MonoBehaviour
 						float sc = scale;
 						// Scale eases out with a sine curve while position and alpha move
 						// linearly.
-						float tims = Mathf.Sin (time * (Mathf.PI / 2));
+						float easedTime = Mathf.Sin (time * (Mathf.PI / 2));
 						float al = 1;
 						Vector3 pos = position;
 
 						switch (state) {
 						case 0:
-							sc = Mathf.Lerp (startScale, scale, tims);
+							sc = Mathf.Lerp (startScale, scale, easedTime);
 							pos = new Vector3 (Mathf.Lerp (startPostion.x, position.x, time), Mathf.Lerp (startPostion.y, position.y, time), Mathf.Lerp (startPostion.z, position.z, time));
 							al = time;
 
 						break;
 						case 2:
-							sc = Mathf.Lerp (scale, endScale, tims);
+							sc = Mathf.Lerp (scale, endScale, easedTime);
 							pos = new Vector3 (Mathf.Lerp (position.x, endPosition.x, time), Mathf.Lerp (position.y, endPosition.y, time), Mathf.Lerp (position.z, endPosition.z, time));
 							al = 1 - time;
 							break;

@@ -40,10 +40,10 @@ public class HockeyUIFragScreenHandler : MonoBehaviour {
 
 public class HockeyUISetFragButton : MonoBehaviour, IMoveHandler {
     public int fragAddAmount;
-    HockeyController dmcontroller;
+    HockeyController controller;
     // Use this for initialization
     void Start() {
-        dmcontroller = GameObject.FindGameObjectWithTag("GameController").GetComponent<HockeyController>();
+        controller = GameObject.FindGameObjectWithTag("GameController").GetComponent<HockeyController>();
     }
 
     public void OnMove(AxisEventData eventData) {
@@ -58,7 +58,7 @@ public class HockeyUISetFragButton : MonoBehaviour, IMoveHandler {
         if (eventData.moveDir == MoveDirection.Up || eventData.moveDir == MoveDirection.Down) {
             return;
         }
-        dmcontroller.addGoalsLimit(fragAddAmount);
+        controller.addGoalsLimit(fragAddAmount);
     }
 }
 

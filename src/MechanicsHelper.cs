@@ -31,9 +31,9 @@ public class MechanicsHelper :MonoBehaviour {
   public static ObjectiveBase getObjectiveScript() { //Find the currently active objective script
     List<ObjectiveBase> objectiveList = GameObject.FindGameObjectWithTag("GameController").GetComponents<ObjectiveBase>().ToList();
 
-    foreach (ObjectiveBase xs in objectiveList) {
-      if (xs.enabled)
-        return xs;
+    foreach (ObjectiveBase objective in objectiveList) {
+      if (objective.enabled)
+        return objective;
     }
 
     return null;

@@ -139,7 +139,7 @@ public class ObjectMovingByTransform : MonoBehaviour
     void OnDrawGizmos()
     {
         // Once Start has run, in play mode, destinationPos is already a world position.
-        Vector3 endPositionLocal = Application.isPlaying ? destinationPos : transform.position + destinationPos;
-        Gizmos.DrawLine(transform.position, endPositionLocal);
+        Vector3 endPosition = Application.isPlaying ? destinationPos : transform.position + destinationPos;
+        Gizmos.DrawLine(transform.position, endPosition);
     }
 }

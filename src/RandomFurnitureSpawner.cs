@@ -10,11 +10,11 @@ public class RandomFurnitureSpawner : MonoBehaviour {
         furnitures = new List<Transform>();
         // Gives every tagged furniture piece except the excluded one a distinct spawn point. This
         // needs at least as many points as pieces.
-        foreach (var fun in GameObject.FindGameObjectsWithTag("Furniture")) {
-            if (excludedTransform != null && fun.transform == excludedTransform) {
+        foreach (var furniture in GameObject.FindGameObjectsWithTag("Furniture")) {
+            if (excludedTransform != null && furniture.transform == excludedTransform) {
                 continue;
             }
-            furnitures.Add(fun.transform);
+            furnitures.Add(furniture.transform);
         }
         for (int i = 0; i < furnitures.Count; i++) {
             int randomIndex = Random.Range(0, spawnPoints.Count);

@@ -308,29 +308,29 @@ public class SaveControllerSingleton : MonoBehaviour {
             return false;
         }
 
-        int latestWorldClassic = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
-        int latestWorldCollect = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+        int latestWorldSp = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestWorldMp = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int worldID = levelProgressionContainer.getActualWorldId();
 
-        if(worldID != latestWorldCollect && worldID != latestWorldClassic){
+        if(worldID != latestWorldMp && worldID != latestWorldSp){
             return false;
         }
 
-        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
-        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+        int latestLevelSp = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestLevelMp = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int finalLevel = levelProgressionContainer.getLatestLevelInWorld(worldID, true);
         int actualLevel = levelProgressionContainer.getActualLevelId();
         
         // Requires the current level to be the latest in either mode.
-        if(actualLevel != latestLevelCollect && actualLevel != latestLevelClassic) {
+        if(actualLevel != latestLevelMp && actualLevel != latestLevelSp) {
             return false;
         }
 
         // Last in world when either mode's latest unlocked level is the final level including
         // cutscenes.
-        if ((latestLevelClassic == finalLevel) || (latestLevelCollect == finalLevel)){
+        if ((latestLevelSp == finalLevel) || (latestLevelMp == finalLevel)){
             return true;
         } else {
             return false;
@@ -342,25 +342,25 @@ public class SaveControllerSingleton : MonoBehaviour {
             return false;
         }
 
-        int latestWorldClassic = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
-        int latestWorldCollect = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+        int latestWorldSp = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestWorldMp = saveSystem.getLatestWorld((int)ObjectivesCount.LEVELS_UNLOCKED_MP);
 
         int worldID = levelProgressionContainer.getActualWorldId();      
-        int latestLevelClassic = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
-        int latestLevelCollect = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
+        int latestLevelSp = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_SP);
+        int latestLevelMp = saveSystem.getLatestLevelId(worldID, (int)ObjectivesCount.LEVELS_UNLOCKED_MP);
         int actualLevel = levelProgressionContainer.getActualLevelId();
 
-        // A save whose latest classic world and level are both 0 is treated as a fresh start,
-        // where any level counts as story.
-        if((latestWorldClassic == 0) && latestLevelClassic == 0) {
+        // A save whose latest single-player world and level are both 0 is treated as a fresh
+        // start, where any level counts as story.
+        if((latestWorldSp == 0) && latestLevelSp == 0) {
             return true;
         }
 
-        if((latestWorldClassic != worldID) && latestWorldCollect != worldID){
+        if((latestWorldSp != worldID) && latestWorldMp != worldID){
             return false;
         }
 
-        if((latestLevelClassic != actualLevel) && latestLevelCollect != actualLevel) {
+        if((latestLevelSp != actualLevel) && latestLevelMp != actualLevel) {
             return false;
         }
 

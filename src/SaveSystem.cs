@@ -255,14 +255,14 @@ public class SaveSystem : ScriptableObject
 
         foreach (var data in saveData)
         {
-            int yWorldId = 0;
-            int yLevelId = 0;
-            int.TryParse(data.key[0].ToString(), out yWorldId);
-            int.TryParse(data.key[2].ToString(), out yLevelId);
+            int keyWorldId = 0;
+            int keyLevelId = 0;
+            int.TryParse(data.key[0].ToString(), out keyWorldId);
+            int.TryParse(data.key[2].ToString(), out keyLevelId);
 
-            if (yWorldId == worldId && yLevelId > latestLevelId && data.value == mode)
+            if (keyWorldId == worldId && keyLevelId > latestLevelId && data.value == mode)
             {
-                latestLevelId = yLevelId;
+                latestLevelId = keyLevelId;
             }
         }
 

@@ -12,14 +12,14 @@ public class ScaleTweenEffect : MonoBehaviour {
     {
         // For example, scale (1, 1, 1) with scaleSize 1.2 grows to 1.2 and back; a full cycle
         // takes 2 × timeToScale.
-        var prevScale = new Vector3(transform.localScale.x * scaleSize, 
+        var targetScale = new Vector3(transform.localScale.x * scaleSize, 
             transform.localScale.y * scaleSize, 
             transform.localScale.z * scaleSize);
         var initialScale = transform.localScale;
 
         var seq = DOTween.Sequence();
         
-        seq.Append(transform.DOScale(prevScale, timeToScale));
+        seq.Append(transform.DOScale(targetScale, timeToScale));
         seq.Append(transform.DOScale(initialScale, timeToScale));
         
         if (looped)

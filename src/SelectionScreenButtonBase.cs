@@ -35,11 +35,11 @@ public class SelectionScreenButtonBase : MonoBehaviour, ISelectHandler, IDeselec
         get
         {
             // Sibling index of this button; it is 0-based, unlike the levelId field.
-            Transform thisTransform = transform.parent;
+            Transform parentTransform = transform.parent;
 
-            for (int i = 0; i < thisTransform.childCount; i++)
+            for (int i = 0; i < parentTransform.childCount; i++)
             {
-                if (transform == thisTransform.GetChild(i))
+                if (transform == parentTransform.GetChild(i))
                 {
                     return i;
                 }                

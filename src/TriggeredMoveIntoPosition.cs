@@ -13,7 +13,7 @@ public class TriggeredMoveIntoPosition : ITriggeredBehaviour {
     public bool moving;
     public float soundDelay;
 
-    private Vector3 localPositionToMove;
+    private Vector3 destinationPosition;
     private AudioSource audios;
     private bool soundTriggered;
 
@@ -27,7 +27,7 @@ public class TriggeredMoveIntoPosition : ITriggeredBehaviour {
         moving = false;
         soundTriggered = false;
         // The target is computed once at Start, so moving the object later does not shift it.
-        localPositionToMove = transform.position + positionToMove;
+        destinationPosition = transform.position + positionToMove;
     }
 	
 	// Update is called once per frame
@@ -35,7 +35,7 @@ public class TriggeredMoveIntoPosition : ITriggeredBehaviour {
 
         // Checked before moving, so arrival stops the movement and the sound on the frame after
         // the position is reached.
-        if (transform.position == localPositionToMove)
+        if (transform.position == destinationPosition)
         {
             moving = false;
         }
@@ -50,7 +50,7 @@ public class TriggeredMoveIntoPosition : ITriggeredBehaviour {
             }
 
             transform.position = Vector3.MoveTowards(transform.position,
-                                                     localPositionToMove,
+                                                     destinationPosition,
                                                      moveSpeed * Time.deltaTime);
         } else
         {
