@@ -41,13 +41,13 @@ public class Credits : MonoBehaviour
 	{
 		// Each line is "index;text". Other lines still take a row as blank space. A non-numeric
 		// index makes int.Parse throw.
-		string[] arr = Regex.Split (engText.text, "\n");
+		string[] lines = Regex.Split (engText.text, "\n");
 
 		Text ins;
 		int which = 0;
-		foreach (string name in arr)
+		foreach (string line in lines)
 		{
-			string[] s = name.Split (';');
+			string[] s = line.Split (';');
 			if (s.Length == 2)
 			{
 				which = int.Parse (s [0]);

@@ -52,8 +52,8 @@ public class DmgPoppupIndicator : MonoBehaviour {
     /// </summary>
     void dmgAction(float magnutide)
     {
-        int value = (int)(magnutide * 10);
-        if (value == 0) return;
+        int scaledMagnitude = (int)(magnutide * 10);
+        if (scaledMagnitude == 0) return;
         
         
         // Only one pop-up at a time; hits during the float are ignored until the coroutine resets

@@ -24,8 +24,8 @@ public class KillRoomOnFalling : MonoBehaviour {
     plMovement = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerMovement>();
     roomDmg = GameObject.FindGameObjectWithTag("Room").GetComponent<RoomDamageHandler>();
 
-     foreach (GameObject tmpPl in GameObject.FindGameObjectsWithTag("Player")){
-      clamps.Add(tmpPl.GetComponent<GameObjectCameraClamp>());
+     foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player")){
+      clamps.Add(player.GetComponent<GameObjectCameraClamp>());
     }
 
   }
@@ -34,8 +34,8 @@ public class KillRoomOnFalling : MonoBehaviour {
       return;
 
     if (coll.tag == "Room" || coll.tag == "Furniture") {
-      foreach (GameObjectCameraClamp gcl in clamps) {
-        gcl.enabled = false;
+      foreach (GameObjectCameraClamp clamp in clamps) {
+        clamp.enabled = false;
       }
       if (GetComponent<FurnitureDeadZone>()) {
         GetComponent<FurnitureDeadZone>().enabled = false;
