@@ -254,7 +254,7 @@ public class SaveControllerSingleton : MonoBehaviour {
         }
     }
 
-    public int getLatestWorld(int id = 0){
+    public int getLatestWorld(int id = (int)ObjectivesCount.LEVELS_UNLOCKED_SP){
         try{
             return saveSystem.getLatestWorld(id);
         } catch (Exception){

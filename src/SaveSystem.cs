@@ -176,7 +176,7 @@ public class SaveSystem : ScriptableObject
     /// <summary>
     /// True only when this level has an entry with exactly this value.
     /// </summary>
-    public bool checkSavedData(int worldId, int levelId, int value = 0)
+    public bool checkSavedData(int worldId, int levelId, int value = (int)ObjectivesCount.LEVELS_UNLOCKED_SP)
     {
         string currentId = createLevelProgressionKey(worldId, levelId);
         // check if value was saved
@@ -210,7 +210,7 @@ public class SaveSystem : ScriptableObject
         return false;
     }
 
-    public bool checkWorldSavedDataforValue(int worldId, int value = 0)
+    public bool checkWorldSavedDataforValue(int worldId, int value = (int)ObjectivesCount.LEVELS_UNLOCKED_SP)
     {
         // check if value was saved
         foreach (var data in saveData)
@@ -229,7 +229,7 @@ public class SaveSystem : ScriptableObject
     /// Highest world whose entry has the value objectiveId, or 0 if none; a key not starting with a
     /// digit parses as 0 and never raises the result.
     /// </summary>
-    public int getLatestWorld(int objectiveId = 0)
+    public int getLatestWorld(int objectiveId = (int)ObjectivesCount.LEVELS_UNLOCKED_SP)
     {
         int latestWorld = 0;
         int worldToCheck = 0;
@@ -249,7 +249,7 @@ public class SaveSystem : ScriptableObject
     /// Reads the world from character 0 and the level from character 2, e.g. "2-5" gives world 2,
     /// level 5, so it assumes single-digit ids. Returns 0 when nothing matches.
     /// </summary>
-    public int getLatestLevelId(int worldId, int mode = 0)
+    public int getLatestLevelId(int worldId, int mode = (int)ObjectivesCount.LEVELS_UNLOCKED_SP)
     {
         int latestLevelId = 0;
 
