@@ -38,8 +38,8 @@ public class SaveControllerSingleton : MonoBehaviour {
     public static string SaveFilePath {
         get {
             // The file lives in the platform's persistent data folder, which survives app updates.
-            const string tempFileName = "savefile.sav";
-            return Path.Combine(Application.persistentDataPath, tempFileName);
+            const string saveFileName = "savefile.sav";
+            return Path.Combine(Application.persistentDataPath, saveFileName);
         }
     }
 

@@ -41,14 +41,13 @@ public class TimeTrialObjectiveController : ObjectiveBase {
         // A value of 0 from the save means there is no recorded best time for this scene.
         LevelBestTime = getBestLevelTimeFromSave();
 
-        float actualBestTime = getBestLevelTimeFromSave();
         // An earlier best time below the objective becomes the new target, so a later run only
         // completes by beating that record. Example: objective 30 and saved best 24 give a target
         // of 24.
-        if (actualBestTime != 0 && actualBestTime < timeObjective)
+        if (LevelBestTime != 0 && LevelBestTime < timeObjective)
         {
             beatingYourTime = true;
-            timeObjective = actualBestTime;
+            timeObjective = LevelBestTime;
         }
     }
 
